@@ -8,7 +8,7 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Markup.Xaml;
-using Avalonia.Themes.Default;
+using Avalonia.Themes.Fluent;
 using Microsoft.Win32;
 using System;
 using System.IO;
@@ -112,9 +112,9 @@ namespace CylaBex
 
 
             //FIX PARA ERROR EN LOS BOTONES DE LAS SUBVENTANAS
-            var fluentTheme = new DefaultTheme();
+            var fluentTheme = new FluentTheme();
             object x;
-            fluentTheme.TryGetResource("Button", out x);
+            fluentTheme.TryGetResource("Button", null, out x);
 
 
 

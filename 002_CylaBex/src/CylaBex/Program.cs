@@ -31,8 +31,8 @@ namespace CylaBex
                 })
                 .With(new Win32PlatformOptions
                 {
-                    AllowEglInitialization = true
-                }).LogToDebug()
+                    RenderingMode = new[] { Win32RenderingMode.AngleEgl, Win32RenderingMode.Software }
+                }).LogToTrace()
                 .UseReactiveUI();
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace CylaBex
         /// </summary>
         public static void RestartHub()
         {
-            ((MainWindow)App.Current.FocusManager.Scope).Close();
+            ((MainWindow)((Avalonia.Controls.ApplicationLifetimes.IClassicDesktopStyleApplicationLifetime)Application.Current.ApplicationLifetime).MainWindow).Close();
 
             // The path is plain concatenation, for example base directory C:\App\ plus name ZalneRix
             // gives C:\App\ZalneRix.exe.

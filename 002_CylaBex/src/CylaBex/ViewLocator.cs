@@ -9,11 +9,11 @@ using CylaBex.ViewModels;
 
 namespace CylaBex
 {
-    public class ViewLocator : IDataTemplate, ITemplate<object, IControl>
+    public class ViewLocator : IDataTemplate, ITemplate<object?, Control?>
     {
         public bool SupportsRecycling => false;
         
-        public IControl Build(object? data)
+        public Control? Build(object? data)
         {
             // Every occurrence is replaced, so CylaBex.ViewModels.MainWindowViewModel
             // becomes CylaBex.Views.MainWindowView.

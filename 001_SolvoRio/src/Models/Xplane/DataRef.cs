@@ -61,7 +61,9 @@ namespace SolvoRio.Models.Xplane
             typeCommand, // 5 chars
             typeRankine8, //8 byte number of degrees Rankine
             typeString,
-            typeNull
+            typeNull,
+            write,
+            strarray
         }
         public int timesUpdated = 0;
         public int bitIndex = 0;
@@ -264,7 +266,7 @@ namespace SolvoRio.Models.Xplane
                     temp = 0;
                     // Bytes are read high byte first, two digits each: 0x34, 0x12 decodes to 12
                     // and then 1234. Only sum is removed from the decoded number.
-                    foreach (byte b in value.Reverse())
+                    foreach (byte b in Enumerable.Reverse(value))
                     {
                         temp *= 100;
                         temp += 10 * ((b & 0xF0) >> 4);

@@ -14,19 +14,19 @@ using CylaBex.ViewModels;
 
 namespace Avalonia.Controls
 {
-    public class FluentWindow : ReactiveWindow<MainWindowViewModel>, IStyleable
+    public class FluentWindow : ReactiveWindow<MainWindowViewModel>
     {
         /// <summary>
         /// Reporting Window as the style key lets styles that target Window apply to this subclass.
         /// </summary>
-        Type IStyleable.StyleKey => typeof(Window);
+        protected override Type StyleKeyOverride => typeof(Window);
 
         public FluentWindow()
         {
             ExtendClientAreaToDecorationsHint = true;
             // A value of -1 asks the platform for its default title-bar height.
             ExtendClientAreaTitleBarHeightHint = -1;
-            TransparencyLevelHint = WindowTransparencyLevel.AcrylicBlur;
+            TransparencyLevelHint = new[] { WindowTransparencyLevel.AcrylicBlur };
 
             this.GetObservable(WindowStateProperty).Subscribe(x =>
             {
@@ -39,7 +39,7 @@ namespace Avalonia.Controls
                 if (!x)
                 {
                     SystemDecorations = SystemDecorations.Full;
-                    TransparencyLevelHint = WindowTransparencyLevel.Blur;
+                    TransparencyLevelHint = new[] { WindowTransparencyLevel.Blur };
                 }
             });
         }

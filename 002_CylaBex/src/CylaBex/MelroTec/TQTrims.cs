@@ -23,20 +23,14 @@ using System.Threading;
 
 using VFConnect.Models;
 
-using CylaBex.Models;
 using CylaBex.VFConnect.Models;
-using CylaBex.VFConnect.ViewModel;
 using CylaBex.Workers;
 
-using SolvoRio.ExtClasses;
-using SolvoRio.Modules.Communicator;
-using SolvoRio.Modules.Compressor;
-using SolvoRio.UserCmdProcessor;
 
 using ZalneRix.LogicAplication;
 using ZalneRix.ViewModels;
 
-namespace CylaBex.MelroTec
+namespace CylaBex.VFDevices
 {
     /// <summary>
     /// The enabled and connected flags come from VFDevice. The LED senders check enabled, and the

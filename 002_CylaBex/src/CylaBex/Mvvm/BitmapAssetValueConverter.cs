@@ -45,8 +45,7 @@ namespace CylaBex.Mvvm
 
                 // Each conversion opens the asset and builds a new Bitmap from its stream, with
                 // nothing cached between calls.
-                var assets = AvaloniaLocator.Current.GetService<IAssetLoader>();
-                var asset = assets.Open(uri);
+                var asset = AssetLoader.Open(uri);
 
                 return new Bitmap(asset);
             }

@@ -27,7 +27,7 @@ namespace CylaBex.Pages
             LoadBacklashValues();
             DeviceManager.GetComposs().calibrationMode = true;
             ComboBox backlash = this.Find<ComboBox>("cmbBacklash");
-            backlash.Items = backlashValues;
+            backlash.ItemsSource = backlashValues;
             // Index 39 selects the value 40, because the list starts at 1.
             backlash.SelectedIndex = 39;
         }

@@ -13,10 +13,8 @@ using Avalonia.Markup.Xaml;
 using System;
 using VFConnect.Models;
 using CylaBex.Config;
-using CylaBex.Pages.Devices.Composs;
 using CylaBex.Pages.Models;
 using CylaBex.VFDevices;
-using CylaBex.VFDevices.Composs;
 using CylaBex.Views;
 using System.Reactive.Subjects;
 

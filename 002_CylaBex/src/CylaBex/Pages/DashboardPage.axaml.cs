@@ -23,7 +23,6 @@ using VFConnect.Games;
 using CylaBex.VFDevices;
 using CylaBex.Views;
 using CylaBex.Workers;
-using SolvoRio.Logs;
 
 namespace CylaBex.Pages
 {

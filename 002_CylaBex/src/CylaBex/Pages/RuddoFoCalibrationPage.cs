@@ -152,10 +152,10 @@ namespace CylaBex.Pages
         {
             // The curved brake values and the raw brake values are both divided by 100 to fit the
             // progress bar scale.
-            leftBrake.OnNext(DeviceManager.GetRuddoFo().getLeftBrakeAxisMod(LogEnable: false) / 100.0);
+            leftBrake.OnNext(DeviceManager.GetRuddoFo().getLeftBrakeAxisMod(false) / 100.0);
 
             // Rightbrake Binding
-            rightBrake.OnNext(DeviceManager.GetRuddoFo().getRightBrakeAxisMod(LogEnable: false) / 100.0);
+            rightBrake.OnNext(DeviceManager.GetRuddoFo().getRightBrakeAxisMod(false) / 100.0);
 
             leftBrakePress.OnNext(DeviceManager.GetRuddoFo().GetLeftBrakeAxis() / 100.0);
 

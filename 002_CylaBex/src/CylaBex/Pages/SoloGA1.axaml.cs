@@ -32,7 +32,7 @@ namespace CylaBex.Pages
             var comboboxPorts = this.Find<ComboBox>("availablePorts");
             // Only the port names are listed (for example "COM3"), so SelectedItem and the save
             // handler work with strings.
-            comboboxPorts.Items = SerialManager.GetAvailableCOMPorts().Select(item => item.PortName).ToList();
+            comboboxPorts.ItemsSource = SerialManager.GetAvailableCOMPorts().Select(item => item.PortName).ToList();
             // If the saved port is not among the current ports, this is null and the combo box
             // starts with nothing selected.
             comboboxPorts.SelectedItem = GetSelectedPort();

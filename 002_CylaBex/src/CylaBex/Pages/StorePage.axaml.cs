@@ -6,7 +6,7 @@ using Avalonia.Markup.Xaml;
 
 namespace CylaBex.Pages
 {
-    public class StorePage : UserControl
+    public partial class StorePage : UserControl
     {
         public StorePage()
         {

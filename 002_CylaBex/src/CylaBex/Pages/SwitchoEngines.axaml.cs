@@ -53,11 +53,11 @@ namespace CylaBex.Pages
 
             var electricalSystemComboBoxPorts = this.Find<ComboBox>("switchoEnginesElectricalSystemAvailablePorts");
             // Each combo box gets its own freshly built list of port names.
-            electricalSystemComboBoxPorts.Items = (SerialManager.GetAvailableCOMPorts()).Select(item => item.PortName).ToList();
+            electricalSystemComboBoxPorts.ItemsSource = (SerialManager.GetAvailableCOMPorts()).Select(item => item.PortName).ToList();
             electricalSystemComboBoxPorts.SelectedItem = GetSwitchoEnginesElectricalSystemSelectedPort();
 
             var ignitionSystemComboBoxPorts = this.Find<ComboBox>("switchoEnginesIgnitionSystemAvailablePorts");
-            ignitionSystemComboBoxPorts.Items = (SerialManager.GetAvailableCOMPorts()).Select(item => item.PortName).ToList();
+            ignitionSystemComboBoxPorts.ItemsSource = (SerialManager.GetAvailableCOMPorts()).Select(item => item.PortName).ToList();
             ignitionSystemComboBoxPorts.SelectedItem = GetSwitchoEnginesIgnitionSystemSelectedPort();
             
             // Every Subject is bound before UpdateFunctionLabels and UpdateConnectedDevicesLabels

@@ -22,7 +22,6 @@ using CylaBex.Pages.Models;
 using CylaBex.VFDevices;
 using ZalneRix.Models.VFHardware.Models;
 using CylaBex.Views;
-using SolvoRio.Utils;
 
 namespace CylaBex.Pages
 {
@@ -60,7 +59,7 @@ namespace CylaBex.Pages
             var availablePorts = this.Find<ComboBox>("availablePorts");
             // Fills the drop-down with port names only, e.g. "COM3", which GetSelectedPort and
             // OnSaveButtonClick then match and parse.
-            availablePorts.Items = SerialManager.GetAvailableCOMPorts()
+            availablePorts.ItemsSource = SerialManager.GetAvailableCOMPorts()
                 .Select((ZalneRix.Models.VFHardware.Models.COMPort item) => item.PortName).ToList();
             // This is null when the saved port is not among the available ones, and the box is
             // then left unselected.

@@ -19,7 +19,6 @@ using CylaBex.Config;
 using ZalneRix.Models.VFHardware.Models;
 using System.Reactive.Subjects;
 using CylaBex.Views;
-using SolvoRio.Utils;
 using System.Text.RegularExpressions;
 
 namespace CylaBex.Pages
@@ -34,7 +33,7 @@ namespace CylaBex.Pages
         {
             this.InitializeComponent();
             var availablePorts = this.Find<ComboBox>("availablePorts");
-            availablePorts.Items = SerialManager.GetAvailableCOMPorts()
+            availablePorts.ItemsSource = SerialManager.GetAvailableCOMPorts()
                 .Select((COMPort item) => item.PortName).ToList();
             availablePorts.SelectedItem = GetSelectedPort();
             this.FindControl<TextBlock>("txtStatus").Bind(TextBlock.TextProperty, _txtStatus);

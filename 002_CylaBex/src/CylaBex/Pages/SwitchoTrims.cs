@@ -50,11 +50,11 @@ namespace CylaBex.Pages
             LoadSensitivityValues();
 
             var comboBox = this.Find<ComboBox>("availablePorts");
-            comboBox.Items = SerialManager.GetAvailableCOMPorts().Select(item => item.PortName).ToList();
+            comboBox.ItemsSource = SerialManager.GetAvailableCOMPorts().Select(item => item.PortName).ToList();
             comboBox.SelectedItem = GetSelectedPort();
 
             var trimsSensitivityComboBox = this.Find<ComboBox>("trimsSensitivity");
-            trimsSensitivityComboBox.Items = _sensitivityValues;
+            trimsSensitivityComboBox.ItemsSource = _sensitivityValues;
             // A stored sensitivity of 4 selects index 3, which shows 4.
             trimsSensitivityComboBox.SelectedIndex = ConfigManager.getInt("SwitchoTrims_sensitivity") - 1;
 

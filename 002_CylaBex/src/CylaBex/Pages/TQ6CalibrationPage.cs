@@ -123,28 +123,28 @@ public class TQ6CalibrationPage : VFGenericPage
     // Each selector gets its own list from GetLeverFunctions and starts at the index stored under
     // its ConfigManager key.
     var throttle1FunctionSelector = this.Find<ComboBox>("throttle1FunctionSelector");
-    throttle1FunctionSelector.Items = DeviceManager.GetTQ6().GetLeverFunctions();
+    throttle1FunctionSelector.ItemsSource = DeviceManager.GetTQ6().GetLeverFunctions();
     
     throttle1FunctionSelector.SelectedIndex = ConfigManager.getInt("TQ6_throttle1Function");
     
     var throttle2FunctionSelector = this.Find<ComboBox>("throttle2FunctionSelector");
-    throttle2FunctionSelector.Items = DeviceManager.GetTQ6().GetLeverFunctions();
+    throttle2FunctionSelector.ItemsSource = DeviceManager.GetTQ6().GetLeverFunctions();
     throttle2FunctionSelector.SelectedIndex = ConfigManager.getInt("TQ6_throttle2Function");
     
     var propeller1FunctionSelector = this.Find<ComboBox>("propeller1FunctionSelector");
-    propeller1FunctionSelector.Items = DeviceManager.GetTQ6().GetLeverFunctions();
+    propeller1FunctionSelector.ItemsSource = DeviceManager.GetTQ6().GetLeverFunctions();
     propeller1FunctionSelector.SelectedIndex = ConfigManager.getInt("TQ6_propeller1Function");
     
     var propeller2FunctionSelector = this.Find<ComboBox>("propeller2FunctionSelector");
-    propeller2FunctionSelector.Items = DeviceManager.GetTQ6().GetLeverFunctions();
+    propeller2FunctionSelector.ItemsSource = DeviceManager.GetTQ6().GetLeverFunctions();
     propeller2FunctionSelector.SelectedIndex = ConfigManager.getInt("TQ6_propeller2Function");
     
     var mixture1FunctionSelector = this.Find<ComboBox>("mixture1FunctionSelector");
-    mixture1FunctionSelector.Items = DeviceManager.GetTQ6().GetLeverFunctions();
+    mixture1FunctionSelector.ItemsSource = DeviceManager.GetTQ6().GetLeverFunctions();
     mixture1FunctionSelector.SelectedIndex = ConfigManager.getInt("TQ6_mixture1Function");
     
     var mixture2FunctionSelector = this.Find<ComboBox>("mixture2FunctionSelector");
-    mixture2FunctionSelector.Items = DeviceManager.GetTQ6().GetLeverFunctions();
+    mixture2FunctionSelector.ItemsSource = DeviceManager.GetTQ6().GetLeverFunctions();
     mixture2FunctionSelector.SelectedIndex = ConfigManager.getInt("TQ6_mixture2Function");
   }
 

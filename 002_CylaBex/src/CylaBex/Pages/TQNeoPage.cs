@@ -12,7 +12,6 @@ using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
 using CylaBex.Pages.Models;
 using CylaBex.VFDevices;
-using CylaBex.VFSimConnect;
 
 namespace CylaBex.Pages;
 

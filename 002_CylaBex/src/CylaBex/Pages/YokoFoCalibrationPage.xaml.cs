@@ -24,7 +24,6 @@ using CylaBex.Config;
 using CylaBex.Pages.Models;
 using CylaBex.Views;
 using CylaBex.VFDevices;
-using CylaBex.VFDevices.VFJoysticks;
 
 namespace CylaBex.Pages
 {

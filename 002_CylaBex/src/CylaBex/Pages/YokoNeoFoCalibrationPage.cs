@@ -22,7 +22,6 @@ using CylaBex.Pages.Models;
 using CylaBex;
 using CylaBex.VFDevices;
 using System.Diagnostics;
-using CylaBex.VFDevices.Yoko;
 using CylaBex.Views;
 
 namespace CylaBex.Pages
@@ -290,15 +289,15 @@ namespace CylaBex.Pages
             // pushed.
             if (DeviceManager.GetYokoNeoFo().IsHall())
 	    {
-                povCenter.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.CENTER);
-                povUp.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.UP);
-                povDown.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.DOWN);
-                povLeft.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.LEFT);
-                povRight.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.RIGHT);
-                povUpLeft.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.UPLEFT);
-                povDownLeft.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.DOWNLEFT);
-                povUpRight.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.UPRIGHT);
-                povDownRight.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == POSITION.DOWNRIGHT);
+                povCenter.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.CENTER);
+                povUp.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.UP);
+                povDown.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.DOWN);
+                povLeft.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.LEFT);
+                povRight.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.RIGHT);
+                povUpLeft.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.UPLEFT);
+                povDownLeft.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.DOWNLEFT);
+                povUpRight.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.UPRIGHT);
+                povDownRight.OnNext(DeviceManager.GetYokoNeoFo().GetNeoPOVPosition() == Yoko.POSITION.DOWNRIGHT);
 	    }
             
             // Each trim direction lights independently, so two can show at once if the device

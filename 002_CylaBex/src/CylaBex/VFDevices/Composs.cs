@@ -12,12 +12,9 @@ using System;
 using System.Media;
 using HidSharp;
 using VFConnect.Models;
-using CylaBex.Engine;
 using CylaBex.Config;
 using Avalonia.Threading;
-using VFConnect.Sim;
 using System.Diagnostics;
-using VFCustomSound;
 
 namespace CylaBex.VFDevices
 {

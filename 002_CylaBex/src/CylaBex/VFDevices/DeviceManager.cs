@@ -12,12 +12,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using HidSharp;
-using SolvoRio.VFDevices;
 using SolvoRio;
-using SolvoRio.SIM;
 using System.Management;
 using CylaBex.Config;
-using CylaBex.Outputs;
 using Avalonia.Threading;
 
 namespace CylaBex.VFDevices {
@@ -462,6 +459,14 @@ namespace CylaBex.VFDevices {
 
         public static int getCurrentPilotFo() {
             return currentPilotFoContol;
+        }
+
+        /// <summary>
+        /// Values of the pilot/first-officer control state: DeviceUpdater sets 0 for the pilot.
+        /// </summary>
+        public static class PilotFoStatus
+        {
+            public const int pilotControl = 0;
         }
 
         /// <summary>

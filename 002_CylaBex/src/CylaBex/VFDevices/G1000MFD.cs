@@ -352,8 +352,8 @@ namespace CylaBex.VFDevices
         /// </summary>
         public void SetBacklightAuto()
         {
-            if (VFConnect.Models.VFData.GetFloat(VFVar.BATTERY) == 1 ||
-                VFConnect.Models.VFData.GetFloat(VFVar.ALTERNATOR) == 1)
+            if (global::VFConnect.Models.VFData.GetFloat(VFVar.BATTERY) == 1 ||
+                global::VFConnect.Models.VFData.GetFloat(VFVar.ALTERNATOR) == 1)
             {
                 SetBacklightOn();
             } else {
@@ -398,7 +398,7 @@ namespace CylaBex.VFDevices
         public override void setEnabled(bool value)
         {
             base.setEnabled(value);
-            ConfigManager.set("G1000MFD_enabled", value, restart: false);
+            ConfigManager.set("G1000MFD_enabled", value, reload: false);
         }
     }
 }

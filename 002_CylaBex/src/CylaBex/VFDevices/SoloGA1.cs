@@ -9,7 +9,6 @@
  */
 using System;
 using System.Collections.Generic;
-using VFConfig.VFDevices;
 using CylaBex.Config;
 
 namespace CylaBex.VFDevices

@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VFConfig.VFDevices;
 using CylaBex.Config;
 
 namespace CylaBex.VFDevices

@@ -15,7 +15,6 @@ using CylaBex.VFDevices.Enums;
 
 using HidSharp;
 
-using CylaBex.VFData;
 
 
 namespace CylaBex.VFDevices

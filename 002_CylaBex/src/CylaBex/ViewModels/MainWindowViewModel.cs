@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Reactive;
 using System.Reactive.Concurrency;
+using System.Reactive.Linq;
 using ReactiveUI;
 using System.Windows.Forms;
 using System.Windows.Input;

@@ -24,30 +24,11 @@ using Avalonia.Markup.Xaml;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;
 using RJCP.IO.Ports;
-using CylaBex.Lib;
 using CylaBex.VFConnect.Models;
-using CylaBex.VFDatabases.Models;
-using CylaBex.VFDatabases.Views;
 using CylaBex.VFDevices;
-using CylaBex.VFOutput.Models;
-using CylaBex.VFSettings.Models;
-using CylaBex.VFSettings.Views;
-using VFOutput;
-using VFOutput.Models;
 using Avalonia.Interactivity;
 using Avalonia.Threading;
-using CylaBex.Avionics.Airbus.Models;
-using CylaBex.Avionics.CessnaCJ4.Models;
-using CylaBex.Email;
-using CylaBex.Json;
 using CylaBex.Pages.Models;
-using CylaBex.Pages.Views;
-using CylaBex.VFAircraftPages.Views;
-using CylaBex.VFConnect.Views;
-using CylaBex.VFOutput.Views;
-using CylaBex.VFSettings.Models.GameSettings;
-using SolvoRio.ConfigFile;
-using SolvoRio.VFSimConnectLink;
 using VFUpdater;
 using Button = Avalonia.Controls.Button;
 using ComboBox = Avalonia.Controls.ComboBox;
@@ -72,7 +53,7 @@ namespace CylaBex.Views
     public class MainView : UserControl
     {
         //Create a AvaloniaList of Tabs
-        private static AvaloniaList<object> items = new AvaloniaList<object>();
+        private static System.Collections.IList items = new AvaloniaList<object>();
         
         /// <summary>
         /// Wrapper tab created by the latest LoadPage call; its content is the loaded page and its
@@ -210,9 +191,9 @@ namespace CylaBex.Views
             // no reference to it is kept here.
             if(currentPage!=null)currentPage.Dispose(); //dispose before loading new
             TabControl TabControl = thisForm.FindControl<TabControl>("TabControl");
-            // Items is cast to AvaloniaList so Insert and RemoveAt can be used; the static items
+            // Items is used as a list so Insert and RemoveAt can be used; the static items
             // field is refreshed to this list on every call.
-            items = (AvaloniaList<object>)TabControl.Items;
+            items = TabControl.Items;
             tabItem = new TabItem()
             {
                 Header = " ",
@@ -241,7 +222,7 @@ namespace CylaBex.Views
         { 
             //Load first tab from controller
             TabControl TabControl = thisForm.FindControl<TabControl>("TabControl");
-            items = (AvaloniaList<object>)TabControl.Items;
+            items = TabControl.Items;
             // Dashboard stays at index 0 whether or not a page tab is present, so it can be
             // selected before the removal.
             TabControl.SelectedIndex = 0;
@@ -268,7 +249,7 @@ namespace CylaBex.Views
             TabControl TabControl = this.FindControl<TabControl>("TabControl");
             // Same steps as OnBackArrowTap, but run on this instance rather than through the
             // static thisForm.
-            items = (AvaloniaList<object>)TabControl.Items;
+            items = TabControl.Items;
             
             TabControl.SelectedIndex = 0;
             //set visibility to false to allow user to drag windown
@@ -291,7 +272,7 @@ namespace CylaBex.Views
         {
             //Load first tab from controller
             TabControl TabControl = this.FindControl<TabControl>("TabControl");
-            items = (AvaloniaList<object>)TabControl.Items;
+            items = TabControl.Items;
             
             //dispose first to avoid problems
             if (items.Count > 3)
@@ -313,7 +294,7 @@ namespace CylaBex.Views
         {
             //Load first tab from controller
             TabControl TabControl = this.FindControl<TabControl>("TabControl");
-            items = (AvaloniaList<object>)TabControl.Items;
+            items = TabControl.Items;
             
             TabControl.SelectedIndex = 2;
             //set visibility to false to allow user to drag windown

@@ -11,16 +11,15 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using CylaBex.Config;
-using CylaBex.Serial;
 using CylaBex.VFDevices;
 using CylaBex.ViewModels;
-using CylaBex.ViewModels.VFDevicesDisplayModels;
 using Avalonia.Controls.Chrome;
 using Avalonia.Media;
+using ReactiveUI;
 
 namespace CylaBex.Views
 {
-    public class MainWindow : FluentWindow
+    public partial class MainWindow : FluentWindow
     {
         public MainWindow()
         {
@@ -31,7 +30,7 @@ namespace CylaBex.Views
             this.WhenActivated(d => d(ViewModel.ShowDialog.RegisterHandler(DoShowDialogAsync)));
         }
 
-        private async Task DoShowDialogAsync(InteractionContext<SwitchoFunctionsViewModel, SwitchoFunctionsViewModel> interaction)
+        private async Task DoShowDialogAsync(IInteractionContext<SwitchoFunctionsViewModel, SwitchoFunctionsViewModel> interaction)
         {
             var viewModel = interaction.Input;
 

@@ -43,13 +43,13 @@ namespace CylaBex.Views
             switch (_switcho)
             {
                 case "SwitchoLights":
-                    switchoFunctionSelector.Items = SerialManager.GetSwitchoLights().GetFunctionsName();
+                    switchoFunctionSelector.ItemsSource = SerialManager.GetSwitchoLights().GetFunctionsName();
                     break;
                 case "SwitchoEnginesElectricalSystem":
-                    switchoFunctionSelector.Items = SerialManager.GetSwitchoEnginesElectricalSystem().GetFunctionsName();
+                    switchoFunctionSelector.ItemsSource = SerialManager.GetSwitchoEnginesElectricalSystem().GetFunctionsName();
                     break;
                 case "SwitchoEnginesIgnitionSystem":
-                    switchoFunctionSelector.Items = SerialManager.GetSwitchoEnginesIgnitionSystem().GetFunctionsName();
+                    switchoFunctionSelector.ItemsSource = SerialManager.GetSwitchoEnginesIgnitionSystem().GetFunctionsName();
                     break;
             }
 

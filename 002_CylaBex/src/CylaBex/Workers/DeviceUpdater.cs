@@ -893,8 +893,8 @@ namespace CylaBex.Workers
                     rudderTrimRight = yoko.GetRTRightButtonStatus();
                     // Roll and pitch are sent every tick without a change check, unlike the levers
                     // and pedals.
-                    VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.yokeRoll, yokeRoll);
-                    VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.yokePitch, yokePitch);
+                    VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.yokeRoll, (float)yokeRoll);
+                    VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.yokePitch, (float)yokePitch);
 
                     // Without PTT held, the down switch sends a pitchTrimDown variable. With PTT
                     // held, it becomes a POV command, so PTT acts as a modifier for all four trim

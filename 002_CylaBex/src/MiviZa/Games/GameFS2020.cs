@@ -17,16 +17,13 @@ using System.Windows.Forms;
 using System.Management;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Org.BouncyCastle.Asn1.X509;
-using MiviZa.Models;
 using Newtonsoft.Json.Serialization;
-using Org.BouncyCastle.Asn1.Cms;
 using HidSharp;
 using Avalonia.Controls;
 
-namespace MiviZa.Games
+namespace VFConnect.Games
 {
-    public partial class GameFS2020 : MiviZaGame
+    public partial class GameFS2020
     {
         /// <summary>
         /// Nested enum with no access modifier, so it is private to GameFS2020. Members are

@@ -6,15 +6,11 @@
 using Avalonia.Threading;
 using System.Net;
 using System.Net.Sockets;
-using MiviZa.Config;
-using MiviZa.Helpers;
-using MiviZa.Models;
-using SolvoRio.ExtSim;
 using static System.Net.WebRequestMethods;
 
-namespace MiviZa.Games
+namespace VFConnect.Games
 {
-    public partial class GameXplane : MiviZaGame
+    public partial class GameXplane
     {
         /// <summary>
         /// Static and zero until assigned, so every instance reads the same value.

@@ -11,7 +11,6 @@ using System;
 using System.Runtime.InteropServices;
 using Microsoft.FlightSimulator.SimConnect;
 using System.Windows.Forms;
-using SolvoRio.ProcessAllocation;
 using System.Net.Sockets;
 using CylaBex.VFConnect.Models;
 using VFConnect.Models;
@@ -200,8 +199,8 @@ namespace VFConnect.Games
                     // The helpers receive the same connection and add their mappings to it. A
                     // COMException thrown inside them jumps to the catch below and skips every
                     // data definition that follows.
-                    MapSimconnectEvents.doMapSimconnectFS2020AudioPanelEvents(this.simconnect2020);
-                    MapSimconnectEvents.doMapSimconnectEventsCustom(this.simconnect2020);
+                    MapSimconnectEvents.doMapSimconnectFS2020AudioPanelEvents(simconnect2020);
+                    MapSimconnectEvents.doMapSimconnectEventsCustom(simconnect2020);
 
                     /// define a data structure
                     simconnect2020.AddToDataDefinition(DEFINITIONS.DevicesData, "Title", null, SIMCONNECT_DATATYPE.STRING256, 0.0f, SimConnect.SIMCONNECT_UNUSED);

@@ -13,10 +13,7 @@ using System;
 using System.Linq;
 using System.Net.Sockets;
 using Microsoft.FlightSimulator.SimConnect;
-using VFConnect.Connector;
 using VFConnect.Models;
-using VFConnect.WasmToolkit;
-using ZalneRix.Models.ApCalc;
 using ZalneRix.Models.Utils;
 
 using System.Threading;
@@ -27,10 +24,6 @@ using CylaBex.VFDevices;
 using CylaBex.VFConnect.Models;
 using CylaBex.VFDevices.Enums;
 using HidSharp;
-using ZalneRix.VFPanels;
-using CylaBex.OutputDevices.VocalizeDevices;
-using VFConnector.Models;
-using CylaBex.VFDevices.Panels;
 using ZalneRix.Models;
 
 namespace VFConnect.Games

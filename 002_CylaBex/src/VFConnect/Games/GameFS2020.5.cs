@@ -8,7 +8,6 @@
  * Connection state lives in static fields, so every instance shares one SimConnect handle;
  * CloseConnection and Dispose release it and clear the flags.
  */
-using FlyPadInterface;
 using HidSharp;
 using VFConnect.Models;
 using System;

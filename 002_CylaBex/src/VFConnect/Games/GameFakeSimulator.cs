@@ -10,9 +10,17 @@ namespace VFConnect.Games
     public class GameFakeSimulator: VFConnectGame
     {
         private float fakeCompass = 0;
+        private System.Timers.Timer tRead = new System.Timers.Timer(100);
 
         public GameFakeSimulator()
         {
+            tRead.Elapsed += tRead_Tick;
+            tRead.Start();
+        }
+
+        public override void Dispose()
+        {
+            tRead.Dispose();
         }
 
         private void tRead_Tick(object sender, EventArgs e)
@@ -21,7 +29,7 @@ namespace VFConnect.Games
             update();
         }
 
-        private void update()
+        public override void update()
         {
             VFData.Write(VFData.VFVar.COMPASS_MAGNETIC, fakeCompass);
         }

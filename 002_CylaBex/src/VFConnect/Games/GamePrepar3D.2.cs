@@ -9,11 +9,8 @@
  */
 using System;
 using VFConnect.Models;
-using VFConnect.Views;
 using System.Net.Sockets;
 using CylaBex.VFConnect.Models;
-using CylaBex.VFConnect.Utilities;
-using CylaBex.VFConnect.ViewModels;
 using LockheedMartin.Prepar3D.SimConnect;
 using System.Runtime.InteropServices;
 using Avalonia.Threading;

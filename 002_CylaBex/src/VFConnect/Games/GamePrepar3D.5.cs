@@ -699,7 +699,7 @@ namespace VFConnect.Games
         /// connection, then always resets the connection reference and the connected flag, even if
         /// disposal throws.
         /// </summary>
-        private void CloseConnection()
+        public override void CloseConnection()
         {
             if (simconnectP3D != null)
             {

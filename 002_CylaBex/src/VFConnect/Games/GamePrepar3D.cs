@@ -16,30 +16,11 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using RJCP.IO.Ports;
 using VFConnect;
-using VFConnect.Hardware;
-using VFConnect.Hardware.Serial;
-using VFConnect.Hardware.USB;
-using VFConnect.Hardware.USB.CDU;
-using VFConnect.Hardware.USB.Throttle;
 using VFConnect.Models;
-using VFConnect.ViewModels;
 using Encoding = System.Text.Encoding;
 using CylaBex.VFConnect.Models;
-using SolvoRio.AircraftDefinitions.MCDU;
-using SolvoRio.AircraftDefinitions.MCP;
-using SolvoRio.AircraftDefinitions.PMDG777;
-using SolvoRio.AircraftDefinitions.PMDG747;
-using SolvoRio.AircraftDefinitions.PMDG757;
-using SolvoRio.AircraftDefinitions.PMDGNG3;
-using SolvoRio.AircraftDefinitions.PMDG737;
-using SolvoRio.AircraftDefinitions;
-using SolvoRio.AircraftDefinitions.ACARS;
-using VFC._1_0_0_VFP_Connector.Services.etc;
-using CylaBex.VFConnect.Hardware.PanelAudio;
 using Avalonia.Controls;
-using CylaBex.VFConnect.Views;
 using CylaBex.VFConnect;
-using CylaBex.VFConnect.Models.PMDGLivery;
 
 namespace VFConnect.Games
 {

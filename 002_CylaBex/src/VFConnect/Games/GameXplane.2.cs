@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using CylaBex.VFConnect.Models;
 using CylaBex.VFDevices.Enums;
 using VFConnect.Models;
-using SolvoRio.Utilities;
 
 
 namespace VFConnect.Games

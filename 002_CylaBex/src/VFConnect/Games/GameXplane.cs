@@ -10,8 +10,6 @@
 using System;
 using System.Net.Sockets;
 using System.Text;
-using SolvoRio.Avio;
-using SolvoRio.Plugins;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using Avalonia.Threading;
@@ -1797,10 +1795,10 @@ namespace VFConnect.Games
 
             // The four panel command tables are passed to their assignation helpers only after
             // every packet has been filled.
-            CylaBex.VFConnect.Models.AudioPanelAssignations.doXplaneAssignations(this.valCommandsAudioPanel);
+            CylaBex.VFConnect.Models.AudioPanelAssignations.doXplaneAssignations(valCommandsAudioPanel);
             PFDAssignations.doXplaneAssignations(valCommandsPFD);
-            PFD2Assignations.doXplaneAssignations(this.valCommandsPFD2);
-            MFDAssignations.doXplaneAssignations(this.valCommandsMFD);
+            PFD2Assignations.doXplaneAssignations(valCommandsPFD2);
+            MFDAssignations.doXplaneAssignations(valCommandsMFD);
             
             // Called last, after the socket, the timer and every packet array are in place, so
             // nothing it starts can find a packet without its header and name.

@@ -9,21 +9,15 @@
 using System;
 using System.Data;
 using System.Text;
-using VFContracts.Device;
 using CylaBex;
 using CylaBex.VFDevices;
 using CylaBex.Workers;
-using VFMessage;
-using VFMessage.Device;
-using VFMessage.Hub;
-using VFModel.Device;
-using VFModel.Hub;
 
 namespace ZalneRix.LogicAplication
 {
     public static class QCExtensions
     {
-        public static void SetParkingBrakeLedQC(this VFDevices.TQTrims tQTrims, bool pBrakeValue)
+        public static void SetParkingBrakeLedQC(this TQTrims tQTrims, bool pBrakeValue)
         {
             // Convert.ToByte maps true to 1 and false to 0, which becomes the report's last byte.
             byte pBrData = Convert.ToByte(pBrakeValue);
@@ -42,7 +36,7 @@ namespace ZalneRix.LogicAplication
             }
         }
 
-        public static void SetLGearLedsQC(this VFDevices.TQTrims tQTrims, bool ledRight, bool ledNose, bool ledLeft, bool ledTrans)
+        public static void SetLGearLedsQC(this TQTrims tQTrims, bool ledRight, bool ledNose, bool ledLeft, bool ledTrans)
         {
             // Each flag sets its own bit; right and left on gives 0x01 + 0x04 = 0x05.
             byte lGearData = 0x00;
@@ -64,7 +58,7 @@ namespace ZalneRix.LogicAplication
             }
         }
 
-        public static void SetAllLedsOnOf(this VFDevices.TQTrims tQTrims, byte[] messagebytes, bool OnOf)
+        public static void SetAllLedsOnOf(this TQTrims tQTrims, byte[] messagebytes, bool OnOf)
         {
             byte[] portsData;
             // MaxValue yields bytes FF FF and MinValue yields 00 00, so byte order does not matter
@@ -88,7 +82,7 @@ namespace ZalneRix.LogicAplication
             }
         }
 
-        public static void SetElevTrimPosition(this VFDevices.TQTrims tQTrims, int pos)
+        public static void SetElevTrimPosition(this TQTrims tQTrims, int pos)
         {
             var angle_guia_max = 680;
             // Integer arithmetic: pos 50 gives 1550 + 34000/100 = 1890, and pos 100 gives 2230;

@@ -21,7 +21,7 @@ namespace CylaBex.Pages.Models
             this.InitializeComponent();
 
             // At 32 ms the hook fires about 31 times a second.
-            _timer = new DispatcherTimer(TimeSpan.FromMilliseconds(32), DispatcherPriority.Layout, timer_callback);
+            _timer = new DispatcherTimer(TimeSpan.FromMilliseconds(32), DispatcherPriority.Render, timer_callback);
             _timer.IsEnabled = true;
             _timer.Start();
         }

@@ -9,7 +9,6 @@
  * lives in the arrays the caller owns.
  */
 using VFConnect.Games;
-using static VFConnect.Games.GameCDU;
 
 namespace CylaBex.VFConnect.Models
 

@@ -495,7 +495,7 @@ namespace ZalneRix.Models.VFHardware.Devices
         /// clear, and it re-reads the same archive from disk. This call blocks the calling thread
         /// for the whole transfer.
         /// </summary>
-        public void SendFirmwareUpdateFile(byte[] file)
+        public void SendFirmwareUpdateFile(byte[] file = null)
         {
             if (UpdateStarted == true && UpdateRequested == true && UpdateStartedSending == false && UpdateEnded == false)
             {
