@@ -11,7 +11,7 @@ namespace ZalneRix.Tests
     public class SimulatorEngineTests
     {
         [Fact]
-        public void DeveloperModeWithoutSimulatorRunsTheFakeSimulator()
+        public void DeveloperModeWithoutSimulatorRunsTheFakeSimulator() => TestApp.Run(() =>
         {
             ConfigManager.set("General_DeveloperMode", 1, false);
             GameStatus.currentGameDetected = GameStatus.games.none;
@@ -20,9 +20,13 @@ namespace ZalneRix.Tests
             {
                 Assert.IsType<GameFakeSimulator>(VFConnectManager.currentGameEngine);
                 float first = VFData.GetFloat(VFData.VFVar.COMPASS_MAGNETIC);
-                Thread.Sleep(350);
-                float later = VFData.GetFloat(VFData.VFVar.COMPASS_MAGNETIC);
-                Assert.True(later != first && later % 0.5f == 0);
+                float later = first;
+                for (int i = 0; i < 100 && later == first; i++)
+                {
+                    Thread.Sleep(50);
+                    later = VFData.GetFloat(VFData.VFVar.COMPASS_MAGNETIC);
+                }
+                Assert.True(later != first && later % 0.5f == 0, first + " " + later);
 
                 ConfigManager.set("General_DeveloperMode", 0, false);
                 VFConnectManager.update1000();
@@ -33,6 +37,6 @@ namespace ZalneRix.Tests
                 ConfigManager.set("General_DeveloperMode", 0, false);
                 VFConnectManager.update1000();
             }
-        }
+        });
     }
 }
