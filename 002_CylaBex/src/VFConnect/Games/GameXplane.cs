@@ -596,7 +596,7 @@ namespace VFConnect.Games
                 // Passes a raw control code to the bound socket through Socket.IOControl. The
                 // unchecked cast is required because 0x9800000C is larger than int.MaxValue, and a
                 // constant conversion like that will not compile in a checked context.
-                udpXplane.Client.IOControl(unchecked((int)0x9800000C), inValue, outValue);
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) udpXplane.Client.IOControl(unchecked((int)0x9800000C), inValue, outValue);
             }
 
             // Ticks every 32 ms, about 31 times a second, at DispatcherPriority.Send, and calls

@@ -125,6 +125,8 @@ namespace CylaBex.VFConnect.Models
             // array wins. The name checks are case-sensitive.
             foreach (Process process in theProcesses)
             {
+                // Mono reads the name only now, and a process that ended since the list was taken has none.
+                try { _ = process.ProcessName; } catch (InvalidOperationException) { continue; }
                 if (process.ProcessName.Contains("Prepar3D"))
                 {
                     currentGameDetected = games.prepar3d;
