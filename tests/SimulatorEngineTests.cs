@@ -21,7 +21,7 @@ namespace ZalneRix.Tests
     public class SimulatorEngineTests
     {
         // Runs the UI thread's timers (GameStatus, VFConnectManager) until the condition holds.
-        static void Until(Func<bool> condition, string what)
+        internal static void Until(Func<bool> condition, string what)
         {
             var stop = new CancellationTokenSource(TimeSpan.FromSeconds(20));
             var poll = new DispatcherTimer(TimeSpan.FromMilliseconds(50), DispatcherPriority.Background, (s, e) => { if (condition()) stop.Cancel(); });
@@ -31,7 +31,7 @@ namespace ZalneRix.Tests
             Assert.True(condition(), what + ": " + GameStatus.currentGameDetected + " " + VFConnectManager.currentGameEngine?.GetType().Name + " " + VFConnectManager.currentGameEngine?.gameConnected);
         }
 
-        static string NewDir()
+        internal static string NewDir()
         {
             string dir = Path.Combine(TestApp.Home, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -47,7 +47,7 @@ namespace ZalneRix.Tests
                 .GetProperty("AutoInstall").SetValue(null, false);
             string path = Path.Combine(NewDir(), name);
             File.Copy("/bin/sleep", path);
-            using (Process sim = Process.Start(path, "60"))
+            using (Process sim = Process.Start(path, "infinity"))
             {
                 try
                 {
@@ -63,7 +63,7 @@ namespace ZalneRix.Tests
             Until(() => VFConnectManager.currentGameEngine == null && GameStatus.currentGameDetected == GameStatus.games.none, name + " engine disposed");
         }
 
-        static string SimConnectStub(string prefix, string values)
+        internal static string SimConnectStub(string prefix, string values)
         {
             string dir = NewDir();
             File.WriteAllText(Path.Combine(dir, "values"), values);
@@ -72,7 +72,7 @@ namespace ZalneRix.Tests
             return Path.Combine(dir, "log");
         }
 
-        static string[] Lines(string log) => File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+        internal static string[] Lines(string log) => File.Exists(log) ? File.ReadAllLines(log) : new string[0];
 
         [Fact]
         public void Fs2020ConnectsFillsVFDataTakesInputsAndReconnects() => TestApp.Run(() =>
@@ -103,7 +103,7 @@ namespace ZalneRix.Tests
         });
 
         // Plays X-Plane on UDP 127.0.0.1:49000: keeps the subscriptions and the DREF/CMND packets it gets.
-        class XplanePeer : IDisposable
+        internal class XplanePeer : IDisposable
         {
             public readonly UdpClient Udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 49000));
             public readonly Dictionary<string, int> Refs = new Dictionary<string, int>();
