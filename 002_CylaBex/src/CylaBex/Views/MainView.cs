@@ -153,6 +153,7 @@ namespace CylaBex.Views
             UpdateManager.checkNewVersion(App.currentVersion);
             VFDevices.DeviceManager.OnDevicesStatusChanged += ReturnToDashboard;
             VFDevices.DeviceManager.OnPilotControlChanged += UpdatePilotFoControl;
+            UpdatePilotFoControl();
 
        
 
