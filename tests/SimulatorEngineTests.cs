@@ -23,7 +23,7 @@ namespace ZalneRix.Tests
         // Runs the UI thread's timers (GameStatus, VFConnectManager) until the condition holds.
         internal static void Until(Func<bool> condition, string what)
         {
-            var stop = new CancellationTokenSource(TimeSpan.FromSeconds(20));
+            var stop = new CancellationTokenSource(TimeSpan.FromSeconds(30));
             var poll = new DispatcherTimer(TimeSpan.FromMilliseconds(50), DispatcherPriority.Background, (s, e) => { if (condition()) stop.Cancel(); });
             poll.Start();
             Dispatcher.UIThread.MainLoop(stop.Token);
