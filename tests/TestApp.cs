@@ -18,7 +18,7 @@ namespace ZalneRix.Tests
     public static class TestApp
     {
         public static readonly string Home = Path.Combine(Path.GetTempPath(), "zalnerix-tests-" + Guid.NewGuid().ToString("N"));
-        static readonly Lazy<HeadlessUnitTestSession> session = new Lazy<HeadlessUnitTestSession>(() => HeadlessUnitTestSession.StartNew(typeof(TestApp)));
+        static readonly Lazy<HeadlessUnitTestSession> session = new Lazy<HeadlessUnitTestSession>(() => HeadlessUnitTestSession.StartNew(typeof(TestApp), AvaloniaTestIsolationLevel.PerAssembly));
 
         public static AppBuilder BuildAvaloniaApp()
         {
