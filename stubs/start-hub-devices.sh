@@ -1,0 +1,10 @@
+#!/bin/sh
+# Starts the hub under Mono with the USB HID device stand-ins (stubs/HidDevices): the first argument
+# is the scenario file, HID_STANDIN_LOG names the log of output reports (default hid-devices.log).
+# Build first: dotnet build stubs/HidDevices/HidDevices.csproj
+scenario="$(realpath "$1")"; shift
+cd "$(dirname "$0")/.."
+export MONO_IOMAP=all
+export MONO_REGISTRY_PATH="${MONO_REGISTRY_PATH:-$HOME/.mono/registry}"
+mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/system/currentcontrolset/enum"
+exec mono stubs/HidDevices/bin/Debug/net48/linux-x64/HidDevices.exe "$scenario" "$@"
