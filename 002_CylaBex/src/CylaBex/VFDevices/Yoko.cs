@@ -1038,12 +1038,12 @@ namespace CylaBex.VFDevices
         public bool getSwitchComboPressed()
         {
             // The first poll that sees both buttons held starts the timer.
-            if (!prevSwitchComboState && (GetButtonStateArray()[PTT_BTO]) && (GetButtonStateArray()[AP_DIS_BTO]))
+            if (!prevSwitchComboState && GetPTTButtonStatus() && GetAPDisengageButtonStatus())
             {
                 lastSwitchComboUpdate = Environment.TickCount;
                 
             }
-            else if (prevSwitchComboState && (GetButtonStateArray()[PTT_BTO]) && (GetButtonStateArray()[AP_DIS_BTO]))
+            else if (prevSwitchComboState && GetPTTButtonStatus() && GetAPDisengageButtonStatus())
             {
                 if ((Environment.TickCount - lastSwitchComboUpdate) > switchComboInterval)
                 {
@@ -1062,7 +1062,7 @@ namespace CylaBex.VFDevices
             }
             // The combo state is stored only on the non-true path; a true return happens only
             // while the state is already true.
-            prevSwitchComboState = ((GetButtonStateArray()[PTT_BTO]) && (GetButtonStateArray()[AP_DIS_BTO]));
+            prevSwitchComboState = GetPTTButtonStatus() && GetAPDisengageButtonStatus();
             return false;
         }
 
