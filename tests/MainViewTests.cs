@@ -20,30 +20,27 @@ namespace ZalneRix.Tests
 {
     public class MainViewTests
     {
-        static MainWindow window;
-
         // The program's AppBuilder calls UseReactiveUI, the headless TestApp does not.
         static MainViewTests() => Locator.CurrentMutable.RegisterConstant(new AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher));
 
-        // The main window as the program opens it (once per run); returns the MainView it hosts.
-        static MainView View()
+        // Opens the main window as the program does, runs the body with its tab control, and
+        // closes the window again (nothing of it is left to render after the test).
+        static void InMainWindow(Action<MainWindow, TabControl> body) => TestApp.Run(() =>
         {
-            if (window == null)
-            {
-                window = new MainWindow { DataContext = new MainWindowViewModel() };
-                window.Show();
-            }
-            return MainView.thisForm = (MainView)((Panel)window.Content).Children[0];
-        }
+            var window = new MainWindow { DataContext = new MainWindowViewModel() };
+            window.Show();
+            Dispatcher.UIThread.RunJobs(); // opened: the window registers its dialog handler
+            try { body(window, MainView.thisForm.FindControl<TabControl>("TabControl")); }
+            finally { window.Close(); }
+        });
 
         static void Click(Control c) => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
 
         [Fact]
         public void DashboardShowsEveryDeviceNotConnectedAndOpensItsPage()
         {
-            TestApp.Run(() =>
+            InMainWindow((window, tabs) =>
             {
-                var tabs = View().FindControl<TabControl>("TabControl");
                 var page = (DashboardPage)((TabItem)tabs.Items[0]).Content;
                 foreach (var k in "Yoko YokoFo YokoNeo YokoNeoFo Ruddo RuddoFo TQ3 TQ6 TQNeo Vernio Composs G1000 SoloGA1 TQTrims SwitchoLights SwitchoEngines SwitchoTrims SwitchoRadios".Split(' '))
                 {
@@ -78,9 +75,8 @@ namespace ZalneRix.Tests
         [Fact]
         public void FunctionDialogOkSavesTheChosenFunctionUnderItsKey()
         {
-            TestApp.Run(() =>
+            InMainWindow((window, tabs) =>
             {
-                View();
                 window.ViewModel.SwitchoLightsChangeBeaconLightsFunctionCommand.Execute(null);
                 Dispatcher.UIThread.RunJobs();
                 var dialog = window.OwnedWindows.OfType<SwitchoFunctionsWindow>().Single();
@@ -94,9 +90,8 @@ namespace ZalneRix.Tests
         [Fact]
         public void SettingsTabTapClosesTheLoadedPage()
         {
-            TestApp.Run(() =>
+            InMainWindow((window, tabs) =>
             {
-                var tabs = View().FindControl<TabControl>("TabControl");
                 Assert.Equal(new[] { "Dashboard", "Store", "Settings" }, tabs.Items.OfType<TabItem>().Select(t => (string)t.Header));
                 // A tap on the Settings tab header (a page loaded) removes the page and shows Settings.
                 MainView.LoadPage(new VFGenericPage());
