@@ -6,22 +6,18 @@ using Avalonia.Headless;
 using Avalonia.Input;
 using Avalonia.Interactivity;
 using Avalonia.LogicalTree;
-using Avalonia.ReactiveUI;
 using Avalonia.Threading;
 using CylaBex.Config;
 using CylaBex.Pages;
 using CylaBex.Pages.Models;
 using CylaBex.ViewModels;
 using CylaBex.Views;
-using Splat;
 using Xunit;
 
 namespace ZalneRix.Tests
 {
     public class MainViewTests
     {
-        // The program's AppBuilder calls UseReactiveUI, the headless TestApp does not.
-        static MainViewTests() => Locator.CurrentMutable.RegisterConstant(new AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher));
 
         // Opens the main window as the program does, runs the body with its tab control, and
         // closes the window again (nothing of it is left to render after the test).

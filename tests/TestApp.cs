@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using Avalonia;
 using Avalonia.Headless;
+using Avalonia.ReactiveUI;
 using CylaBex;
 
 [assembly: AvaloniaTestApplication(typeof(ZalneRix.Tests.TestApp))]
@@ -26,7 +27,7 @@ namespace ZalneRix.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "registry"));
             Directory.CreateDirectory(Path.Combine(Home, "config"));
             Directory.CreateDirectory(Path.Combine(Home, "registry", "LocalMachine", "system", "currentcontrolset", "enum"));
-            return AppBuilder.Configure<App>().UseHeadless(new AvaloniaHeadlessPlatformOptions());
+            return AppBuilder.Configure<App>().UseHeadless(new AvaloniaHeadlessPlatformOptions()).UseReactiveUI();
         }
 
         public static void Run(Action body)
