@@ -195,6 +195,7 @@ namespace CylaBex.Views
             // Items is used as a list so Insert and RemoveAt can be used; the static items
             // field is refreshed to this list on every call.
             items = TabControl.Items;
+            if (items.Count > 3) items.RemoveAt(1); // a page opened from a page replaces it, not stacks on it
             tabItem = new TabItem()
             {
                 Header = " ",
