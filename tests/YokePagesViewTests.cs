@@ -24,8 +24,18 @@ namespace ZalneRix.Tests
         static void Click(Control c) => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
         static Button ButtonText(Control p, string text) => p.GetLogicalDescendants().OfType<Button>().First(b => b.Content as string == text);
 
+        // Runs body on the UI thread, then puts back the settings under prefix that these pages write.
+        static void Restoring(string prefix, Action body)
+        {
+            var keys = "calibrated topTurnLeftMax topTurnRightMax topPressMax topStretchMax centerAxisX centerAxisY ElevatorCurve centerCorrectionAxisX centerCorrectionAxisY HatswitchDisabled SelectedComboBoxOptionsList"
+                .Split(' ').Select(k => prefix + "_" + k).ToArray();
+            var saved = keys.Select(ConfigManager.get).ToArray();
+            try { TestApp.Run(body); }
+            finally { TestApp.Run(() => { for (int i = 0; i < keys.Length; i++) ConfigManager.set(keys[i], saved[i]); }); }
+        }
+
         // Start, Save and Reset of a range-calibration page flip the calibrated flag under its prefix.
-        static void Calibrates(Func<VFGenericPage> make, Func<Yoko> device, string prefix) => TestApp.Run(() =>
+        static void Calibrates(Func<VFGenericPage> make, Func<Yoko> device, string prefix) => Restoring(prefix, () =>
         {
             var p = make();
             device().setEnabled(device().connected = true);
@@ -90,7 +100,7 @@ namespace ZalneRix.Tests
         [Fact] public void YokeNeoCalibrationPageCalibrates() => Calibrates(() => new YokeNeoCalibrationPage(), DeviceManager.GetYokoNeo, "YokoNeo");
         [Fact] public void YokeNeoFoCalibrationPageCalibrates() => Calibrates(() => new YokeNeoFoCalibrationPage(), DeviceManager.GetYokoNeoFo, "YokoNeoFo");
 
-        [Fact] public void YokoCalibrationPageSavesAndNavigates() => TestApp.Run(() =>
+        [Fact] public void YokoCalibrationPageSavesAndNavigates() => Restoring("Yoko", () =>
         {
             var p = new YokoCalibrationPage();
             SavesSliders(p, "Yoko");
@@ -98,7 +108,7 @@ namespace ZalneRix.Tests
             Navigates(p, typeof(YokeCalibrationPage));
         });
 
-        [Fact] public void YokoFoCalibrationPageSavesAndNavigates() => TestApp.Run(() =>
+        [Fact] public void YokoFoCalibrationPageSavesAndNavigates() => Restoring("YokoFo", () =>
         {
             var p = new YokoFoCalibrationPage();
             SavesSliders(p, "YokoFo");
@@ -106,7 +116,7 @@ namespace ZalneRix.Tests
             Navigates(p, typeof(YokeFoCalibrationPage));
         });
 
-        [Fact] public void YokoNeoCalibrationPageSavesAndNavigates() => TestApp.Run(() =>
+        [Fact] public void YokoNeoCalibrationPageSavesAndNavigates() => Restoring("YokoNeo", () =>
         {
             var p = new YokoNeoCalibrationPage();
             SavesSliders(p, "YokoNeo");
@@ -116,7 +126,7 @@ namespace ZalneRix.Tests
             Navigates(p, typeof(YokeNeoCalibrationPage));
         });
 
-        [Fact] public void YokoNeoFoCalibrationPageSavesAndNavigates() => TestApp.Run(() =>
+        [Fact] public void YokoNeoFoCalibrationPageSavesAndNavigates() => Restoring("YokoNeoFo", () =>
         {
             var p = new YokoNeoFoCalibrationPage();
             SavesSliders(p, "YokoNeoFo");
