@@ -28,7 +28,7 @@ namespace SolvoRio.LicenseService
         public static bool checkValidLicense()
         {
             try {
-                rawLicense = Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\Vellafen\licenses\", "license", "").ToString();
+                rawLicense = Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\Vellafen\licenses\", "license", null).ToString(); // Mono gives the default, not null, for a missing key
             }
             catch(Exception e1) {
                 rawLicense = "";
@@ -74,7 +74,7 @@ namespace SolvoRio.LicenseService
                 using (var client = new WebClient())
                 {
                     client.Headers.Add("user-agent", "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; .NET CLR 1.0.3705;)");
-                    msg = new System.IO.StreamReader(client.OpenRead("http://203.0.113.10:5003/")).ReadToEnd();
+                    msg = new System.IO.StreamReader(client.OpenRead(Environment.GetEnvironmentVariable("SOLVORIO_LICENSE_SERVER") ?? "http://203.0.113.10:5003/")).ReadToEnd();
                 }
                 sMsg = msg;
                 expireDate = msg;

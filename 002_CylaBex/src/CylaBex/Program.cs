@@ -43,9 +43,9 @@ namespace CylaBex
         {
             ((MainWindow)((Avalonia.Controls.ApplicationLifetimes.IClassicDesktopStyleApplicationLifetime)Application.Current.ApplicationLifetime).MainWindow).Close();
 
-            // The path is plain concatenation, for example base directory C:\App\ plus name ZalneRix
-            // gives C:\App\ZalneRix.exe.
-            string proc = AppDomain.CurrentDomain.BaseDirectory + AppDomain.CurrentDomain.FriendlyName + ".exe";
+            // For example base directory C:\App\ plus name ZalneRix gives C:\App\ZalneRix.exe. The
+            // domain's FriendlyName already ends in ".exe" under .NET Framework and Mono, so that is cut first.
+            string proc = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, System.IO.Path.GetFileNameWithoutExtension(AppDomain.CurrentDomain.FriendlyName) + ".exe");
 
             Process.Start(proc);
         }

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.ApplicationLifetimes;
+using Avalonia.Interactivity;
+using CylaBex;
+using CylaBex.Pages;
+using CylaBex.VFDevices;
+using CylaBex.Views;
+using Microsoft.Win32;
+using Xunit;
+
+namespace ZalneRix.Tests
+{
+    public class LicenseAndUpdateTests
+    {
+        /// <summary>
+        /// A loopback HTTP server for one test: answers each path found in files with its text and
+        /// refuses (403) everything else; every asked path is recorded.
+        /// </summary>
+        sealed class Server : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            public readonly List<string> Asked = new List<string>();
+
+            public Server(int port, Dictionary<string, string> files = null)
+            {
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                Task.Run(() =>
+                {
+                    while (listener.IsListening)
+                        try
+                        {
+                            HttpListenerContext c = listener.GetContext();
+                            lock (Asked) Asked.Add(c.Request.Url.AbsolutePath);
+                            string text = null;
+                            files?.TryGetValue(c.Request.Url.AbsolutePath, out text);
+                            c.Response.StatusCode = text == null ? 403 : 200;
+                            byte[] body = Encoding.ASCII.GetBytes(text ?? "REFUSED");
+                            c.Response.OutputStream.Write(body, 0, body.Length);
+                            c.Response.Close();
+                        }
+                        catch (Exception) { }
+                });
+            }
+
+            public int Count { get { lock (Asked) return Asked.Count; } }
+
+            public void Dispose() => listener.Close();
+        }
+
+        static void WithEnvironment(string name, string value, Action body)
+        {
+            string old = Environment.GetEnvironmentVariable(name);
+            Environment.SetEnvironmentVariable(name, value);
+            try { body(); }
+            finally { Environment.SetEnvironmentVariable(name, old); }
+        }
+
+        static void Click(Control c) => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+
+        [Fact]
+        public void RefusedLicenceKeepsSoloGA1Off() => TestApp.Run(() =>
+        {
+            using (var server = new Server(47311))
+                WithEnvironment("VFLICENSE_SERVER", "http://127.0.0.1:47311/", () =>
+                {
+                    var dashboard = new DashboardPage();
+                    var toggle = dashboard.FindControl<ToggleSwitch>("chkSoloGA1Enabled");
+                    Wait.Until(() => dashboard.FindControl<TextBlock>("SoloGA1LicenseStatus").IsVisible);
+                    toggle.IsChecked = true;
+                    dashboard.EnableSoloGA1(null, null);
+                    Assert.False(SerialManager.GetSoloGA1().IsEnabled());
+                    Wait.Until(() => toggle.IsChecked == false);
+
+                    var page = new CylaBex.Pages.SoloGA1();
+                    var invalidKey = page.FindControl<TextBlock>("txtInvalidKey");
+                    foreach (string key in new[] { "ABCD-1234-EFGH", "" })
+                    {
+                        invalidKey.IsVisible = false;
+                        page.FindControl<TextBox>("regKey").Text = key;
+                        Click(page.FindControl<Button>("btnRegister"));
+                        Wait.Until(() => invalidKey.IsVisible);
+                        Assert.False(App.s_validLicense);
+                    }
+                    Assert.Equal(2, server.Count);
+                });
+        });
+
+        [Fact]
+        public void LibraryLicenceCheckAsksTheServerAndRefuses()
+        {
+            using (var server = new Server(47312))
+                WithEnvironment("SOLVORIO_LICENSE_SERVER", "http://127.0.0.1:47312/", () =>
+                {
+                    Assert.False(SolvoRio.LicenseService.Manager.checkValidLicense());
+                    Assert.Equal(1, server.Count);
+                });
+        }
+
+        [Fact]
+        public void NewerVersionShowsTheBannerAndItsButtonDownloadsTheInstaller() => TestApp.Run(() =>
+        {
+            string installer = Path.Combine(Path.GetTempPath(), "VFUpdater", "setup.exe");
+            File.Delete(installer);
+            using (new Server(47313, new Dictionary<string, string> { { "/version.txt", "1.1.12\nsetup.exe" }, { "/setup.exe", "installer" } }))
+                WithEnvironment("VFUPDATER_SERVER", "http://127.0.0.1:47313/", () =>
+                {
+                    var view = new MainView();
+                    var button = view.FindControl<Button>("newVersionButton");
+                    Assert.True(view.FindControl<TextBlock>("newVersion").IsVisible);
+                    Click(button);
+                    Assert.False(button.IsVisible);
+                    Assert.True(view.FindControl<TextBlock>("txtDownloading").IsVisible);
+                    Wait.Until(() => File.Exists(installer) && File.ReadAllText(installer) == "installer");
+                });
+        });
+
+        [Fact]
+        public void SameVersionOrNoServerShowsNoBanner() => TestApp.Run(() =>
+        {
+            WithEnvironment("VFUPDATER_SERVER", "http://127.0.0.1:47314/", () =>
+            {
+                Assert.False(new MainView().FindControl<TextBlock>("newVersion").IsVisible);
+                using (var server = new Server(47314, new Dictionary<string, string> { { "/version.txt", App.currentVersion } }))
+                {
+                    Assert.False(new MainView().FindControl<TextBlock>("newVersion").IsVisible);
+                    Assert.Equal(1, server.Count);
+                }
+            });
+        });
+
+        [Fact]
+        public void IncompleteAddOnIsCopiedFromTheInstallFolder() => TestApp.Run(() =>
+        {
+            string root = Path.Combine(TestApp.Home, "msfs"), source = Path.Combine(root, "install", "vellafen-link");
+            string target = Path.Combine(root, "packages", "Community", "vellafen-link");
+            string[] files = { "layout.json", "manifest.json", Path.Combine("modules", "VF_Link.wasm") };
+            Directory.CreateDirectory(Path.Combine(source, "modules"));
+            foreach (string f in files) File.WriteAllText(Path.Combine(source, f), f);
+            Directory.CreateDirectory(target);
+            File.WriteAllText(Path.Combine(target, "layout.json"), "old");
+            string cfg = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Microsoft Flight Simulator");
+            Directory.CreateDirectory(cfg);
+            File.WriteAllText(Path.Combine(cfg, "UserCfg.opt"), "Version 1\nInstalledPackagesPath \"" + Path.Combine(root, "packages") + "\"\n");
+            Registry.SetValue(@"HKEY_CURRENT_USER\SOFTWARE\Vellafen\ZalneRix", "InstallFolder", Path.Combine(root, "install"));
+            try
+            {
+                typeof(App).GetMethod("CheckMSFSModuleInstallation", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Application.Current, null);
+                foreach (string f in files) Assert.Equal(f, File.ReadAllText(Path.Combine(target, f)));
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Vellafen\ZalneRix", true))
+                    key.DeleteValue("InstallFolder", false);
+            }
+        });
+
+        [Fact]
+        public void RestartClosesTheWindowAndStartsTheHubAgainUnderMono() => TestApp.Run(() =>
+        {
+            // Here the domain is "ZalneRix.Tests", so the restart path is the hub's ZalneRix.exe
+            // beside the tests.
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZalneRix.exe");
+            var window = new MainWindow();
+            window.Show();
+            Application.Current.ApplicationLifetime = new ClassicDesktopStyleApplicationLifetime { MainWindow = window };
+            try
+            {
+                typeof(App).Assembly.GetType("CylaBex.Program").GetMethod("RestartHub").Invoke(null, null);
+                Assert.False(window.IsVisible);
+                string started = null;
+                Wait.Until(() => (started = Directory.GetDirectories("/proc").FirstOrDefault(d => Child(d, exe))) != null);
+                System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(started))).Kill();
+            }
+            finally
+            {
+                Application.Current.ApplicationLifetime = null;
+            }
+        });
+
+        /// <summary>True for a child process of this one that runs exe under mono.</summary>
+        static bool Child(string proc, string exe)
+        {
+            try
+            {
+                string[] args = File.ReadAllText(proc + "/cmdline").Split('\0');
+                string stat = File.ReadAllText(proc + "/stat");
+                return args[0].Contains("mono") && args.Contains(exe)
+                    && stat.Substring(stat.LastIndexOf(')') + 2).Split(' ')[1] == System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
+            }
+            catch (Exception) { return false; }
+        }
+    }
+}
