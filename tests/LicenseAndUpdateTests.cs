@@ -40,6 +40,7 @@ namespace ZalneRix.Tests
                         try
                         {
                             HttpListenerContext c = listener.GetContext();
+                            c.Request.InputStream.CopyTo(Stream.Null);
                             lock (Asked) Asked.Add(c.Request.Url.AbsolutePath);
                             string text = null;
                             files?.TryGetValue(c.Request.Url.AbsolutePath, out text);
@@ -65,7 +66,8 @@ namespace ZalneRix.Tests
             finally { Environment.SetEnvironmentVariable(name, old); }
         }
 
-        static void Click(Control c) => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+        /// <summary>Clicks as a dispatcher job, so an async handler resumes on the UI thread (Wait.Until pumps it).</summary>
+        static void Click(Control c) => Avalonia.Threading.Dispatcher.UIThread.Post(() => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent)));
 
         [Fact]
         public void RefusedLicenceKeepsSoloGA1Off() => TestApp.Run(() =>
@@ -118,8 +120,7 @@ namespace ZalneRix.Tests
                     var button = view.FindControl<Button>("newVersionButton");
                     Assert.True(view.FindControl<TextBlock>("newVersion").IsVisible);
                     Click(button);
-                    Assert.False(button.IsVisible);
-                    Assert.True(view.FindControl<TextBlock>("txtDownloading").IsVisible);
+                    Wait.Until(() => !button.IsVisible && view.FindControl<TextBlock>("txtDownloading").IsVisible);
                     Wait.Until(() => File.Exists(installer) && File.ReadAllText(installer) == "installer");
                 });
         });
