@@ -171,20 +171,24 @@ namespace ZalneRix.Tests
             // Here the domain is "ZalneRix.Tests", so the restart path is the hub's ZalneRix.exe
             // beside the tests.
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZalneRix.exe");
+            Splat.Locator.CurrentMutable.Register(() => new Avalonia.ReactiveUI.AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher)); // as UseReactiveUI does
             var window = new MainWindow();
-            window.Show();
-            Application.Current.ApplicationLifetime = new ClassicDesktopStyleApplicationLifetime { MainWindow = window };
+            bool closed = false;
+            window.Closed += (s, e) => closed = true;
+            // The headless test app has no desktop lifetime and the setter refuses one after start.
+            FieldInfo lifetime = typeof(Application).GetField("_applicationLifetime", BindingFlags.NonPublic | BindingFlags.Instance);
+            lifetime.SetValue(Application.Current, new ClassicDesktopStyleApplicationLifetime { MainWindow = window });
             try
             {
                 typeof(App).Assembly.GetType("CylaBex.Program").GetMethod("RestartHub").Invoke(null, null);
-                Assert.False(window.IsVisible);
+                Assert.True(closed);
                 string started = null;
                 Wait.Until(() => (started = Directory.GetDirectories("/proc").FirstOrDefault(d => Child(d, exe))) != null);
                 System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(started))).Kill();
             }
             finally
             {
-                Application.Current.ApplicationLifetime = null;
+                lifetime.SetValue(Application.Current, null);
             }
         });
 
