@@ -111,9 +111,8 @@ namespace ZalneRix.Tests
         [Fact]
         public void NewerVersionShowsTheBannerAndItsButtonDownloadsTheInstaller() => TestApp.Run(() =>
         {
-            string installer = Path.Combine(Path.GetTempPath(), "VFUpdater", "setup.exe");
-            File.Delete(installer);
-            using (new Server(47313, new Dictionary<string, string> { { "/version.txt", "1.1.12\nsetup.exe" }, { "/setup.exe", "installer" } }))
+            string installer = Path.Combine(Path.GetTempPath(), "VFUpdater", "setup.exe"), content = Guid.NewGuid().ToString();
+            using (new Server(47313, new Dictionary<string, string> { { "/version.txt", "1.1.12\nsetup.exe" }, { "/setup.exe", content } }))
                 WithEnvironment("VFUPDATER_SERVER", "http://127.0.0.1:47313/", () =>
                 {
                     var view = new MainView();
@@ -121,7 +120,7 @@ namespace ZalneRix.Tests
                     Assert.True(view.FindControl<TextBlock>("newVersion").IsVisible);
                     Click(button);
                     Wait.Until(() => !button.IsVisible && view.FindControl<TextBlock>("txtDownloading").IsVisible);
-                    Wait.Until(() => File.Exists(installer) && File.ReadAllText(installer) == "installer");
+                    Wait.Until(() => { try { return File.ReadAllText(installer) == content; } catch (IOException) { return false; } });
                 });
         });
 

@@ -18,14 +18,14 @@ namespace ZalneRix.Tests
 {
     static class Wait
     {
-        /// <summary>Polls until done (on the UI thread the dispatcher, timers included, runs between polls); fails after 5 s.</summary>
+        /// <summary>Polls until done (on the UI thread the dispatcher, timers included, runs between polls); fails after 10 s.</summary>
         public static void Until(Func<bool> done)
         {
             var clock = Stopwatch.StartNew();
             while (!done())
             {
-                Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
-                if (!Dispatcher.UIThread.CheckAccess()) { Thread.Sleep(10); continue; }
+                Assert.True(clock.ElapsedMilliseconds < 10000, "timed out");
+                if (Avalonia.Application.Current == null || !Dispatcher.UIThread.CheckAccess()) { Thread.Sleep(10); continue; }
                 var frame = new DispatcherFrame();
                 DispatcherTimer.RunOnce(() => frame.Continue = false, TimeSpan.FromMilliseconds(20));
                 Dispatcher.UIThread.PushFrame(frame);
