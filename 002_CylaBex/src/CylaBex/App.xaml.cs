@@ -34,6 +34,9 @@ namespace CylaBex
 
         public override void Initialize()
         {
+            // The SimConnect forms would otherwise put a WinForms context, whose loop never runs
+            // here, on the UI thread, and every await in a UI handler would never resume.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
             AvaloniaXamlLoader.Load(this);
 
             // Any licence error is swallowed, which leaves the defaults: not valid, not permanent,
