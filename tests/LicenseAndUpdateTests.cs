@@ -66,36 +66,45 @@ namespace ZalneRix.Tests
             finally { Environment.SetEnvironmentVariable(name, old); }
         }
 
-        /// <summary>Clicks as a dispatcher job, so an async handler resumes on the UI thread (Wait.Until pumps it).</summary>
-        static void Click(Control c) => Avalonia.Threading.Dispatcher.UIThread.Post(() => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent)));
+        static void Click(Control c) => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
 
         [Fact]
-        public void RefusedLicenceKeepsSoloGA1Off() => TestApp.Run(() =>
+        public void RefusedLicenceKeepsSoloGA1Off()
         {
             using (var server = new Server(47311))
                 WithEnvironment("VFLICENSE_SERVER", "http://127.0.0.1:47311/", () =>
                 {
-                    var dashboard = new DashboardPage();
-                    var toggle = dashboard.FindControl<ToggleSwitch>("chkSoloGA1Enabled");
-                    Wait.Until(() => dashboard.FindControl<TextBlock>("SoloGA1LicenseStatus").IsVisible);
-                    toggle.IsChecked = true;
-                    dashboard.EnableSoloGA1(null, null);
-                    Assert.False(SerialManager.GetSoloGA1().IsEnabled());
-                    Wait.Until(() => toggle.IsChecked == false);
+                    TestApp.Run(() =>
+                    {
+                        // The headless dispatcher runs no timers: the page's 250 ms tick is called here.
+                        var dashboard = new DashboardPage();
+                        var toggle = dashboard.FindControl<ToggleSwitch>("chkSoloGA1Enabled");
+                        Action tick = () => typeof(DashboardPage).GetMethod("timer_callback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dashboard, new object[] { null, EventArgs.Empty });
+                        tick();
+                        Assert.True(dashboard.FindControl<TextBlock>("SoloGA1LicenseStatus").IsVisible);
+                        toggle.IsChecked = true;
+                        dashboard.EnableSoloGA1(null, null);
+                        Assert.False(SerialManager.GetSoloGA1().IsEnabled());
+                        tick();
+                        Assert.False(toggle.IsChecked);
+                    });
 
-                    var page = new CylaBex.Pages.SoloGA1();
-                    var invalidKey = page.FindControl<TextBlock>("txtInvalidKey");
+                    CylaBex.Pages.SoloGA1 page = null;
+                    TestApp.Run(() => page = new CylaBex.Pages.SoloGA1());
                     foreach (string key in new[] { "ABCD-1234-EFGH", "" })
                     {
-                        invalidKey.IsVisible = false;
-                        page.FindControl<TextBox>("regKey").Text = key;
-                        Click(page.FindControl<Button>("btnRegister"));
-                        Wait.Until(() => invalidKey.IsVisible);
+                        TestApp.Run(() =>
+                        {
+                            page.FindControl<TextBlock>("txtInvalidKey").IsVisible = false;
+                            page.FindControl<TextBox>("regKey").Text = key;
+                            Click(page.FindControl<Button>("btnRegister"));
+                        });
+                        Wait.Until(() => Wait.UI(() => page.FindControl<TextBlock>("txtInvalidKey").IsVisible));
                         Assert.False(App.s_validLicense);
                     }
-                    Assert.Equal(2, server.Count);
+                    Assert.Equal(2, server.Asked.Count(path => path == "/register"));
                 });
-        });
+        }
 
         [Fact]
         public void LibraryLicenceCheckAsksTheServerAndRefuses()
@@ -109,20 +118,21 @@ namespace ZalneRix.Tests
         }
 
         [Fact]
-        public void NewerVersionShowsTheBannerAndItsButtonDownloadsTheInstaller() => TestApp.Run(() =>
+        public void NewerVersionShowsTheBannerAndItsButtonDownloadsTheInstaller()
         {
             string installer = Path.Combine(Path.GetTempPath(), "VFUpdater", "setup.exe"), content = Guid.NewGuid().ToString();
             using (new Server(47313, new Dictionary<string, string> { { "/version.txt", "1.1.12\nsetup.exe" }, { "/setup.exe", content } }))
-                WithEnvironment("VFUPDATER_SERVER", "http://127.0.0.1:47313/", () =>
+                WithEnvironment("VFUPDATER_SERVER", "http://127.0.0.1:47313/", () => TestApp.Run(() =>
                 {
                     var view = new MainView();
                     var button = view.FindControl<Button>("newVersionButton");
                     Assert.True(view.FindControl<TextBlock>("newVersion").IsVisible);
                     Click(button);
-                    Wait.Until(() => !button.IsVisible && view.FindControl<TextBlock>("txtDownloading").IsVisible);
+                    Assert.False(button.IsVisible);
+                    Assert.True(view.FindControl<TextBlock>("txtDownloading").IsVisible);
                     Wait.Until(() => { try { return File.ReadAllText(installer) == content; } catch (IOException) { return false; } });
-                });
-        });
+                }));
+        }
 
         [Fact]
         public void SameVersionOrNoServerShowsNoBanner() => TestApp.Run(() =>

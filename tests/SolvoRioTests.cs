@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Avalonia.Threading;
 using SolvoRio.Models;
 using SolvoRio.Models.General;
 using SolvoRio.Models.VellaFen;
@@ -18,18 +17,23 @@ namespace ZalneRix.Tests
 {
     static class Wait
     {
-        /// <summary>Polls until done (on the UI thread the dispatcher, timers included, runs between polls); fails after 10 s.</summary>
+        /// <summary>Polls until done; fails after 10 s. Call it outside TestApp.Run, so the UI thread runs meanwhile.</summary>
         public static void Until(Func<bool> done)
         {
             var clock = Stopwatch.StartNew();
             while (!done())
             {
                 Assert.True(clock.ElapsedMilliseconds < 10000, "timed out");
-                if (Avalonia.Application.Current == null || !Dispatcher.UIThread.CheckAccess()) { Thread.Sleep(10); continue; }
-                var frame = new DispatcherFrame();
-                DispatcherTimer.RunOnce(() => frame.Continue = false, TimeSpan.FromMilliseconds(20));
-                Dispatcher.UIThread.PushFrame(frame);
+                Thread.Sleep(10);
             }
+        }
+
+        /// <summary>Reads a value on the UI thread.</summary>
+        public static T UI<T>(Func<T> read)
+        {
+            T value = default;
+            TestApp.Run(() => value = read());
+            return value;
         }
     }
 
