@@ -34,12 +34,17 @@ namespace ZalneRix.Tests
             Assert.True(ok());
         }
 
-        static Control Main()
+        static MainWindow window;
+
+        static void Main()
         {
-            // the program's UseReactiveUI() registers this; the headless test app does not
-            Splat.Locator.CurrentMutable.Register(() => new Avalonia.ReactiveUI.AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher));
-            if (MainView.thisForm == null) new MainWindow { DataContext = new MainWindowViewModel() }.Show();
-            return MainView.thisForm;
+            if (window == null)
+            {
+                // the program's UseReactiveUI() registers this; the headless test app does not
+                Splat.Locator.CurrentMutable.Register(() => new Avalonia.ReactiveUI.AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher));
+                (window = new MainWindow { DataContext = new MainWindowViewModel() }).Show();
+            }
+            MainView.thisForm = (MainView)((Panel)window.Content).Children[0];
         }
 
         static Control Go(string caption)
