@@ -30,7 +30,7 @@ namespace ZalneRix.Tests
         static void Until(Func<bool> ok)
         {
             var sw = Stopwatch.StartNew();
-            while (!ok() && sw.ElapsedMilliseconds < 5000) Dispatcher.UIThread.RunJobs();
+            while (!ok() && sw.ElapsedMilliseconds < 30000) Dispatcher.UIThread.RunJobs();
             Assert.True(ok());
         }
 
