@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using Avalonia;
 using Avalonia.Headless;
+using Avalonia.ReactiveUI;
 using CylaBex;
 
 [assembly: AvaloniaTestApplication(typeof(ZalneRix.Tests.TestApp))]
@@ -18,7 +19,7 @@ namespace ZalneRix.Tests
     public static class TestApp
     {
         public static readonly string Home = Path.Combine(Path.GetTempPath(), "zalnerix-tests-" + Guid.NewGuid().ToString("N"));
-        static readonly Lazy<HeadlessUnitTestSession> session = new Lazy<HeadlessUnitTestSession>(() => HeadlessUnitTestSession.StartNew(typeof(TestApp)));
+        static readonly Lazy<HeadlessUnitTestSession> session = new Lazy<HeadlessUnitTestSession>(() => HeadlessUnitTestSession.StartNew(typeof(TestApp), AvaloniaTestIsolationLevel.PerAssembly));
 
         public static AppBuilder BuildAvaloniaApp()
         {
@@ -26,7 +27,7 @@ namespace ZalneRix.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "registry"));
             Directory.CreateDirectory(Path.Combine(Home, "config"));
             Directory.CreateDirectory(Path.Combine(Home, "registry", "LocalMachine", "system", "currentcontrolset", "enum"));
-            return AppBuilder.Configure<App>().UseHeadless(new AvaloniaHeadlessPlatformOptions());
+            return AppBuilder.Configure<App>().UseHeadless(new AvaloniaHeadlessPlatformOptions()).UseReactiveUI();
         }
 
         public static void Run(Action body)
