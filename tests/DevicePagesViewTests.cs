@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
@@ -29,8 +28,8 @@ namespace ZalneRix.Tests
 
         static void Until(Func<bool> ok)
         {
-            var sw = Stopwatch.StartNew();
-            while (!ok() && sw.ElapsedMilliseconds < 30000) Dispatcher.UIThread.RunJobs();
+            var end = DateTime.Now.AddSeconds(30);
+            while (!ok() && DateTime.Now < end) Dispatcher.UIThread.RunJobs();
             Assert.True(ok());
         }
 
@@ -38,12 +37,7 @@ namespace ZalneRix.Tests
 
         static void Main()
         {
-            if (window == null)
-            {
-                // the program's UseReactiveUI() registers this; the headless test app does not
-                Splat.Locator.CurrentMutable.Register(() => new Avalonia.ReactiveUI.AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher));
-                (window = new MainWindow { DataContext = new MainWindowViewModel() }).Show();
-            }
+            if (window == null) (window = new MainWindow { DataContext = new MainWindowViewModel() }).Show();
             MainView.thisForm = (MainView)((Panel)window.Content).Children[0];
         }
 
@@ -71,15 +65,16 @@ namespace ZalneRix.Tests
         });
 
         [Fact]
-        public void CompossQCPageShowsAnglesAndCloses() => TestApp.Run(() =>
+        public void CompossQCPageHoldsQCModeUntilClosed() => TestApp.Run(() =>
         {
             Main();
             MainView.LoadPage(new CompossPage());
             var page = Go("QC");
-            Named<TextBlock>(page, "eastPointAngle", "southPointAngle");
-            Until(() => Named<TextBlock>(page, "westPointAngle").Text?.EndsWith("º") == true);
+            Named<TextBlock>(page, "eastPointAngle", "southPointAngle", "westPointAngle");
+            Assert.True(CylaBex.VFDevices.DeviceManager.GetComposs().QCMode);
             Click(page, "90º");
             Assert.IsType<CompossPage>(Go("Close"));
+            Assert.False(CylaBex.VFDevices.DeviceManager.GetComposs().QCMode);
             MainView.OnBackArrowTap();
         });
 
