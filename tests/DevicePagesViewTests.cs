@@ -60,7 +60,7 @@ namespace ZalneRix.Tests
             Named<CheckBox>(page, "chkBacklightAuto").IsChecked = false;
             Assert.IsType<CompossCalibrationWarningPage>(Go("Calibrate"));
             Assert.IsType<CompossPage>(Go("No"));
-            Click(page = MainView.currentPage, "\u2190 Back");
+            Click(MainView.currentPage, "\u2190 Back");
             Assert.Equal(0, MainView.thisForm.FindControl<TabControl>("TabControl").SelectedIndex);
         });
 
