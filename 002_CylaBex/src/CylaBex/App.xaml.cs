@@ -38,9 +38,6 @@ namespace CylaBex
             // here, on the UI thread, and every await in a UI handler would never resume.
             System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
             AvaloniaXamlLoader.Load(this);
-            // A WinForms Form (the simulator message window) would put a WinForms context on the UI
-            // thread; without a WinForms loop (Mono) its posts never run, so awaits there never resume.
-            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
 
             // Any licence error is swallowed, which leaves the defaults: not valid, not permanent,
             // and a default expiry date.
