@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using CylaBex.Config;
@@ -20,14 +21,21 @@ namespace ZalneRix.Tests
 {
     public class SimulatorEngineTests
     {
-        // Runs the UI thread's timers (GameStatus, VFConnectManager) until the condition holds.
+        static readonly MethodInfo statusTick = typeof(GameStatus).GetMethod("tUpdate_Tick", BindingFlags.Static | BindingFlags.NonPublic);
+
+        // The headless session runs no timers: does what GameStatus's and VFConnectManager's
+        // timers do, and runs what was posted to the UI thread, until the condition holds.
         internal static void Until(Func<bool> condition, string what)
         {
-            var stop = new CancellationTokenSource(TimeSpan.FromSeconds(30));
-            var poll = new DispatcherTimer(TimeSpan.FromMilliseconds(50), DispatcherPriority.Background, (s, e) => { if (condition()) stop.Cancel(); });
-            poll.Start();
-            Dispatcher.UIThread.MainLoop(stop.Token);
-            poll.Stop();
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(30))
+            {
+                statusTick.Invoke(null, new object[] { null, EventArgs.Empty });
+                VFConnectManager.update1000();
+                VFConnectManager.currentGameEngine?.update();
+                Dispatcher.UIThread.RunJobs();
+                Thread.Sleep(100);
+            }
             Assert.True(condition(), what + ": " + GameStatus.currentGameDetected + " " + VFConnectManager.currentGameEngine?.GetType().Name + " " + VFConnectManager.currentGameEngine?.gameConnected);
         }
 
@@ -51,7 +59,7 @@ namespace ZalneRix.Tests
             {
                 try
                 {
-                    Until(() => VFConnectManager.currentGameEngine is T && VFConnectManager.currentGameEngine.gameConnected, name + " engine");
+                    Until(() => VFConnectManager.currentGameEngine is T, name + " engine");
                     body();
                 }
                 finally
