@@ -138,7 +138,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public void reloadConfig()
         {
-            enabled = ConfigManager.getBool("SoloGA1_enabled");
+            setEnabled(ConfigManager.getBool("SoloGA1_enabled"));
         }
 
         public SerialDevice GetDevice()
