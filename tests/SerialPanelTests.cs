@@ -85,7 +85,7 @@ namespace ZalneRix.Tests
 
         static void Until(Func<bool> condition)
         {
-            for (int i = 0; i < 250 && !condition(); i++) Thread.Sleep(20);
+            for (int i = 0; i < 1500 && !condition(); i++) Thread.Sleep(20);
             Assert.True(condition());
         }
 

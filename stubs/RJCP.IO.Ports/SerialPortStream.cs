@@ -29,6 +29,7 @@ namespace RJCP.IO.Ports
         private readonly string device;
         private readonly int baud;
         private int fd = -1;
+        private volatile bool consumed; // bytes were read or discarded since the last DataReceived
 
         // 8 data bits, no parity and one stop bit are the only settings the enums allow; raw mode sets them.
         public SerialPortStream(string port, int baud, int dataBits, Parity parity, StopBits stopBits)
@@ -37,7 +38,7 @@ namespace RJCP.IO.Ports
             this.baud = baud;
         }
 
-        /// <summary>Raised from a polling thread whenever the count of buffered bytes changes to a non-zero value.</summary>
+        /// <summary>Raised from a polling thread when bytes are buffered and their count changed or some were taken since the last event.</summary>
         public event EventHandler<SerialDataReceivedEventArgs> DataReceived;
 
         public void Open()
@@ -57,7 +58,11 @@ namespace RJCP.IO.Ports
                 while (IsOpen)
                 {
                     int n = ioctl(fd, 0x541B, out int count) == 0 ? count : 0; // FIONREAD
-                    if (n > 0 && n != last) DataReceived?.Invoke(this, new SerialDataReceivedEventArgs());
+                    if (n > 0 && (n != last || consumed))
+                    {
+                        consumed = false;
+                        DataReceived?.Invoke(this, new SerialDataReceivedEventArgs());
+                    }
                     last = n;
                     Thread.Sleep(10);
                 }
@@ -77,7 +82,7 @@ namespace RJCP.IO.Ports
             get { Check(ioctl(fd, 0x541B, out int count)); return count; }
         }
 
-        public void DiscardInBuffer() => Check(tcflush(fd, 0));   // TCIFLUSH
+        public void DiscardInBuffer() { Check(tcflush(fd, 0)); consumed = true; }   // TCIFLUSH
         public void DiscardOutBuffer() => Check(tcflush(fd, 1));  // TCOFLUSH
 
         public void Write(char[] buffer, int offset, int count)
@@ -108,6 +113,7 @@ namespace RJCP.IO.Ports
             if (count == 0) return 0;
             byte[] tmp = new byte[count];
             int n = Check(read(fd, tmp, (IntPtr)count));
+            consumed = true;
             Buffer.BlockCopy(tmp, 0, buffer, offset, n);
             return n;
         }

@@ -8,7 +8,7 @@
 # Scenario lines: "<seconds> <panel> <key>=<value> ..." (I2C keys as the hub numbers them:
 # address*16 + byte*8 + bit, value 1 = switch on; raw byte addresses 0x2x/0x9x/0xBx take byte
 # values), "<seconds> radios <LABEL>=<value> ..." (VFBusLabelsSwitchoRadios names),
-# "<seconds> <panel> unplug|plug", "<seconds> end".
+# "<seconds> <panel> unplug|plug", "<seconds> end". Lines appended while the hub runs are run too.
 import os, re, select, struct, subprocess, sys, threading, time, tty
 
 ROOT = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '..')
@@ -27,7 +27,7 @@ def labels(enum):
     return {name: int(num, 16) for name, num in re.findall(r'(\w+) = 0x([0-9A-Fa-f]+)', text)}
 
 
-FROM_PANEL = labels('VFBusLabelsSwitchoRadios')
+FROM_PANEL = dict(labels('VFBusLabelsSwitcho300'), **labels('VFBusLabelsSwitchoRadios'))  # the panel echoes FIRMWARE_UPDATE_ON
 TO_PANEL = {v: k for k, v in labels('VFBusLabelsSwitcho300').items()}
 log_lock = threading.Lock()
 start = time.time()
@@ -190,13 +190,16 @@ def main():
         registry(p)
     env = dict(os.environ, RJCP_PORT_MAP=';'.join('%s=%s' % (p.com, p.link) for p in panels.values()))
     hub = subprocess.Popen(cmd, env=env)
-    for line in open(scenario):
-        words = line.split('#')[0].split()
+    lines = open(scenario)
+    while hub.poll() is None:
+        words = lines.readline().split('#')[0].split()  # lines added later run when read
         if not words:
+            time.sleep(0.2)
             continue
         while time.time() - start < float(words[0]) and hub.poll() is None:
             time.sleep(0.05)
-        if hub.poll() is not None or words[1] == 'end':
+        if words[1] == 'end':
+            hub.terminate()
             break
         panel = panels[words[1]]
         for w in words[2:]:
@@ -204,8 +207,6 @@ def main():
                 getattr(panel, w)()
             else:
                 panel.set(*w.split('=', 1))
-    if hub.poll() is None and words and words[1] == 'end':
-        hub.terminate()
     sys.exit(hub.wait())
 
 

@@ -476,13 +476,13 @@ namespace ZalneRix.Models.VFHardware.Devices
                 // sent, and SendFirmwareUpdateFile then also finds no file, so the handshake
                 // stalls until the panel clears it with UPDATE_REQUEST 0.
                 UpdateStarted = true;
-                if (File.Exists("UpdateFiles\\update_v103.zip"))
+                if (File.Exists(Path.Combine("UpdateFiles", "update_v103.zip")))
                 {
                     
                     // The whole archive is read here only to announce its length. The panel
                     // receives the byte count before any data, so it can tell when the raw stream
                     // is complete.
-                    byte[] buffer = File.ReadAllBytes("UpdateFiles\\update_v103.zip");
+                    byte[] buffer = File.ReadAllBytes(Path.Combine("UpdateFiles", "update_v103.zip"));
                     var p = new VFBusFloatPacket((int)VFBusLabelsSwitcho300.FIRMWARE_UPDATE_ON, 0, 1, buffer.Length);
                     this.dev.Send(p);
                 }
@@ -499,12 +499,12 @@ namespace ZalneRix.Models.VFHardware.Devices
         {
             if (UpdateStarted == true && UpdateRequested == true && UpdateStartedSending == false && UpdateEnded == false)
             {
-                if (File.Exists("UpdateFiles\\update_v103.zip"))
+                if (File.Exists(Path.Combine("UpdateFiles", "update_v103.zip")))
                 {
                     // Setting this before the loop makes a second call during or after the
                     // transfer do nothing.
                     UpdateStartedSending = true;
-                    byte[] buffer = File.ReadAllBytes("UpdateFiles\\update_v103.zip");
+                    byte[] buffer = File.ReadAllBytes(Path.Combine("UpdateFiles", "update_v103.zip"));
 
                     int toSend = 0;
                     byte[] aByte;
