@@ -9,6 +9,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace RJCP.IO.Ports
 {
@@ -123,6 +124,17 @@ namespace RJCP.IO.Ports
             byte[] rest = buffer.Skip(offset).Take(count).ToArray();
             while (rest.Length > 0)
                 rest = rest.Skip(Check(write(fd, rest, (IntPtr)rest.Length))).ToArray();
+        }
+
+        // Stream's own async calls share one lock between reads and writes, so a read waiting for
+        // data would hold up every write; here writes go out at once and reads wait on their own.
+        public override Task<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken) =>
+            Task.Run(() => Read(buffer, offset, count));
+
+        public override Task WriteAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken)
+        {
+            Write(buffer, offset, count);
+            return Task.CompletedTask;
         }
 
         public override void Flush() => Check(tcdrain(fd));
