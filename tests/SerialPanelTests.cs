@@ -79,22 +79,22 @@ namespace ZalneRix.Tests
                 socat.Kill();
                 socat.WaitForExit();
                 Registry.LocalMachine.DeleteSubKeyTree(key);
-                TestApp.Run(SerialManager.SearchDevices);
             }
         }
 
-        static void Until(Func<bool> condition)
+        static void Until(Func<bool> condition, Func<string> what = null)
         {
             for (int i = 0; i < 1500 && !condition(); i++) Thread.Sleep(20);
-            Assert.True(condition());
+            Assert.True(condition(), what?.Invoke());
         }
 
-        /// <summary>Runs one DeviceUpdater tick with a recording simulator engine.</summary>
-        static List<string> Tick()
+        /// <summary>Runs one DeviceUpdater tick with a recording simulator engine (after a settings change).</summary>
+        static List<string> Tick(string key = null, int value = 0)
         {
             var engine = new Recorder();
             TestApp.Run(() =>
             {
+                if (key != null) ConfigManager.set(key, value);
                 VFConnectManager.currentGameEngine = engine;
                 typeof(DeviceUpdater).GetMethod("timer_callback", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { null, EventArgs.Empty });
                 VFConnectManager.currentGameEngine = null;
@@ -105,7 +105,7 @@ namespace ZalneRix.Tests
         static void NextReply(SerialDevice dev)
         {
             dev.packetReceived = false;
-            TestApp.Run(dev.sendI2CReadComands);
+            dev.sendI2CReadComands();
             Until(() => dev.packetReceived);
         }
 
@@ -151,17 +151,35 @@ namespace ZalneRix.Tests
 
                 NextReply(lights.GetDevice());
                 Assert.Contains("beaconLights=1", Tick());
-                try
-                {
-                    TestApp.Run(() => ConfigManager.set("SwitchoLights_beaconLightsFunction", (int)SwitchoLights.Function.LandingLights));
-                    NextReply(lights.GetDevice());
-                    var calls = Tick();
-                    Assert.Contains("landingLights=1", calls);
-                    Assert.DoesNotContain("beaconLights=1", calls);
-                }
-                finally { TestApp.Run(() => ConfigManager.set("SwitchoLights_beaconLightsFunction", (int)SwitchoLights.Function.BeaconLights)); }
+                NextReply(lights.GetDevice());
+                var calls = Tick("SwitchoLights_beaconLightsFunction", (int)SwitchoLights.Function.LandingLights);
+                Assert.Contains("landingLights=1", calls);
+                Assert.DoesNotContain("beaconLights=1", calls);
             }
+            TestApp.Run(() =>
+            {
+                ConfigManager.set("SwitchoLights_beaconLightsFunction", (int)SwitchoLights.Function.BeaconLights);
+                SerialManager.SearchDevices();
+            });
             Assert.False(SerialManager.GetSwitchoLights().IsConnected());
+        }
+
+        [Fact]
+        public void SwitchoEnginesIgnitionSendsMagnetosAndAssignedFunction()
+        {
+            const string key = "SwitchoEnginesIgnitionSystem_turbopropLeftEngineStartFunction";
+            using (var panel = new Panel("1156", "COM25"))
+            {
+                panel.Answer = s => s == "S7301PS7501P" ? "FE\nFE\n" : null; // 1840: left start, 1872: left magnetos both
+                var ignition = SerialManager.GetSwitchoEnginesIgnitionSystem();
+                NextReply(ignition.GetDevice());
+                var calls = Tick();
+                Assert.Contains("turbopropLeftEngineStart=1", calls);
+                Assert.Contains("pistonMagnetoBothEngineLeft=1", calls);
+                NextReply(ignition.GetDevice());
+                Assert.Contains("battery=1", Tick(key, (int)SwitchoEnginesIgnitionSystem.Function.Battery));
+            }
+            TestApp.Run(() => ConfigManager.set(key, (int)SwitchoEnginesIgnitionSystem.Function.TurbopropLeftEngineStart));
         }
 
         [Fact]
@@ -173,12 +191,10 @@ namespace ZalneRix.Tests
                 panel.Answer = s => s == "S7101PS7301PS7501PS7701PS7D01PS4D01P" ? "FE\nFF\nFF\nFF\nFF\nFF\n" : null; // 1808: avionics on
                 SoloGA1 solo = SerialManager.GetSoloGA1();
                 Assert.True(solo.IsConnected());
-                TestApp.Run(() => solo.setEnabled(true));
-                Assert.False(solo.IsEnabled());
-
                 NextReply(solo.GetDevice());
                 Assert.Empty(Tick());
-                TestApp.Run(() => { solo.UpdateData(); solo.AvionicsChanged(); });
+                TestApp.Run(() => { solo.setEnabled(true); solo.UpdateData(); solo.AvionicsChanged(); });
+                Assert.False(solo.IsEnabled());
                 Assert.Equal(1, solo.GetAvionics());
             }
         }
@@ -191,18 +207,16 @@ namespace ZalneRix.Tests
                 string counter = "0400";
                 panel.Answer = s => s == "S7B01PS7D01PS7F01PSB102P" ? "FF\nEF\nFF\n" + counter + "\n" : null; // 2004: parking brake on
                 SwitchoTrims trims = SerialManager.GetSwitchoTrims();
-                TestApp.Run(() => ConfigManager.set("SwitchoTrims_sensitivity", 7));
                 VFData.Write(VFData.VFVar.BUS_VOLTS, 24);
                 foreach (var gear in new[] { VFData.VFVar.NOSE_GEAR, VFData.VFVar.LEFT_GEAR, VFData.VFVar.RIGHT_GEAR }) VFData.Write(gear, 1);
 
                 NextReply(trims.GetDevice());
-                Assert.Contains("parkingBrake=1", Tick());
+                Assert.Contains("parkingBrake=1", Tick("SwitchoTrims_sensitivity", 7));
                 Until(() => Encoding.ASCII.GetString(panel.Received).Contains("S7EECP")); // all three gears down
 
                 counter = "0600";
                 NextReply(trims.GetDevice());
                 Assert.Contains("elevTrim=2/7", Tick());
-                TestApp.Run(() => ConfigManager.set("SwitchoTrims_sensitivity", 5));
             }
         }
 
@@ -216,20 +230,21 @@ namespace ZalneRix.Tests
                 panel.Write(new VFBusFloatPacket(0x32, 0, 1, 1).GetBytes());
                 Until(() => radios.GetDevice().IsAlive);
 
-                TestApp.Run(() => ConfigManager.set("SwitchoRadios_baroUnits", 1));
                 panel.Write(new VFBusFloatPacket((int)VFBusLabelsSwitchoRadios.AP_HDG, 0, 1, 1).GetBytes()
                     .Concat(new VFBusFloatPacket((int)VFBusLabelsSwitchoRadios.COM1_FREQ, 0, 1, 118.5f).GetBytes()).ToArray());
                 Until(() => radios.GetDevice().LastStatus.Count >= 3); // heartbeat, AP_HDG, COM1_FREQ
-                var calls = Tick();
+                var calls = Tick("SwitchoRadios_baroUnits", 1);
                 Assert.Contains("APHDGBtn=1", calls);
                 Assert.Contains("COM1ActiveFreq=118.5", calls);
 
-                Func<List<(int, float)>> sent = () => Enumerable.Range(0, panel.Received.Length / 11)
-                    .Select(i => VFBusFloatPacket.ByteArrayToStructure(panel.Received.Skip(i * 11).Take(11).ToArray()))
-                    .Select(p => ((int)p.Label, p.Data)).ToList();
-                Until(() => sent().Contains(((int)VFBusLabelsSwitcho300.TURN_COORD_BARO_CONFIG, 1f)));
+                Func<List<(int, float)>> sent = () =>
+                {
+                    byte[] got = panel.Received;
+                    return Enumerable.Range(0, got.Length / 11).Select(i => VFBusFloatPacket.ByteArrayToStructure(got.Skip(i * 11).Take(11).ToArray()))
+                        .Select(p => ((int)p.Label, p.Data)).ToList();
+                };
+                Until(() => sent().Contains(((int)VFBusLabelsSwitcho300.TURN_COORD_BARO_CONFIG, 1f)), () => string.Join(" ", sent()));
                 Assert.Contains(((int)VFBusLabelsSwitcho300.FIRMWARE_PING, 10003f), sent());
-                TestApp.Run(() => ConfigManager.set("SwitchoRadios_baroUnits", 0));
             }
         }
     }
