@@ -34,7 +34,7 @@ namespace ZalneRix.Tests
         /// </summary>
         sealed class Panel : IDisposable
         {
-            public readonly string Port, Hub;
+            public readonly string Hub;
             readonly string key;
             readonly Process socat;
             readonly SerialPortStream end;
@@ -58,7 +58,6 @@ namespace ZalneRix.Tests
                     string reply = Answer(Encoding.ASCII.GetString(b, 0, n));
                     if (reply != null) Write(Encoding.ASCII.GetBytes(reply));
                 };
-                Port = port;
                 Environment.SetEnvironmentVariable("RJCP_PORT_MAP", port + "=" + Hub);
                 key = @"SYSTEM\CurrentControlSet\Enum\USB\VID_16D0&PID_" + pid;
                 using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key + @"\1\Device Parameters"))
@@ -102,11 +101,11 @@ namespace ZalneRix.Tests
             return engine.Calls;
         }
 
-        static void NextReply(SerialDevice dev)
+        static void NextReply(SerialDevice dev, int key = 0, int value = 0)
         {
             dev.packetReceived = false;
             dev.sendI2CReadComands();
-            Until(() => dev.packetReceived);
+            Until(() => dev.packetReceived && (key == 0 || dev.inputsStatus.TryGetValue(key, out int v) && v == value)); // not an older reply
         }
 
         [Fact]
@@ -215,7 +214,7 @@ namespace ZalneRix.Tests
                 Until(() => Encoding.ASCII.GetString(panel.Received).Contains("S7EECP")); // all three gears down
 
                 counter = "0600";
-                NextReply(trims.GetDevice());
+                NextReply(trims.GetDevice(), 2832, 6);
                 Assert.Contains("elevTrim=2/7", Tick());
             }
         }
