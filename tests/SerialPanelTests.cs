@@ -215,7 +215,7 @@ namespace ZalneRix.Tests
 
                 counter = "0600";
                 NextReply(trims.GetDevice(), 2832, 6);
-                Assert.Contains("elevTrim=2/7", Tick());
+                Assert.Contains("elevTrim=2/7", Tick("SwitchoTrims_sensitivity", 7)); // each TestApp.Run starts the App afresh
             }
         }
 
