@@ -9,6 +9,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace RJCP.IO.Ports
 {
@@ -29,6 +30,7 @@ namespace RJCP.IO.Ports
         private readonly string device;
         private readonly int baud;
         private int fd = -1;
+        private volatile bool consumed; // bytes were read or discarded since the last DataReceived
 
         // 8 data bits, no parity and one stop bit are the only settings the enums allow; raw mode sets them.
         public SerialPortStream(string port, int baud, int dataBits, Parity parity, StopBits stopBits)
@@ -37,7 +39,7 @@ namespace RJCP.IO.Ports
             this.baud = baud;
         }
 
-        /// <summary>Raised from a polling thread whenever the count of buffered bytes changes to a non-zero value.</summary>
+        /// <summary>Raised from a polling thread when bytes are buffered and their count changed or some were taken since the last event.</summary>
         public event EventHandler<SerialDataReceivedEventArgs> DataReceived;
 
         public void Open()
@@ -57,7 +59,11 @@ namespace RJCP.IO.Ports
                 while (IsOpen)
                 {
                     int n = ioctl(fd, 0x541B, out int count) == 0 ? count : 0; // FIONREAD
-                    if (n > 0 && n != last) DataReceived?.Invoke(this, new SerialDataReceivedEventArgs());
+                    if (n > 0 && (n != last || consumed))
+                    {
+                        consumed = false;
+                        DataReceived?.Invoke(this, new SerialDataReceivedEventArgs());
+                    }
                     last = n;
                     Thread.Sleep(10);
                 }
@@ -77,7 +83,7 @@ namespace RJCP.IO.Ports
             get { Check(ioctl(fd, 0x541B, out int count)); return count; }
         }
 
-        public void DiscardInBuffer() => Check(tcflush(fd, 0));   // TCIFLUSH
+        public void DiscardInBuffer() { Check(tcflush(fd, 0)); consumed = true; }   // TCIFLUSH
         public void DiscardOutBuffer() => Check(tcflush(fd, 1));  // TCOFLUSH
 
         public void Write(char[] buffer, int offset, int count)
@@ -108,6 +114,7 @@ namespace RJCP.IO.Ports
             if (count == 0) return 0;
             byte[] tmp = new byte[count];
             int n = Check(read(fd, tmp, (IntPtr)count));
+            consumed = true;
             Buffer.BlockCopy(tmp, 0, buffer, offset, n);
             return n;
         }
@@ -117,6 +124,17 @@ namespace RJCP.IO.Ports
             byte[] rest = buffer.Skip(offset).Take(count).ToArray();
             while (rest.Length > 0)
                 rest = rest.Skip(Check(write(fd, rest, (IntPtr)rest.Length))).ToArray();
+        }
+
+        // Stream's own async calls share one lock between reads and writes, so a read waiting for
+        // data would hold up every write; here writes go out at once and reads wait on their own.
+        public override Task<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken) =>
+            Task.Run(() => Read(buffer, offset, count));
+
+        public override Task WriteAsync(byte[] buffer, int offset, int count, CancellationToken cancellationToken)
+        {
+            Write(buffer, offset, count);
+            return Task.CompletedTask;
         }
 
         public override void Flush() => Check(tcdrain(fd));
