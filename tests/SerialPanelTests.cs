@@ -78,6 +78,7 @@ namespace ZalneRix.Tests
                 socat.Kill();
                 socat.WaitForExit();
                 Registry.LocalMachine.DeleteSubKeyTree(key);
+                TestApp.Run(SerialManager.SearchDevices);
             }
         }
 
@@ -149,7 +150,7 @@ namespace ZalneRix.Tests
                 Assert.Contains(new COMPort("COM21", "1157"), SerialManager.GetAvailableCOMPorts());
 
                 NextReply(lights.GetDevice());
-                Assert.Contains("beaconLights=1", Tick());
+                Assert.Contains("beaconLights=1", Tick("SwitchoLights_beaconLightsFunction", (int)SwitchoLights.Function.BeaconLights));
                 NextReply(lights.GetDevice());
                 var calls = Tick("SwitchoLights_beaconLightsFunction", (int)SwitchoLights.Function.LandingLights);
                 Assert.Contains("landingLights=1", calls);
