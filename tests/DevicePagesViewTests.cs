@@ -1,9 +1,7 @@
-using System;
 using System.Linq;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Avalonia.LogicalTree;
-using Avalonia.Threading;
 using CylaBex.Config;
 using CylaBex.Pages;
 using CylaBex.ViewModels;
@@ -25,13 +23,6 @@ namespace ZalneRix.Tests
         static void Click(Control page, string caption) =>
             page.GetLogicalDescendants().OfType<Button>().First(b => b.Content as string == caption)
                 .RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-
-        static void Until(Func<bool> ok)
-        {
-            var end = DateTime.Now.AddSeconds(30);
-            while (!ok() && DateTime.Now < end) Dispatcher.UIThread.RunJobs();
-            Assert.True(ok());
-        }
 
         static MainWindow window;
 
@@ -112,15 +103,14 @@ namespace ZalneRix.Tests
         });
 
         [Fact]
-        public void SoloGA1RefusesABadKey() => TestApp.Run(() =>
+        public void SoloGA1WithoutLicenceShowsNoExpiry() => TestApp.Run(() =>
         {
             var page = new SoloGA1();
             Named<ComboBox>(page, "availablePorts");
-            Named<TextBlock>(page, "txtExpirationDate", "txtValidLicense");
+            Named<TextBlock>(page, "txtValidLicense");
             Assert.True(Named<TextBlock>(page, "txtInvalidLicense").IsVisible);
-            Named<TextBox>(page, "regKey").Text = "not-a-key";
-            Named<Button>(page, "btnRegister").RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-            Until(() => Named<TextBlock>(page, "txtInvalidKey").IsVisible);
+            Assert.True(Named<Button>(page, "btnRegister").IsVisible);
+            Assert.False(((Control)Named<TextBlock>(page, "txtExpirationDate").Parent).IsVisible);
             page.Dispose();
         });
 

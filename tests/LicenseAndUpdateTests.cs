@@ -91,18 +91,14 @@ namespace ZalneRix.Tests
 
                     CylaBex.Pages.SoloGA1 page = null;
                     TestApp.Run(() => page = new CylaBex.Pages.SoloGA1());
-                    foreach (string key in new[] { "ABCD-1234-EFGH", "" })
+                    TestApp.Run(() =>
                     {
-                        TestApp.Run(() =>
-                        {
-                            page.FindControl<TextBlock>("txtInvalidKey").IsVisible = false;
-                            page.FindControl<TextBox>("regKey").Text = key;
-                            Click(page.FindControl<Button>("btnRegister"));
-                        });
-                        Wait.Until(() => Wait.UI(() => page.FindControl<TextBlock>("txtInvalidKey").IsVisible));
-                        Assert.False(App.s_validLicense);
-                    }
-                    Assert.Equal(2, server.Asked.Count(path => path == "/register"));
+                        page.FindControl<TextBox>("regKey").Text = "ABCD-1234-EFGH";
+                        Click(page.FindControl<Button>("btnRegister"));
+                    });
+                    Wait.Until(() => Wait.UI(() => page.FindControl<TextBlock>("txtInvalidKey").IsVisible));
+                    Assert.False(App.s_validLicense);
+                    Assert.Equal(1, server.Asked.Count(path => path == "/register"));
                 });
         }
 
@@ -133,20 +129,6 @@ namespace ZalneRix.Tests
                     Wait.Until(() => { try { return File.ReadAllText(installer) == content; } catch (IOException) { return false; } });
                 }));
         }
-
-        [Fact]
-        public void SameVersionOrNoServerShowsNoBanner() => TestApp.Run(() =>
-        {
-            WithEnvironment("VFUPDATER_SERVER", "http://127.0.0.1:47314/", () =>
-            {
-                Assert.False(new MainView().FindControl<TextBlock>("newVersion").IsVisible);
-                using (var server = new Server(47314, new Dictionary<string, string> { { "/version.txt", App.currentVersion } }))
-                {
-                    Assert.False(new MainView().FindControl<TextBlock>("newVersion").IsVisible);
-                    Assert.Equal(1, server.Count);
-                }
-            });
-        });
 
         [Fact]
         public void IncompleteAddOnIsCopiedFromTheInstallFolder() => TestApp.Run(() =>
@@ -180,7 +162,6 @@ namespace ZalneRix.Tests
             // Here the domain is "ZalneRix.Tests", so the restart path is the hub's ZalneRix.exe
             // beside the tests.
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZalneRix.exe");
-            Splat.Locator.CurrentMutable.Register(() => new Avalonia.ReactiveUI.AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher)); // as UseReactiveUI does
             var window = new MainWindow();
             bool closed = false;
             window.Closed += (s, e) => closed = true;

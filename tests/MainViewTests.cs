@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Headless;
@@ -12,6 +13,7 @@ using CylaBex.Pages;
 using CylaBex.Pages.Models;
 using CylaBex.ViewModels;
 using CylaBex.Views;
+using HidDevices;
 using Xunit;
 
 namespace ZalneRix.Tests
@@ -62,11 +64,37 @@ namespace ZalneRix.Tests
                 Click(chk);
                 Assert.Equal(1f, ConfigManager.ReadXML().configList.Single(x => x.key == "General_StartMinimized").value);
                 Assert.True(new SettingsPage().FindControl<ToggleSwitch>("chkStartMinimized").IsChecked);
-                Assert.Equal(WindowState.Minimized, new MainWindow { DataContext = new MainWindowViewModel() }.WindowState);
+                var window = new MainWindow { DataContext = new MainWindowViewModel() };
+                Assert.Equal(WindowState.Normal, window.WindowState); // a window manager drops it before the window opens
+                window.Show();
+                Assert.Equal(WindowState.Minimized, window.WindowState);
+                window.Close();
                 chk.IsChecked = false;
                 Click(chk);
             });
         }
+
+        [Fact]
+        public void FirstOfficerPedalWarningTestsTheFirstOfficersPedals() => TestApp.Run(() =>
+        {
+            var list = new StandInDeviceList();
+            list.Install();
+            CylaBex.VFDevices.DeviceManager.init();
+            list.Plug("cpt", "ruddo", false);
+            try
+            {
+                CylaBex.VFDevices.DeviceManager.ForceUpdateDevices();
+                var dashboard = new DashboardPage();
+                typeof(DashboardPage).GetMethod("timer_callback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dashboard, new object[] { null, EventArgs.Empty });
+                Assert.True(dashboard.FindControl<TextBlock>("ruddoCalibrationStatus").IsVisible);
+                Assert.False(dashboard.FindControl<TextBlock>("ruddoFoCalibrationStatus").IsVisible);
+            }
+            finally
+            {
+                list.Unplug("cpt", false);
+                CylaBex.VFDevices.DeviceManager.ForceUpdateDevices();
+            }
+        });
 
         [Fact]
         public void FunctionDialogOkSavesTheChosenFunctionUnderItsKey()

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
@@ -9,6 +10,7 @@ using CylaBex.VFDevices;
 using CylaBex.ViewModels;
 using CylaBex.Views;
 using ZalneRix.ViewModels;
+using HidDevices;
 using Xunit;
 
 namespace ZalneRix.Tests
@@ -118,12 +120,31 @@ namespace ZalneRix.Tests
         });
 
         [Fact]
-        public void TQTrimsCalibrationShowsValueAndGoesBack() => TestApp.Run(() =>
+        public void TQTrimsCalibrationButtonsSendTheNeedleReportsAndGoBack() => TestApp.Run(() =>
         {
-            var page = new TQTrimsCalibrationPage();
-            ((TqTrimsCalibrationPageViewModel)page.DataContext).ElevatorTrimValue = 123;
-            Assert.Contains(page.GetLogicalDescendants().OfType<TextBlock>(), t => t.Text == "123");
-            Assert.IsType<TQTrimsPage>(Click(page, "Back"));
+            var written = new List<string>();
+            StandInHidDevice.OnOutputReport = (name, report) => { lock (written) written.Add(name + ": " + Start.Hex(report)); };
+            var list = new StandInDeviceList();
+            list.Install();
+            DeviceManager.init();
+            list.Plug("trims", "tqtrims", false);
+            try
+            {
+                DeviceManager.ForceUpdateDevices();
+                var page = new TQTrimsCalibrationPage();
+                ((TqTrimsCalibrationPageViewModel)page.DataContext).ElevatorTrimValue = 123;
+                Assert.Contains(page.GetLogicalDescendants().OfType<TextBlock>(), t => t.Text == "123");
+                foreach (var button in page.GetLogicalDescendants().OfType<Button>().Where(b => b.Command != null))
+                    button.Command.Execute(null);
+                Assert.Equal(new[] { "trims: 00 43 53", "trims: 00 43 52 01", "trims: 00 43 52 0A", "trims: 00 43 52 64", "trims: 00 43 45" },
+                    written.Where(r => r.StartsWith("trims: 00 43")));
+                Assert.IsType<TQTrimsPage>(Click(page, "Back"));
+            }
+            finally
+            {
+                list.Unplug("trims", false);
+                DeviceManager.ForceUpdateDevices();
+            }
         });
     }
 }

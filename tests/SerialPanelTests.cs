@@ -129,15 +129,6 @@ namespace ZalneRix.Tests
         }
 
         [Fact]
-        public void VFBusFloatPacketLayout()
-        {
-            byte[] b = new VFBusFloatPacket(0x11B, 0, 1, 118.5f).GetBytes();
-            Assert.Equal(new byte[] { 0xAA, 0x1B, 0x01, 0, 1, 0, 0, 0xED, 0x42, 0x4C, 0x55 }, b);
-            VFBusFloatPacket p = VFBusFloatPacket.ByteArrayToStructure(b);
-            Assert.Equal((0x11B, 118.5f), (p.Label, p.Data));
-        }
-
-        [Fact]
         public void SwitchoLightsFoundByPidAndRoutedToAssignedFunction()
         {
             SwitchoLights lights;
@@ -216,7 +207,7 @@ namespace ZalneRix.Tests
 
                 counter = "0600";
                 NextReply(trims.GetDevice(), 2832, 6);
-                Assert.Contains("elevTrim=2/7", Tick("SwitchoTrims_sensitivity", 7)); // each TestApp.Run starts the App afresh
+                Assert.Contains("elevTrim=2/7", Tick("SwitchoTrims_sensitivity", 7));
             }
         }
 

@@ -50,9 +50,6 @@ namespace ZalneRix.Tests
         // runs body, then checks that the engine goes when the process ends.
         static void WithSimulator<T>(string name, Action body)
         {
-            // Each test has a new UI dispatcher; WinForms' context would keep posting to the first.
-            Type.GetType("System.Windows.Forms.WindowsFormsSynchronizationContext, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089")
-                .GetProperty("AutoInstall").SetValue(null, false);
             string path = Path.Combine(NewDir(), name);
             File.Copy("/bin/sleep", path);
             using (Process sim = Process.Start(path, "infinity"))

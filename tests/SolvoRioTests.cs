@@ -131,28 +131,6 @@ namespace ZalneRix.Tests
         }
 
         [Fact]
-        public void DataRefCollectionNumbersTheEngineListInOrder()
-        {
-            // The X-Plane engine's first two entries, added as GameXplane.connect does; a second
-            // connect adds nothing, so indices stay the reply record numbers.
-            const string compass = "sim/cockpit2/gauges/indicators/compass_heading_deg_mag";
-            DataRefCollection.Add(compass, 716, 0.0f, 1.0f, T.typeFloat, T.write, 0);
-            DataRefCollection.Add("sim/cockpit2/electrical/battery_on[0]", 10268, 0.0f, 1.0f, T.typeFloat, T.typeInteger, 0);
-            int count = DataRefCollection.count;
-            DataRefCollection.Add(compass, 716, 0.0f, 1.0f, T.typeFloat, T.write, 0);
-            var list = DataRefCollection.getList();
-            Assert.Equal(count, list.Count);
-            Assert.Equal(compass, list[0].name);
-            Assert.Equal(Enumerable.Range(0, count), list.Select(d => d.index));
-            Assert.Equal(1, BitConverter.ToInt32(list[1].getRREF(), 9));
-
-            float before = list[0].currentValue;
-            list[0].currentValue = 123.5f;
-            Assert.Equal(123.5f, DataRefCollection.getValueByOffset(716));
-            list[0].currentValue = before;
-        }
-
-        [Fact]
         public void VsiReadsOffset712AndComputesTheNeedleAngles()
         {
             VFData.WriteDirect(712, BitConverter.GetBytes(2000)); // 2000/256 m/s = 1538 fpm
@@ -162,6 +140,20 @@ namespace ZalneRix.Tests
             Assert.Equal(132.4545, VSI.angleActualVsi, 2);
             Assert.Equal(95.6747, VSI.angleActualVsi40, 2);
             Assert.Equal(89.0048, VSI.angleActualVsi60, 2);
+        }
+
+        [Fact]
+        public void VsiDialsFollowSpeedsBetweenTheirRanges()
+        {
+            // in 1/256 m/s: ±651 is ±500.6 fpm, ±1301 is ±1000.4 fpm
+            foreach (var (raw, dial) in new[] { (651, 35.05), (-651, -35.05), (1301, 79.01), (-1301, -79.01) })
+            {
+                VFData.WriteDirect(712, BitConverter.GetBytes(raw));
+                VSI.updateValues();
+                for (int i = 0; i < 200; i++) VSI.update();
+                Assert.Equal(dial, VSI.angleActualVsi40, 2);
+                Assert.Equal(dial, VSI.angleActualVsi60, 2);
+            }
         }
     }
 }

@@ -4,23 +4,18 @@ using System.Reflection;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Avalonia.LogicalTree;
-using Avalonia.ReactiveUI;
 using CylaBex.Config;
 using CylaBex.Pages;
 using CylaBex.Pages.Models;
 using CylaBex.ViewModels;
 using CylaBex.VFDevices;
 using CylaBex.Views;
-using Splat;
 using Xunit;
 
 namespace ZalneRix.Tests
 {
     public class YokePagesViewTests
     {
-        // The program's AppBuilder calls UseReactiveUI, the headless TestApp does not.
-        static YokePagesViewTests() => Locator.CurrentMutable.RegisterConstant(new AvaloniaActivationForViewFetcher(), typeof(ReactiveUI.IActivationForViewFetcher));
-
         static void Click(Control c) => c.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
         static Button ButtonText(Control p, string text) => p.GetLogicalDescendants().OfType<Button>().First(b => b.Content as string == text);
 

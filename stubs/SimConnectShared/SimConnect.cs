@@ -79,11 +79,6 @@ namespace Microsoft.FlightSimulator.SimConnect
             this.hWnd = hWnd;
             userEvent = userEventWin32;
             context = SynchronizationContext.Current;
-            // Mono puts a WinForms context on a thread that makes a Form; with no WinForms loop it
-            // never runs, so post to the context it replaced (e.g. the UI toolkit's).
-            if (context is WindowsFormsSynchronizationContext && !Application.MessageLoop)
-                context = typeof(WindowsFormsSynchronizationContext).GetField("previous_context",
-                    BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null) as SynchronizationContext;
             Log("OPEN " + name);
             LoadValues();
             Queue("OPEN", () => OnRecvOpen?.Invoke(this, new SIMCONNECT_RECV_OPEN()));

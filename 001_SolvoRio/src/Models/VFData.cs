@@ -11,7 +11,8 @@ namespace SolvoRio.Models
         static readonly byte[] memory = new byte[65536];
 
         /// <summary>
-        /// Refreshes the instruments from the store while it runs; VFReceiver.stop stops it.
+        /// A timer for refreshing the instruments from the store; nothing here creates it, and
+        /// VFReceiver.stop stops it when it is set.
         /// </summary>
         public static System.Timers.Timer timerUpdateValues;
 

@@ -101,18 +101,18 @@ namespace SolvoRio.Models.VellaFen
                 angleObjectiuVsi60 = vsiResult2 * 0.07f;
             }
            //De 500 a 1000 fpm escala de 35 a 79apr
-           else if(vsiResult2 >= 501 && vsiResult2 <= 1000)
+           else if(vsiResult2 > 500 && vsiResult2 <= 1000)
             {
                 angleObjectiuVsi40 = 35 + (vsiResult2 - 500) * 0.088f;
                 angleObjectiuVsi60 = 35 + (vsiResult2 - 500) * 0.088f;
             }
             //De 1000 a 4000 fpm escala de 79 a 174apr
-            if (vsiResult2 >= 1001 && vsiResult2 <= 4000)
+            if (vsiResult2 > 1000 && vsiResult2 <= 4000)
             {
                 angleObjectiuVsi40 = 79 + (vsiResult2 - 1000) * 0.031f;
             }
             //De 1000 a 6000 fpm escala de 79 a 174apr
-            if (vsiResult2 >= 1001 && vsiResult2 <= 6000)
+            if (vsiResult2 > 1000 && vsiResult2 <= 6000)
             {
                 angleObjectiuVsi60 = 79 + (vsiResult2 - 1000) * 0.0186f;
             }
@@ -132,18 +132,18 @@ namespace SolvoRio.Models.VellaFen
                 angleObjectiuVsi60 = vsiResult2 * 0.07f;
             }
             //De -500 a -1000 fpm escala de -35 a -79apr
-            else if (vsiResult2 <= -501 && vsiResult2 >= -1000)
+            else if (vsiResult2 < -500 && vsiResult2 >= -1000)
             {
                 angleObjectiuVsi40 = -35 + (vsiResult2 + 500) * 0.088f;
                 angleObjectiuVsi60 = -35 + (vsiResult2 + 500) * 0.088f;
             }
             //De -1000 a -4000 fpm escala de -79 a -174apr
-            if (vsiResult2 <= -1001 && vsiResult2 >= -4000)
+            if (vsiResult2 < -1000 && vsiResult2 >= -4000)
             {
                 angleObjectiuVsi40 = -79 + (vsiResult2 + 1000) * 0.031f;
             }
             //De -1000 a -6000 fpm escala de -79 a -174apr
-            if (vsiResult2 <= -1001 && vsiResult2 >= -6000)
+            if (vsiResult2 < -1000 && vsiResult2 >= -6000)
             {
                 angleObjectiuVsi60 = -79 + (vsiResult2 + 1000) * 0.0186f;
             }

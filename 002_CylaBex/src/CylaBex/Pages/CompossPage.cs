@@ -118,7 +118,7 @@ namespace CylaBex.Pages
                 FileName = $"https://downloads.example/docs/composs/latest/composs_user's_manual.pdf",
                 UseShellExecute = true
             };
-            System.Diagnostics.Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
 
         private void BtnQC_Click(object sender, RoutedEventArgs e)

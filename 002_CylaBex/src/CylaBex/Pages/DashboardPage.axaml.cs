@@ -301,11 +301,11 @@ namespace CylaBex.Pages
             // gives true and shows the warning. If IsHall() returns true the warning is hidden
             // whatever the calibration state.
             YokoCalibrationStatus.OnNext(DeviceManager.GetYoko().YokoNormalIsConnected && !DeviceManager.GetYoko().IsCalibrated() && !DeviceManager.GetYoko().IsHall());
-            YokoFoCalibrationStatus.OnNext(DeviceManager.GetYoko().YokoNormalIsConnected && !DeviceManager.GetYoko().IsCalibrated() && !DeviceManager.GetYoko().IsHall());
+            YokoFoCalibrationStatus.OnNext(DeviceManager.GetYokoFo().YokoNormalIsConnected && !DeviceManager.GetYokoFo().IsCalibrated() && !DeviceManager.GetYokoFo().IsHall());
             YokoNeoCalibrationStatus.OnNext(DeviceManager.GetYoko().YokoNeoIsConnected && !DeviceManager.GetYoko().IsCalibrated() && !DeviceManager.GetYoko().IsHall());
-            YokoNeoFoCalibrationStatus.OnNext(DeviceManager.GetYoko().YokoNeoIsConnected && !DeviceManager.GetYoko().IsCalibrated() && !DeviceManager.GetYoko().IsHall());
+            YokoNeoFoCalibrationStatus.OnNext(DeviceManager.GetYokoFo().YokoNeoIsConnected && !DeviceManager.GetYokoFo().IsCalibrated() && !DeviceManager.GetYokoFo().IsHall());
             RuddoCalibrationStatus.OnNext(DeviceManager.GetRuddo().IsConnected() && !DeviceManager.GetRuddo().IsCalibrated() && !DeviceManager.GetRuddo().IsHall());
-            RuddoFoCalibrationStatus.OnNext(DeviceManager.GetRuddo().IsConnected() && !DeviceManager.GetRuddo().IsCalibrated() && !DeviceManager.GetRuddo().IsHall());
+            RuddoFoCalibrationStatus.OnNext(DeviceManager.GetRuddoFo().IsConnected() && !DeviceManager.GetRuddoFo().IsCalibrated() && !DeviceManager.GetRuddoFo().IsHall());
             TQ3CalibrationStatus.OnNext(DeviceManager.GetTQ3().IsConnected() && !DeviceManager.GetTQ3().IsCalibrated() && !DeviceManager.GetTQ3().IsHall());
             TQ6CalibrationStatus.OnNext(DeviceManager.GetTQ6().IsConnected() && !DeviceManager.GetTQ6().IsCalibrated() && !DeviceManager.GetTQ6().IsHall());
             // A constant false keeps the warning hidden for these devices on every tick, whatever

@@ -154,7 +154,7 @@ namespace CylaBex.Pages
             // address to the system's default handler instead of trying to run it as an
             // executable.
             ProcessStartInfo psi = new ProcessStartInfo { FileName = "https://downloads.avionics-docs.example/docs/g1000/latest/g1000_user's_manual.pdf", UseShellExecute = true };
-            Process.Start(psi);
+            Views.MainView.OpenUsersManual(psi);
         }
 
         private void OnTestPanelLightsButtonClick(object sender, RoutedEventArgs e)

@@ -240,7 +240,7 @@ namespace CylaBex.Pages {
             var psi = new System.Diagnostics.ProcessStartInfo {
                 FileName = "https://downloads.example/docs/ruddo+/latest/ruddo_ruddo+_user's_manual.pdf", UseShellExecute = true
             };
-            System.Diagnostics.Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
     }
 }

@@ -305,7 +305,7 @@ namespace CylaBex.Pages
 
             // UseShellExecute lets the operating system open the document with its default
             // handler.
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
 
         /// <summary>

@@ -156,7 +156,7 @@ namespace CylaBex.Pages
                 FileName = "https://downloads.example/docs/sologa1/latest/sologa1_user's_manual.pdf",
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
     }
 }

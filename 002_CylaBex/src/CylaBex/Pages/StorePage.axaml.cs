@@ -6,7 +6,7 @@ using Avalonia.Markup.Xaml;
 
 namespace CylaBex.Pages
 {
-    public partial class StorePage : UserControl
+    public class StorePage : UserControl
     {
         public StorePage()
         {

@@ -169,7 +169,7 @@ namespace CylaBex.Pages
                 FileName = "https://downloads.example/docs/switcho_engines/latest/switcho_engines_user's_manual.pdf",
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
 
         /// <summary>

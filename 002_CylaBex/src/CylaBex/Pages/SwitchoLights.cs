@@ -138,7 +138,7 @@ namespace CylaBex.Pages
                 UseShellExecute = true
             };
 
-            Process.Start(processStartInfo);
+            MainView.OpenUsersManual(processStartInfo);
         }
 
         /// <summary>

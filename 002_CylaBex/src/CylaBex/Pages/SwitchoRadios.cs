@@ -79,7 +79,7 @@ namespace CylaBex.Pages
                 UseShellExecute = true
             };
 
-            Process.Start(processStartInfo);
+            MainView.OpenUsersManual(processStartInfo);
         }
 
         private void OnPortsSaveButtonClick(object sender, RoutedEventArgs e)

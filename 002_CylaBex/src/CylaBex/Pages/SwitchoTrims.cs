@@ -116,7 +116,7 @@ namespace CylaBex.Pages
                 FileName = "https://downloads.example/docs/switcho_trims/latest/switcho_trims_user's_manual.pdf",
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
 
         private void OnPortsSaveButtonClick(object sender, RoutedEventArgs e)

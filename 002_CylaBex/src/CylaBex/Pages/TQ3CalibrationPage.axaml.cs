@@ -97,7 +97,7 @@ namespace CylaBex.Pages
                 FileName = "https://downloads.example/docs/tq3+/latest/tq3_tq3+_user's_manual.pdf",
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
 
         private void OnBackArrowTap(object sender, RoutedEventArgs e)

@@ -216,7 +216,7 @@ public class TQ6CalibrationPage : VFGenericPage
         FileName = @"https://downloads.example/docs/tq6+/latest/tq6_tq6+_user's_manual.pdf",
         UseShellExecute = true
     };
-    System.Diagnostics.Process.Start(startInfo);
+    Views.MainView.OpenUsersManual(startInfo);
   }
   
   /// <summary>

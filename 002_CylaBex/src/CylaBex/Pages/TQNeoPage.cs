@@ -40,7 +40,7 @@ public class TQNeoPage : VFGenericPage
       FileName = @"https://downloads.example/docs/tqneo/latest/tqneo_user's_manual.pdf",
       UseShellExecute = true
     };
-    System.Diagnostics.Process.Start(startInfo);
+    Views.MainView.OpenUsersManual(startInfo);
   }
   
   

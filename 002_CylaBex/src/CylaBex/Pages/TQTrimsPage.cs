@@ -55,7 +55,7 @@ namespace CylaBex.Pages
                 FileName = "https://downloads.example/docs/trimsneo/latest/trimsneo_user's_manual.pdf",
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
     }
 }

@@ -66,7 +66,7 @@ namespace CylaBex.Pages
                 FileName = "https://downloads.example/docs/v3rnio+/latest/v3rnio_v3rnio+_user's_manual.pdf",
 		        UseShellExecute = true
             };
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
 
         private void InitializeComponent()

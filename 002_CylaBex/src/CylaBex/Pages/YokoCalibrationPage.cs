@@ -334,7 +334,7 @@ namespace CylaBex.Pages
             var psi = new ProcessStartInfo();
             psi.FileName = "https://downloads.vendor.example/docs/yoko+/latest/yoko_yoko+_user's_manual.pdf";
             psi.UseShellExecute = true;
-            Process.Start(psi); 
+            MainView.OpenUsersManual(psi); 
         }
 
         /// <summary>

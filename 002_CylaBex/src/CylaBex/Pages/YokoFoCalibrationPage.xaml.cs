@@ -273,7 +273,7 @@ namespace CylaBex.Pages
                 FileName = "https://downloads.example/docs/yoko+/latest/yoko_yoko+_user's_manual.pdf",
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            MainView.OpenUsersManual(psi);
         }
         /// <summary>
         /// The path runs from (0,400) to (500,0) and has its first control point on the start

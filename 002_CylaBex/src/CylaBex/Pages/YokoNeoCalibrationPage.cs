@@ -255,7 +255,7 @@ namespace CylaBex.Pages
 				FileName = "https://downloads.vendor.example/docs/yokoneo/latest/yokoneo_user's_manual.pdf",
 				UseShellExecute = true
 			};
-			Process.Start(psi);
+			MainView.OpenUsersManual(psi);
 
 		}
 		/// <summary>

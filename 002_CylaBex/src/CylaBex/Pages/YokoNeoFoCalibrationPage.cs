@@ -343,7 +343,7 @@ namespace CylaBex.Pages
                     FileName = "https://downloads.vendor.example/docs/yoko+/latest/yoko_yoko+_user's_manual.pdf",
                     UseShellExecute = true
                 };
-            Process.Start(info);
+            MainView.OpenUsersManual(info);
         }
         
         /// <summary>

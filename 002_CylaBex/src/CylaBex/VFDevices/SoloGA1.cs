@@ -93,7 +93,7 @@ namespace CylaBex.VFDevices
 
         /// <summary>
         /// Marks the panel enabled and connected, but reloadConfig runs a few lines later and
-        /// replaces enabled with the stored setting.
+        /// sets enabled from the stored setting through setEnabled, so only with a valid licence.
         /// </summary>
         public SoloGA1(SerialDevice dev)
         {
@@ -134,7 +134,7 @@ namespace CylaBex.VFDevices
 
         /// <summary>
         /// Called from the constructor and on every ConfigManager.OnConfigChanged. It refreshes
-        /// only enabled and overrides whatever setEnabled set before.
+        /// only enabled, through setEnabled, so the licence check applies.
         /// </summary>
         public void reloadConfig()
         {

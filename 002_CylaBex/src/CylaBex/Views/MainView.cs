@@ -499,7 +499,18 @@ namespace CylaBex.Views
         {
             var url = "https://downloads.vendor.example/docs/hub/latest/users_manual.pdf";
             var process = new ProcessStartInfo{FileName= url, UseShellExecute = true};
-            Process.Start(process);
+            OpenUsersManual(process);
+        }
+
+        /// <summary>
+        /// Starts a manual's address. Under Mono on Linux shell execution throws even where
+        /// xdg-open is installed, so there the address is handed to xdg-open itself.
+        /// </summary>
+        public static void OpenUsersManual(ProcessStartInfo startInfo)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                startInfo = new ProcessStartInfo("xdg-open", "\"" + startInfo.FileName + "\"") { UseShellExecute = false };
+            Process.Start(startInfo);
         }
         
         

@@ -19,7 +19,7 @@ using ReactiveUI;
 
 namespace CylaBex.Views
 {
-    public partial class MainWindow : FluentWindow
+    public class MainWindow : FluentWindow
     {
         public MainWindow()
         {
@@ -49,9 +49,10 @@ namespace CylaBex.Views
             AvaloniaXamlLoader.Load(this);
 
             // set window start state from config
+            // (once the window is open: a window manager drops an iconify request before that)
             if (Config.ConfigManager.getBool("General_StartMinimized"))
             {
-                WindowState = WindowState.Minimized;
+                Opened += (sender, e) => WindowState = WindowState.Minimized;
             }
         }
     }

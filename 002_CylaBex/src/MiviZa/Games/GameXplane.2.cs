@@ -27,9 +27,9 @@ namespace VFConnect.Games
         /// </summary>
         public void connect()
             {
-            // Each entry passes a path, a number, the pair 0.0f and 1.0f, type_float, a sixth type
+            // Each entry passes a path, a number, the pair 0.0f and 1.0f, typeFloat, a sixth type
             // value and 0. This entry and the bus_volts entry below pass DataRef.types.write in
-            // the sixth slot, while every other entry passes type_int.
+            // the sixth slot, while every other entry passes typeInteger.
             DataRefCollection.Add("sim/cockpit2/gauges/indicators/compass_heading_deg_mag", 716, 0.0f, 1.0f, DataRef.types.typeFloat, DataRef.types.write, 0);
             // A bracketed suffix such as [0] is part of the path string. Array elements are
             // registered one at a time, as with oil_pressure_psi[0] and oil_pressure_psi[1]

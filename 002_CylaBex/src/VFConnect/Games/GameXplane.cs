@@ -593,8 +593,8 @@ namespace VFConnect.Games
                 // because new arrays start zeroed.
                 byte[] inValue = new byte[1];
                 byte[] outValue = new byte[1];
-                // Passes a raw control code to the bound socket through Socket.IOControl. The
-                // unchecked cast is required because 0x9800000C is larger than int.MaxValue, and a
+                // On Windows only (elsewhere the code is unknown and IOControl throws), passes a raw
+                // control code to the bound socket through Socket.IOControl. The unchecked cast is required because 0x9800000C is larger than int.MaxValue, and a
                 // constant conversion like that will not compile in a checked context.
                 if (Environment.OSVersion.Platform == PlatformID.Win32NT) udpXplane.Client.IOControl(unchecked((int)0x9800000C), inValue, outValue);
             }
