@@ -594,8 +594,9 @@ namespace VFConnect.Games
                 byte[] inValue = new byte[1];
                 byte[] outValue = new byte[1];
                 // On Windows only (elsewhere the code is unknown and IOControl throws), passes a raw
-                // control code to the bound socket through Socket.IOControl. The unchecked cast is required because 0x9800000C is larger than int.MaxValue, and a
-                // constant conversion like that will not compile in a checked context.
+                // control code to the bound socket through Socket.IOControl. The unchecked cast is
+                // required because 0x9800000C is larger than int.MaxValue, and a constant
+                // conversion like that will not compile in a checked context.
                 if (Environment.OSVersion.Platform == PlatformID.Win32NT) udpXplane.Client.IOControl(unchecked((int)0x9800000C), inValue, outValue);
             }
 
