@@ -13,7 +13,6 @@ using CylaBex.Pages;
 using CylaBex.Pages.Models;
 using CylaBex.ViewModels;
 using CylaBex.Views;
-using HidDevices;
 using Xunit;
 
 namespace ZalneRix.Tests
@@ -75,26 +74,13 @@ namespace ZalneRix.Tests
         }
 
         [Fact]
-        public void FirstOfficerPedalWarningTestsTheFirstOfficersPedals() => TestApp.Run(() =>
+        public void FirstOfficerPedalWarningTestsTheFirstOfficersPedals() => HidDeviceTests.Plugged(() =>
         {
-            var list = new StandInDeviceList();
-            list.Install();
-            CylaBex.VFDevices.DeviceManager.init();
-            list.Plug("cpt", "ruddo", false);
-            try
-            {
-                CylaBex.VFDevices.DeviceManager.ForceUpdateDevices();
-                var dashboard = new DashboardPage();
-                typeof(DashboardPage).GetMethod("timer_callback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dashboard, new object[] { null, EventArgs.Empty });
-                Assert.True(dashboard.FindControl<TextBlock>("ruddoCalibrationStatus").IsVisible);
-                Assert.False(dashboard.FindControl<TextBlock>("ruddoFoCalibrationStatus").IsVisible);
-            }
-            finally
-            {
-                list.Unplug("cpt", false);
-                CylaBex.VFDevices.DeviceManager.ForceUpdateDevices();
-            }
-        });
+            var dashboard = new DashboardPage();
+            typeof(DashboardPage).GetMethod("timer_callback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dashboard, new object[] { null, EventArgs.Empty });
+            Assert.True(dashboard.FindControl<TextBlock>("ruddoCalibrationStatus").IsVisible);
+            Assert.False(dashboard.FindControl<TextBlock>("ruddoFoCalibrationStatus").IsVisible);
+        }, ("cpt", "ruddo"));
 
         [Fact]
         public void FunctionDialogOkSavesTheChosenFunctionUnderItsKey()

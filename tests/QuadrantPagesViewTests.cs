@@ -120,17 +120,12 @@ namespace ZalneRix.Tests
         });
 
         [Fact]
-        public void TQTrimsCalibrationButtonsSendTheNeedleReportsAndGoBack() => TestApp.Run(() =>
+        public void TQTrimsCalibrationButtonsSendTheNeedleReportsAndGoBack()
         {
             var written = new List<string>();
             StandInHidDevice.OnOutputReport = (name, report) => { lock (written) written.Add(name + ": " + Start.Hex(report)); };
-            var list = new StandInDeviceList();
-            list.Install();
-            DeviceManager.init();
-            list.Plug("trims", "tqtrims", false);
-            try
+            HidDeviceTests.Plugged(() =>
             {
-                DeviceManager.ForceUpdateDevices();
                 var page = new TQTrimsCalibrationPage();
                 ((TqTrimsCalibrationPageViewModel)page.DataContext).ElevatorTrimValue = 123;
                 Assert.Contains(page.GetLogicalDescendants().OfType<TextBlock>(), t => t.Text == "123");
@@ -139,12 +134,7 @@ namespace ZalneRix.Tests
                 Assert.Equal(new[] { "trims: 00 43 53", "trims: 00 43 52 01", "trims: 00 43 52 0A", "trims: 00 43 52 64", "trims: 00 43 45" },
                     written.Where(r => r.StartsWith("trims: 00 43")));
                 Assert.IsType<TQTrimsPage>(Click(page, "Back"));
-            }
-            finally
-            {
-                list.Unplug("trims", false);
-                DeviceManager.ForceUpdateDevices();
-            }
-        });
+            }, ("trims", "tqtrims"));
+        }
     }
 }
