@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
@@ -23,39 +24,68 @@ namespace ZalneRix.Tests
     {
         /// <summary>
         /// A loopback HTTP server for one test: answers each path found in files with its text and
-        /// refuses (403) everything else; every asked path is recorded.
+        /// refuses (403) everything else; every asked path is recorded. A plain TcpListener that
+        /// writes one HTTP/1.0 reply a connection: Mono's HttpListener now and then never answers.
         /// </summary>
         sealed class Server : IDisposable
         {
-            readonly HttpListener listener = new HttpListener();
+            readonly TcpListener listener;
             public readonly List<string> Asked = new List<string>();
 
             public Server(int port, Dictionary<string, string> files = null)
             {
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener = new TcpListener(IPAddress.Loopback, port);
+                listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 listener.Start();
                 Task.Run(() =>
                 {
-                    while (listener.IsListening)
-                        try
-                        {
-                            HttpListenerContext c = listener.GetContext();
-                            c.Request.InputStream.CopyTo(Stream.Null);
-                            lock (Asked) Asked.Add(c.Request.Url.AbsolutePath);
-                            string text = null;
-                            files?.TryGetValue(c.Request.Url.AbsolutePath, out text);
-                            c.Response.StatusCode = text == null ? 403 : 200;
-                            byte[] body = Encoding.ASCII.GetBytes(text ?? "REFUSED");
-                            c.Response.OutputStream.Write(body, 0, body.Length);
-                            c.Response.Close();
-                        }
-                        catch (Exception) { }
+                    while (true)
+                    {
+                        TcpClient client;
+                        try { client = listener.AcceptTcpClient(); }
+                        catch (Exception) { return; }
+                        Task.Run(() => Answer(client, files));
+                    }
                 });
+            }
+
+            void Answer(TcpClient client, Dictionary<string, string> files)
+            {
+                using (client)
+                using (NetworkStream stream = client.GetStream())
+                {
+                    string path = Line(stream).Split(' ')[1], header;
+                    int length = 0;
+                    while ((header = Line(stream)) != "")
+                    {
+                        if (header.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(header.Substring(15).Trim());
+                        if (header.IndexOf("100-continue", StringComparison.OrdinalIgnoreCase) >= 0) Send(stream, "HTTP/1.1 100 Continue\r\n\r\n");
+                    }
+                    while (length-- > 0 && stream.ReadByte() >= 0) { }
+                    lock (Asked) Asked.Add(path);
+                    string text = null;
+                    files?.TryGetValue(path, out text);
+                    string body = text ?? "REFUSED";
+                    Send(stream, "HTTP/1.0 " + (text == null ? "403 Forbidden" : "200 OK") + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                }
+            }
+
+            static string Line(Stream stream)
+            {
+                var line = new StringBuilder();
+                for (int b; (b = stream.ReadByte()) >= 0 && b != '\n';) line.Append((char)b);
+                return line.ToString().TrimEnd('\r');
+            }
+
+            static void Send(Stream stream, string text)
+            {
+                byte[] bytes = Encoding.ASCII.GetBytes(text);
+                stream.Write(bytes, 0, bytes.Length);
             }
 
             public int Count { get { lock (Asked) return Asked.Count; } }
 
-            public void Dispose() => listener.Close();
+            public void Dispose() => listener.Stop();
         }
 
         static void WithEnvironment(string name, string value, Action body)
