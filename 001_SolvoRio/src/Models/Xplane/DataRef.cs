@@ -165,7 +165,10 @@ namespace SolvoRio.Models.Xplane
                     // For example, if offset 15352 holds 4, the result is the int 4095, which is
                     // 16383 / 4 truncated.
                     temp = (float)DataRefCollection.getValueByOffset(15352);
-                    return BitConverter.GetBytes((int)(16383f / temp));
+                    if (temp != 0)
+                    {
+                        return BitConverter.GetBytes((int)(16383f / temp));
+                    }
                 }
                 return BitConverter.GetBytes(0.0f);
             }
