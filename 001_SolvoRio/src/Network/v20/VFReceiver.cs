@@ -50,6 +50,7 @@ namespace SolvoRio.Network.v20
         {
             VFReceiver.substribeStream = substribeStream;
             listenPort = port;
+            running = true;
 
             udpListen = new UdpClient(listenPort);
             udpListenInstruccions = new UdpClient(listenPort + 2);
@@ -78,6 +79,9 @@ namespace SolvoRio.Network.v20
                 // Receive.
                 running = false;
                 udpListen.Close();
+                udpListenInstruccions.Close();
+                udpSend.Close();
+                timeoutConnection.Stop();
                 if (SolvoRio.Models.VFData.timerUpdateValues != null)
                 {
                     SolvoRio.Models.VFData.timerUpdateValues.Stop();
