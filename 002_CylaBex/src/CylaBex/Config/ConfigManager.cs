@@ -521,9 +521,11 @@ namespace CylaBex.Config
 
             string devicesPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "zalnerix.vf");
             XmlSerializer writer = new XmlSerializer(typeof(ConfigContainer));
-            StreamWriter file = new StreamWriter(devicesPath);
-            writer.Serialize(file, cc);
-            file.Close();
+            using (StreamWriter file = new StreamWriter(devicesPath))
+            {
+                writer.Serialize(file, cc);
+                file.Close();
+            }
         }
 
         /// <summary>
@@ -534,10 +536,12 @@ namespace CylaBex.Config
         {
             XmlSerializer reader = new XmlSerializer(typeof(ConfigContainer));
             string devicesPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "zalnerix.vf");
-            StreamReader file = new StreamReader(devicesPath);
             ConfigContainer overview = new ConfigContainer();
-            overview = (ConfigContainer)reader.Deserialize(file);
-            file.Close();
+            using (StreamReader file = new StreamReader(devicesPath))
+            {
+                overview = (ConfigContainer)reader.Deserialize(file);
+                file.Close();
+            }
             return overview;
         }
 
