@@ -89,6 +89,12 @@ namespace CylaBex.Pages
             AvaloniaXamlLoader.Load(this);
         }
 
+        public override void Dispose()
+        {
+            DeviceManager.OnDevicesStatusChanged -= UpdateConnectedDevicesLabels;
+            base.Dispose();
+        }
+
         protected override void timer_callback(object sender, EventArgs e)
         {
             // The cast truncates, so 42.7 becomes 42; moves within one integer step never count as
