@@ -117,12 +117,15 @@ namespace CylaBex.Pages
             // 9000 and min at 1200; a later reading of 6000 changes neither.
             if(calibrating)
             {
-                if(DeviceManager.GetTQ3().getThrottleAxisMod() > topThrottleMax) topThrottleMax = DeviceManager.GetTQ3().getThrottleAxisMod();
-                if(DeviceManager.GetTQ3().getThrottleAxisMod() < topThrottleMin) topThrottleMin = DeviceManager.GetTQ3().getThrottleAxisMod();
-                if(DeviceManager.GetTQ3().getPropellerAxisMod() > topPropellerMax) topPropellerMax = DeviceManager.GetTQ3().getPropellerAxisMod();
-                if(DeviceManager.GetTQ3().getPropellerAxisMod() < topPropellerMin) topPropellerMin = DeviceManager.GetTQ3().getPropellerAxisMod();
-                if(DeviceManager.GetTQ3().getMixtureAxisMod() > topMixtureMax) topMixtureMax = DeviceManager.GetTQ3().getMixtureAxisMod();
-                if(DeviceManager.GetTQ3().getMixtureAxisMod() < topMixtureMin) topMixtureMin = DeviceManager.GetTQ3().getMixtureAxisMod();
+                uint throttleNow = DeviceManager.GetTQ3().getThrottleAxisMod();
+                uint propellerNow = DeviceManager.GetTQ3().getPropellerAxisMod();
+                uint mixtureNow = DeviceManager.GetTQ3().getMixtureAxisMod();
+                if(throttleNow > topThrottleMax) topThrottleMax = throttleNow;
+                if(throttleNow < topThrottleMin) topThrottleMin = throttleNow;
+                if(propellerNow > topPropellerMax) topPropellerMax = propellerNow;
+                if(propellerNow < topPropellerMin) topPropellerMin = propellerNow;
+                if(mixtureNow > topMixtureMax) topMixtureMax = mixtureNow;
+                if(mixtureNow < topMixtureMin) topMixtureMin = mixtureNow;
 
                 // Caps the maxima, so a reading above 10000 is shown and saved as 10000.
                 if(topThrottleMax > 10000) topThrottleMax = 10000;
