@@ -200,32 +200,38 @@ namespace CylaBex.Pages
                 // Check maxes and mins.
                 //
                 // Throttle 1.
-                if (DeviceManager.GetTQ6().GetThrottle1AxisMod() > topThrottle1Max) topThrottle1Max = DeviceManager.GetTQ6().GetThrottle1AxisMod();
+                var throttle1Reading = DeviceManager.GetTQ6().GetThrottle1AxisMod();
+                if (throttle1Reading > topThrottle1Max) topThrottle1Max = throttle1Reading;
                 // Worked example: with throttle 1 seeded at 3000, readings of 9000 and then 500 on
                 // later ticks leave Max at 9000 and Min at 500. A later reading of 4000 changes
-                // neither value. The axis is read again for the assignment, so the stored value is
-                // whatever that second read returns.
-                if (DeviceManager.GetTQ6().GetThrottle1AxisMod() < topThrottle1Min) topThrottle1Min = DeviceManager.GetTQ6().GetThrottle1AxisMod();
+                // neither value. The axis is read once per tick, so the comparisons and the stored
+                // value all use that same reading.
+                if (throttle1Reading < topThrottle1Min) topThrottle1Min = throttle1Reading;
 
                 // Propeller 1.
-                if (DeviceManager.GetTQ6().GetPropeller1AxisMod() > topPropeller1Max) topPropeller1Max = DeviceManager.GetTQ6().GetPropeller1AxisMod();
-                if (DeviceManager.GetTQ6().GetPropeller1AxisMod() < topPropeller1Min) topPropeller1Min = DeviceManager.GetTQ6().GetPropeller1AxisMod();
+                var propeller1Reading = DeviceManager.GetTQ6().GetPropeller1AxisMod();
+                if (propeller1Reading > topPropeller1Max) topPropeller1Max = propeller1Reading;
+                if (propeller1Reading < topPropeller1Min) topPropeller1Min = propeller1Reading;
 
                 // Mixture 1.
-                if (DeviceManager.GetTQ6().GetMixture1AxisMod() > topMixture1Max) topMixture1Max = DeviceManager.GetTQ6().GetMixture1AxisMod();
-                if (DeviceManager.GetTQ6().GetMixture1AxisMod() < topMixture1Min) topMixture1Min = DeviceManager.GetTQ6().GetMixture1AxisMod();
+                var mixture1Reading = DeviceManager.GetTQ6().GetMixture1AxisMod();
+                if (mixture1Reading > topMixture1Max) topMixture1Max = mixture1Reading;
+                if (mixture1Reading < topMixture1Min) topMixture1Min = mixture1Reading;
 
                 // Throttle 2.
-                if (DeviceManager.GetTQ6().GetThrottle2AxisMod() > topThrottle2Max) topThrottle2Max = DeviceManager.GetTQ6().GetThrottle2AxisMod();
-                if (DeviceManager.GetTQ6().GetThrottle2AxisMod() < topThrottle2Min) topThrottle2Min = DeviceManager.GetTQ6().GetThrottle2AxisMod();
+                var throttle2Reading = DeviceManager.GetTQ6().GetThrottle2AxisMod();
+                if (throttle2Reading > topThrottle2Max) topThrottle2Max = throttle2Reading;
+                if (throttle2Reading < topThrottle2Min) topThrottle2Min = throttle2Reading;
 
                 // Propeller 2.
-                if (DeviceManager.GetTQ6().GetPropeller2AxisMod() > topPropeller2Max) topPropeller2Max = DeviceManager.GetTQ6().GetPropeller2AxisMod();
-                if (DeviceManager.GetTQ6().GetPropeller2AxisMod() < topPropeller2Min) topPropeller2Min = DeviceManager.GetTQ6().GetPropeller2AxisMod();
+                var propeller2Reading = DeviceManager.GetTQ6().GetPropeller2AxisMod();
+                if (propeller2Reading > topPropeller2Max) topPropeller2Max = propeller2Reading;
+                if (propeller2Reading < topPropeller2Min) topPropeller2Min = propeller2Reading;
 
                 // Mixture 2.
-                if (DeviceManager.GetTQ6().GetMixture2AxisMod() > topMixture2Max) topMixture2Max = DeviceManager.GetTQ6().GetMixture2AxisMod();
-                if (DeviceManager.GetTQ6().GetMixture2AxisMod() < topMixture2Min) topMixture2Min = DeviceManager.GetTQ6().GetMixture2AxisMod();
+                var mixture2Reading = DeviceManager.GetTQ6().GetMixture2AxisMod();
+                if (mixture2Reading > topMixture2Max) topMixture2Max = mixture2Reading;
+                if (mixture2Reading < topMixture2Min) topMixture2Min = mixture2Reading;
 
                 // Safety measures.
                 if (topThrottle1Max > 10000) topThrottle1Max = 10000;
