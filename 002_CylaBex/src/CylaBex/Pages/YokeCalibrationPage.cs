@@ -92,17 +92,19 @@ namespace CylaBex.Pages
             {
                 // Extremes only move outward: after Start at aileron 5000, readings of 4200 then
                 // 5600 leave left at 4200 and right at 5600, and a later 5000 changes neither.
-                if (DeviceManager.GetYoko().GetAileronsAxis() < this.topTurnLeftMax)
-                    this.topTurnLeftMax = DeviceManager.GetYoko().GetAileronsAxis();
+                uint ailerons = DeviceManager.GetYoko().GetAileronsAxis();
+                uint elevator = DeviceManager.GetYoko().GetElevatorAxis();
+                if (ailerons < this.topTurnLeftMax)
+                    this.topTurnLeftMax = ailerons;
 
-                if (DeviceManager.GetYoko().GetAileronsAxis() > this.topTurnRightMax)
-                    this.topTurnRightMax = DeviceManager.GetYoko().GetAileronsAxis();
+                if (ailerons > this.topTurnRightMax)
+                    this.topTurnRightMax = ailerons;
 
-                if (DeviceManager.GetYoko().GetElevatorAxis() < this.topPressMax)
-                    this.topPressMax = DeviceManager.GetYoko().GetElevatorAxis();
+                if (elevator < this.topPressMax)
+                    this.topPressMax = elevator;
 
-                if (DeviceManager.GetYoko().GetElevatorAxis() > this.topStretchMax)
-                    this.topStretchMax = DeviceManager.GetYoko().GetElevatorAxis();
+                if (elevator > this.topStretchMax)
+                    this.topStretchMax = elevator;
 
 
                 // The centre is overwritten on every tick, so the saved centre is wherever the
