@@ -2,7 +2,7 @@
  * Tracks the lowest and highest ailerons and elevator readings of the yoke returned by
  * DeviceManager.GetYokoNeoFo() during a calibration run and shows them, together with the latest
  * readings, in labels fed by reactive subjects. The constructor seeds all six fields from readings
- * taken through DeviceManager.GetYokoFo(). Start reseeds the extremes, clears the stored
+ * taken through DeviceManager.GetYokoNeoFo(). Start reseeds the extremes, clears the stored
  * calibrated flag and enables tracking, and every timer_callback pass then widens the extremes.
  * Save stores the values and a calibrated flag under YokoNeoFo_ keys and stops tracking; Reset
  * clears the flag and blanks the extreme labels, with button states keeping Start, Save and Reset
@@ -72,13 +72,13 @@ namespace CylaBex.Pages
             centerAxisYLabel.Bind(TextBlock.TextProperty, centerAxisY);
 
             // Initialize with the default values
-            topTurnLeftMax = DeviceManager.GetYokoFo().GetAileronsAxis();
+            topTurnLeftMax = DeviceManager.GetYokoNeoFo().GetAileronsAxis();
             // Minimum and maximum start equal, so any later movement moves one of them.
-            topTurnRightMax = DeviceManager.GetYokoFo().GetAileronsAxis();
-            topPressMax = DeviceManager.GetYokoFo().GetElevatorAxis();
-            topStretchMax = DeviceManager.GetYokoFo().GetElevatorAxis();
-            topCenterAxisX = DeviceManager.GetYokoFo().GetAileronsAxis();
-            topCenterAxisY = DeviceManager.GetYokoFo().GetElevatorAxis();
+            topTurnRightMax = DeviceManager.GetYokoNeoFo().GetAileronsAxis();
+            topPressMax = DeviceManager.GetYokoNeoFo().GetElevatorAxis();
+            topStretchMax = DeviceManager.GetYokoNeoFo().GetElevatorAxis();
+            topCenterAxisX = DeviceManager.GetYokoNeoFo().GetAileronsAxis();
+            topCenterAxisY = DeviceManager.GetYokoNeoFo().GetElevatorAxis();
         }
         private void InitializeComponent()
         {
