@@ -187,7 +187,7 @@ namespace CylaBex.Pages
 			// Button ellipses switch between a bright and a dark brush according to the pressed
 			// state.
 			btnPTTColor.OnNext(DeviceManager.GetYokoNeo().PilotPtt ? this.colorPTTActive : this.colorPTTInctive);
-			btnAPDisengageColor.OnNext(DeviceManager.GetYoko().PilotApDisc ? this.colorAPDisengageActive : this.colorAPDisengageInctive);
+			btnAPDisengageColor.OnNext(DeviceManager.GetYokoNeo().PilotApDisc ? this.colorAPDisengageActive : this.colorAPDisengageInctive);
 			// Raw axes are scaled by 0.05 horizontally and 0.04 vertically. For example, aileron
 			// 2000 and elevator 5000 give a cross center of 100,200, and this start point is 25
 			// left of it.
@@ -206,7 +206,7 @@ namespace CylaBex.Pages
 			{
 				// Hat images are updated only when IsHall() is true. Otherwise nothing is pushed,
 				// and each image keeps the visibility it last received.
-				povCenter.OnNext(DeviceManager.GetYokoNeo().GetPOVPosition() == Yoko.POSITION.CENTER);
+				povCenter.OnNext(DeviceManager.GetYokoNeo().GetNeoPOVPosition() == Yoko.POSITION.CENTER);
 				povUp.OnNext(DeviceManager.GetYokoNeo().GetNeoPOVPosition() == Yoko.POSITION.UP);
 				povDown.OnNext(DeviceManager.GetYokoNeo().GetNeoPOVPosition() == Yoko.POSITION.DOWN);
 				povLeft.OnNext(DeviceManager.GetYokoNeo().GetNeoPOVPosition() == Yoko.POSITION.LEFT);
