@@ -119,6 +119,7 @@ namespace CylaBex.VFConnect.Models
             // Clearing first means a scan that finds no match leaves none and null, so a closed
             // simulator is forgotten.
             currentGameDetected = games.none;
+            currentGameProcess?.Dispose();
             currentGameProcess = null;
             Process[] theProcesses = Process.GetProcesses();
             // The loop never breaks, so if several processes match, the last one in the returned
@@ -141,6 +142,14 @@ namespace CylaBex.VFConnect.Models
                 {
                     currentGameDetected = games.fs2020;
                     currentGameProcess = process;
+                }
+            }
+
+            foreach (Process process in theProcesses)
+            {
+                if (process != currentGameProcess)
+                {
+                    process.Dispose();
                 }
             }
 
