@@ -285,7 +285,7 @@ namespace CylaBex.VFConnect.Models
                         valToSend3 = valToSend3 + 360;
                     this.valToSend3 = this.valToSend3 % 360;
                 }
-                if (isNav && VFData.GetFloat(VFData.VFVar.CDI_POSITION) == 1)
+                else if (isNav && VFData.GetFloat(VFData.VFVar.CDI_POSITION) == 1)
                 {
                     this.valToSend2 = this.valToSend2 + (this.direction * accelVal);
                     if (valToSend2 < 0)
@@ -318,18 +318,18 @@ namespace CylaBex.VFConnect.Models
 
         /// <summary>
         /// Writes the standby frequency captured by setVal into the packet built from command2Dref,
-        /// as the four bytes of an int rather than a float. getDrefFreq2 does the same with the
+        /// as the four bytes of a float. getDrefFreq2 does the same with the
         /// active frequency and the command3Dref packet.
         /// </summary>
         public Byte[] getDrefFreq1()
         {
-            System.Array.Copy(BitConverter.GetBytes(this.freq2), 0, this.xPlanePacket2Dref, 5, 4);
+            System.Array.Copy(BitConverter.GetBytes((float)this.freq2), 0, this.xPlanePacket2Dref, 5, 4);
             return this.xPlanePacket2Dref;
         }
 
         public Byte[] getDrefFreq2()
         {
-            System.Array.Copy(BitConverter.GetBytes(this.freq1), 0, this.xPlanePacket3Dref, 5, 4);
+            System.Array.Copy(BitConverter.GetBytes((float)this.freq1), 0, this.xPlanePacket3Dref, 5, 4);
             return this.xPlanePacket3Dref;
         }
 
