@@ -151,12 +151,11 @@ namespace CylaBex.VFDevices
         }
         private void ReadNext()
         {
-            // While disabled no read is queued, so the chain ends here.
-            if (enabled ==  true)
-                if (dev != null)
-                {
-                    deviceStream.BeginRead(bytes, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
-                }
+            // Reads stay queued while disabled, so reports are handled again once re-enabled.
+            if (dev != null)
+            {
+                deviceStream.BeginRead(bytes, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
+            }
         }
         /// <summary>
         /// Runs when each asynchronous read completes. Short reports are logged and skipped, but
@@ -176,7 +175,7 @@ namespace CylaBex.VFDevices
                 {
                     Debug.WriteLine("Invalid message.");
                 }
-                else
+                else if (enabled == true)
                 {
                     // IsLegacyFirmware decodes the reference points itself, so while both
                     // countdowns run the points are decoded twice per report.
