@@ -193,9 +193,15 @@ namespace CylaBex.VFDevices {
         // This executes when a plugin is connected or disconnected
         private static void DevicesChanged(object sender, EventArgs e) {
             // The rescan runs before the event is raised so that subscribers reading the getters
-            // see the new objects. An exception thrown by the search skips the event.
+            // see the new objects. An exception thrown by the search is traced and the event is
+            // still raised.
             try {
-                SearchDevices();
+                try {
+                    SearchDevices();
+                }
+                catch (Exception ex) {
+                    System.Diagnostics.Trace.TraceError(ex.ToString());
+                }
                 OnDevicesStatusChanged();
                     
             }
@@ -288,11 +294,12 @@ namespace CylaBex.VFDevices {
                 currentTQ6 = new TQ6();
             }
 
-            if(ConcatArrays(TQ6HidDeviceList, TQ6PlusHidDeviceList, TQ6Plus2HidDeviceList).Length != 0) {
-                currentTQ6 = new TQ6(ConcatArrays(TQ6HidDeviceList, TQ6PlusHidDeviceList, TQ6Plus2HidDeviceList).First());
+            if(ConcatArrays(TQ6PlusHidDeviceList, TQ6Plus2HidDeviceList).Length != 0) {
+                currentTQ6 = new TQ6(ConcatArrays(TQ6PlusHidDeviceList, TQ6Plus2HidDeviceList).First());
             }
             else {
-                currentTQ6 = new TQ6();
+                if (TQ6HidDeviceList.Length == 0)
+                    currentTQ6 = new TQ6();
             }
 
             if(TQNeoHidDeviceList.Length!= 0) {
@@ -335,9 +342,9 @@ namespace CylaBex.VFDevices {
             currentYokoFo.setIsFirstOfficer(true);
 
             HidDevice[] c = ConcatArrays(ruddoHidDeviceList, ruddoPlusHidDeviceList, ruddoPlus2HidDeviceList);
-            // Rudder pairing uses the same swap rule as the yokes but runs only when exactly two
-            // matches exist.
-            if (c.Length == 2) {
+            // Rudder pairing uses the same swap rule as the yokes and runs when two or more
+            // matches exist; only the first two are used.
+            if (c.Length >= 2) {
                 int foConfig = ConfigManager.IsRuddoFOConfigured(c[0].DevicePath, c[1].DevicePath);
                 if (foConfig < 2) {
                     currentRuddo = new Ruddo(c[0]); currentRuddoFo = new Ruddo(c[1]);
