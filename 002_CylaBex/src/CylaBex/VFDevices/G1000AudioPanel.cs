@@ -26,9 +26,9 @@ namespace CylaBex.VFDevices
         public DeviceStream deviceStream;
         private byte[] bytes;
         /// <summary>
-        /// Static, so every instance shares it; it is replaced on each report.
+        /// Per instance, so each panel decodes only its own reports; it is replaced on each report.
         /// </summary>
-        private static BitArray dataBits;
+        private BitArray dataBits;
         /// <summary>
         /// Updated in place by each report on the read callback thread. getAudioPanelButtons
         /// returns this same array, so callers see later reports without calling again.
@@ -105,8 +105,8 @@ namespace CylaBex.VFDevices
             }
         }
         /// <summary>
-        /// Short reports are logged and skipped. Any exception ends the chain, because the next
-        /// read is then not queued.
+        /// Short reports are logged and skipped. An exception is logged, ends the chain and marks
+        /// the panel disconnected.
         /// </summary>
         private void ReadCallback(IAsyncResult ar)
         {
@@ -125,8 +125,10 @@ namespace CylaBex.VFDevices
 
                 ReadNext();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.WriteLine("Read failed: " + ex.Message);
+                connected = false;
             }
         }
         /// <summary>
