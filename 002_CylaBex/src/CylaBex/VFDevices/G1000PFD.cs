@@ -190,9 +190,10 @@ namespace CylaBex.VFDevices
                     processStream(bytes);
                 }
                 ReadNext();
-            } catch (Exception)
+            } catch (Exception e)
             {
-                Console.WriteLine("Error");
+                Debug.WriteLine("G1000PFD read failed: " + e);
+                connected = false;
             }
         }
 
