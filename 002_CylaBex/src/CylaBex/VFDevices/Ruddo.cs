@@ -69,6 +69,8 @@ namespace CylaBex.VFDevices
         /// every getter then yields 0.
         /// </summary>
         private byte[] bytes;
+        private byte[] readBuffer;
+        private readonly object bytesLock = new object();
         private int rudderSens = 0;
         private int brakeSens = 0;
         
@@ -241,6 +243,7 @@ namespace CylaBex.VFDevices
                     // The buffer is resized to the device's report length before the first read,
                     // since every read fills exactly that many bytes.
                     bytes = new byte[dev.GetMaxInputReportLength()];
+                    readBuffer = new byte[bytes.Length];
                     ReadNext();
                 }
             }
@@ -254,16 +257,17 @@ namespace CylaBex.VFDevices
             }
             // Each completed read queues the next one from its callback, so one call here keeps
             // the buffer refreshed for the object's lifetime.
-            deviceStream.BeginRead(bytes, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
+            deviceStream.BeginRead(readBuffer, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
         }
 
         private void ReadCallback(IAsyncResult ar)
         {
             try
             {
-                // Any exception lands in the empty catch before ReadNext is reached, which ends
-                // the read chain.
+                // Any exception lands in the catch before ReadNext is reached, which ends
+                // the read chain and marks the device disconnected.
                 int bytesRead = deviceStream.EndRead(ar);
+                lock (bytesLock) Array.Copy(readBuffer, bytes, bytesRead);
                 // A short report is only logged; the buffer is still left as the read filled it
                 // and reading continues.
                 if (bytesRead != dev.GetMaxInputReportLength())
@@ -272,8 +276,10 @@ namespace CylaBex.VFDevices
                 }
                 ReadNext();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Debug.WriteLine("Read failed: " + ex.Message);
+                connected = false;
             }
         }
 
@@ -364,7 +370,7 @@ namespace CylaBex.VFDevices
         public uint GetRudderAxis()
         {
             // Rudder word sits at report bytes 1–2 and is read in the machine's byte order.
-            Array.Copy(bytes, 1, rudder, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 1, rudder, 0, 2);
             decimalRudder = BitConverter.ToUInt16(rudder);
             uint ret = decimalRudder * 16u; //1048560 / 65535 = 16
             // Scales the word to 0–10000 before filtering: a raw value of 4095 gives 65520, then
@@ -438,11 +444,11 @@ namespace CylaBex.VFDevices
 
         public uint GetLeftBrakeAxis()
         {
-            Array.Copy(bytes, 3, leftBrake, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 3, leftBrake, 0, 2);
             decimalLeftBrake = BitConverter.ToUInt16(leftBrake);
             uint ret = decimalLeftBrake * 16u; //1048560 / 65535 = 16
             brakeLeftStabilized.setValue((ret * 10000u) / JAXISMAX);
-            return Math.Clamp(calibrated ? (uint) (((long) brakeLeftStabilized.getValue() - topLeftBrakeMin) * leftBrakeAxisFactor) : brakeLeftStabilized.getValue(), 0u, 10000u);
+            return (uint)Math.Clamp(calibrated ? ((long) brakeLeftStabilized.getValue() - topLeftBrakeMin) * leftBrakeAxisFactor : (float) brakeLeftStabilized.getValue(), 0f, 10000f);
         }
 
         /* *
@@ -482,7 +488,7 @@ namespace CylaBex.VFDevices
 
         public uint GetRightBrakeAxis()
         {
-            Array.Copy(bytes, 5, rightBrake, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 5, rightBrake, 0, 2);
             decimalRightBrake = BitConverter.ToUInt16(rightBrake);
             uint ret = decimalRightBrake * 16u; //1048560 / 65535 = 16
             brakeRightStabilized.setValue((ret * 10000u) / JAXISMAX);
