@@ -12,6 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace CylaBex.VFDevices
 {
@@ -64,16 +65,16 @@ namespace CylaBex.VFDevices
 
 
             serialPort = new SerialPortStream(this.port, this.baudRate, 8, Parity.None, StopBits.One);
-            // An open failure is swallowed. The object is still built, the handler is not
-            // attached, and later calls find the port closed.
+            // An open failure is logged. The object is still built, the handler is not attached,
+            // and later calls find the port closed.
             try
             {
                 serialPort.Open();
                 serialPort.DataReceived += DataReceivedEvent;
             }
-            catch
+            catch (Exception ex)
             {
-
+                System.Diagnostics.Debug.WriteLine("Could not open " + this.port + ": " + ex.Message);
             }
 
         }
@@ -128,9 +129,16 @@ namespace CylaBex.VFDevices
                 serialPort.Open();
                 serialPort.DataReceived += DataReceivedEvent;
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine("Could not open " + this.port + ": " + ex.Message);
+            }
 
+            if (tUpdater != null)
+            {
+                tUpdater.Stop();
+                tUpdater.Dispose();
+            }
             tUpdater = new System.Timers.Timer();
             tUpdater.Interval = 20;
             tUpdater.Start();
@@ -268,6 +276,12 @@ namespace CylaBex.VFDevices
 
                 serialPort.Dispose();
             }
+            if (tUpdater != null)
+            {
+                tUpdater.Stop();
+                tUpdater.Dispose();
+                tUpdater = null;
+            }
         }
 
         /// <summary>
@@ -281,7 +295,8 @@ namespace CylaBex.VFDevices
             if (serialPort.CanRead)
             {
                 byte[] data = new byte[sp.BytesToRead];
-                await sp.ReadAsync(data, 0, data.Length);
+                // Only the bytes actually read are kept.
+                Array.Resize(ref data, await sp.ReadAsync(data, 0, data.Length));
 
 
                 // UpdateIOStatus decodes only chunks of exactly the expected length. A longer
@@ -328,9 +343,12 @@ namespace CylaBex.VFDevices
                         {
                             intDezim = 0;
                             var aa = responseBytesArray[d];
+                            if (aa.Length % 2 != 0 || !Regex.IsMatch(aa, "^[0-9A-Fa-f]*$"))
+                                continue;
                             int[] responseIntArray = new int[aa.Length / 2];
                             // Each pair of hex characters becomes one byte value, so 0AFF gives
-                            // {10, 255}. A line must have an even number of digits.
+                            // {10, 255}. A line of odd length or with any other character is
+                            // skipped above.
                             for (intDezim = 0; intDezim < aa.Length; intDezim = intDezim + 2)
                             {
                                 char[] myCharArray = aa.ToCharArray();
