@@ -712,10 +712,15 @@ namespace CylaBex.VFDevices
                                         }
                                     }
                                 }
+                                HKLM4.Dispose();
+                                HKLM3.Dispose();
                             }
+                            DevNameKey2.Dispose();
                         }
                 }
+                HKLM2.Dispose();
             }
+            USBEnum.Dispose();
             return (availableCOMPorts.Count != oldAvailableCOMPorts.Count) ? true : false;
         }
     }
