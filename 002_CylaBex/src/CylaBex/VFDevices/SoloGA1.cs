@@ -330,12 +330,16 @@ namespace CylaBex.VFDevices
         {
             if (_soloGa1Version == 1)
             {
-                // These writes happen on every call on layout 1, whatever key 1815 holds. Both
+                // These writes happen on layout 1 only when key 1815 holds 1. Both
                 // left-magneto getters then return 1 until a magneto method overwrites them, so
                 // call order decides what the getters report.
-                magnetoLeftEngineLeft = 1;
-                magnetoRightEngineLeft = 1;
-                return dataChanged.TryGetValue(1815, out leftEngineStart);
+                bool found = dataChanged.TryGetValue(1815, out leftEngineStart);
+                if (leftEngineStart == 1)
+                {
+                    magnetoLeftEngineLeft = 1;
+                    magnetoRightEngineLeft = 1;
+                }
+                return found;
             }
             else
             {
@@ -351,9 +355,13 @@ namespace CylaBex.VFDevices
         {
             if (_soloGa1Version == 1)
             {
-                magnetoLeftEngineRight = 1;
-                magnetoRightEngineRight = 1;
-                return dataChanged.TryGetValue(1843, out rightEngineStart);
+                bool found = dataChanged.TryGetValue(1843, out rightEngineStart);
+                if (rightEngineStart == 1)
+                {
+                    magnetoLeftEngineRight = 1;
+                    magnetoRightEngineRight = 1;
+                }
+                return found;
             }
             else
             {
