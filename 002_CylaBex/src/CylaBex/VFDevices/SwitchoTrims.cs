@@ -774,9 +774,9 @@ namespace CylaBex.VFDevices
                 bit2 = true;
             }
             mainBusVolts = VFData.GetFloat(VFData.VFVar.BUS_VOLTS);
-            // Voltage triggers a send only when it crosses between exactly 0 and 17 or more: 0 to
-            // 24 triggers, but 12 to 24 does not.
-            if (bit0 != bit0Ant || bit1 != bit1Ant || bit2 != bit2Ant || bit4 != bit4Ant || bit5 != bit5Ant || (mainBusVolts >= 17 && mainBusVoltsAnt == 0) || (mainBusVoltsAnt >= 17 && mainBusVolts == 0))
+            // Voltage triggers a send when it rises from below 17 to 17 or more, or falls from 17
+            // or more to exactly 0: 0 to 24 and 12 to 24 both trigger.
+            if (bit0 != bit0Ant || bit1 != bit1Ant || bit2 != bit2Ant || bit4 != bit4Ant || bit5 != bit5Ant || (mainBusVolts >= 17 && mainBusVoltsAnt < 17) || (mainBusVoltsAnt >= 17 && mainBusVolts == 0))
             {
                 try
                 {
@@ -797,7 +797,7 @@ namespace CylaBex.VFDevices
 
             }
             // Updated even when nothing was written, so a flag change made while the bus was below
-            // 17 is not resent until the voltage rises from 0 or a flag changes again.
+            // 17 is not resent until the voltage rises to 17 or a flag changes again.
             bit0Ant = bit0;
             bit1Ant = bit1;
             bit2Ant = bit2;
