@@ -218,6 +218,7 @@ namespace CylaBex.VFDevices
             }
             catch (Exception)
             {
+                connected = false;
             }
         }
 
@@ -392,9 +393,9 @@ namespace CylaBex.VFDevices
 
         /// <summary>
         /// Piecewise map with a detent. With limitOffset 200, detent offset 200 and detent 2050,
-        /// the reverse factor is 2050 / 1650 ≈ 1.242 and the forward factor is 7950 / 7950 = 1.
+        /// the reverse factor is 2050 / 1650 ≈ 1.242 and the forward factor is 7950 / 7550 ≈ 1.053.
         /// Readings at or below 200 give 0; 1000 gives 993; readings from 1850 to 2250 give 2050;
-        /// 5000 gives 5000; readings from 9800 up give 10000.
+        /// 5000 gives 4945; readings from 9800 up give 10000.
         /// </summary>
         private uint axisMod(uint axis, int _limitOffset, int _leverPoint, int _leverPointOffset)
         {
@@ -405,10 +406,9 @@ namespace CylaBex.VFDevices
             int maxAxisDistForward = maxAxisValForward - (_limitOffset + _leverPointOffset);
 
             distanceMultReverse = ((double)(2050) / (double)maxAxisDistReverse);
-            // The forward factor divides by the full forward span, not the span left after the
-            // offsets, so just above the band the output continues from the raw reading (2251
-            // gives 2251).
-            distanceMultForward = (double)(7950) / (double)maxAxisValForward;
+            // The forward factor divides by the forward span left after the offsets, so just
+            // above the band the output continues from the detent (2251 gives 2051).
+            distanceMultForward = (double)(7950) / (double)maxAxisDistForward;
             if (axis <= _limitOffset) axis = 0; //IDLE or REV
             else
             {
@@ -428,7 +428,7 @@ namespace CylaBex.VFDevices
                     {
                         if (axis > _leverPoint + _leverPointOffset && axis < (10000 - _limitOffset))
                         {
-                            axis = (uint)(((axis - _leverPoint) * distanceMultForward) + 2050);
+                            axis = (uint)(((axis - (_leverPoint + _leverPointOffset)) * distanceMultForward) + 2050);
                         }
                         else axis = 10000; //TOGA
                     }
