@@ -904,10 +904,9 @@ namespace CylaBex.VFDevices
                     // correction while either calibration flag is set.
                     throttleCorrection[calibrateIndex] = (int)(GetThrottle1AxisMod() - (GetThrottle2AxisMod()));
                 }
-                // The up pass ends above 9600, and at exactly 9600 the next check starts the down
-                // pass; in both cases the up block is skipped from then on because
-                // calibratingThrottleDown is true.
-                calibratingThrottle = (calibrateIndex > 9600) ? false : true;
+                // The up pass ends at 9600 or above, where the down pass starts; the up block is
+                // skipped from then on because calibratingThrottleDown is true.
+                calibratingThrottle = (calibrateIndex >= 9600) ? false : true;
 
                 if (calibrateIndex >= 9600 )
                 {
@@ -950,7 +949,7 @@ namespace CylaBex.VFDevices
                     propellerCorrection[calibrateIndex] = (int)(GetPropeller1AxisMod() - (GetPropeller2AxisMod()));
                 }
                 
-                calibratingPropeller = (calibrateIndex > 9600) ? false : true;
+                calibratingPropeller = (calibrateIndex >= 9600) ? false : true;
 
                 if (calibrateIndex >= 9600)
                 {
@@ -992,7 +991,7 @@ namespace CylaBex.VFDevices
                 {
                     mixtureCorrection[calibrateIndex] = (int)(GetMixture1AxisMod() - (GetMixture2AxisMod()));
                 }
-                calibratingMixture = (calibrateIndex > 9600) ? false : true;
+                calibratingMixture = (calibrateIndex >= 9600) ? false : true;
 
                 if (calibrateIndex >= 9600)
                 {
@@ -1083,11 +1082,11 @@ namespace CylaBex.VFDevices
                 mult = (10000 - (float)val) / 500;
                 if (mult < 0) mult = 0;
             }
-            // Fades in from the detent: at or below 2100 the multiplier is 0, and at 3000 it is
-            // 900/2100 ≈ 0.43. Above 3000 the full correction applies until 9500.
+            // Fades in from the detent: at or below 2100 the multiplier is 0, and at 3000 it
+            // reaches 1. Above 3000 the full correction applies until 9500.
             if ( val <= 3000)
             {
-                mult = ((float)val - 2100) / ( 2100 );
+                mult = ((float)val - 2100) / ( 900 );
                 if (mult < 0) mult = 0;
             }
 
@@ -1136,7 +1135,7 @@ namespace CylaBex.VFDevices
 
             if ( val <= 3000)
             {
-                mult = ((float)val - 2100) / ( 2100 );
+                mult = ((float)val - 2100) / ( 900 );
                 if (mult < 0) mult = 0;
             }
 
@@ -1200,9 +1199,8 @@ namespace CylaBex.VFDevices
 
                 
 
-                // The cutoff branch has no fade-in near the detent, and its down-table index is a
-                // fresh getMixture2AxisCutoff reading, taken before axisMod and the filter.
-                corrVal = (int)(multc * (valueMixtureCutoff2.currentDirection ? mixtureCorrection[val] : mixtureCorrectionDown[(int)(cutoff ? getMixture2AxisCutoff() : val)]));
+                // The cutoff branch has no fade-in near the detent.
+                corrVal = (int)(multc * (valueMixtureCutoff2.currentDirection ? mixtureCorrection[val] : mixtureCorrectionDown[val]));
 
                
 
@@ -1227,7 +1225,7 @@ namespace CylaBex.VFDevices
                 }
                 if (val <= 3000)
                 {
-                    mult = ((float)val - 2100) / (  2100 );
+                    mult = ((float)val - 2100) / (  900 );
                     if (mult < 0) mult = 0;
                 }
 
