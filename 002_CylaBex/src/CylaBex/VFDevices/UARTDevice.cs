@@ -110,6 +110,11 @@ namespace CylaBex.VFDevices
 
         public void Dispose()
         {
+            if (tUpdater != null)
+            {
+                tUpdater.Stop();
+                tUpdater.Tick -= TUpdater_Tick;
+            }
             if (serialPort != null)
             {
 
@@ -130,17 +135,20 @@ namespace CylaBex.VFDevices
         /// <summary>
         /// Appends every available byte to receivedData and frames them at once in ProcessData.
         /// </summary>
-        private async void DataReceivedEvent(object sender, SerialDataReceivedEventArgs e)
+        private void DataReceivedEvent(object sender, SerialDataReceivedEventArgs e)
         {
             if (serialPort.CanRead)
             {
-                byte[] data = new byte[serialPort.BytesToRead];
-                await serialPort.ReadAsync(data, 0, data.Length);
-                foreach (var b in data)
+                lock (receivedData)
                 {
-                    receivedData.Enqueue(b);
+                    byte[] data = new byte[serialPort.BytesToRead];
+                    int read = serialPort.Read(data, 0, data.Length);
+                    for (int i = 0; i < read; i++)
+                    {
+                        receivedData.Enqueue(data[i]);
+                    }
+                    ProcessData();
                 }
-                ProcessData();
             }
         }
 
@@ -168,9 +176,8 @@ namespace CylaBex.VFDevices
                         break;
                 }
             }
-            // The remainder shorter than one packet is discarded rather than kept. The next event
-            // therefore starts framing at its own first byte.
-            receivedData.Clear();
+            // The remainder shorter than one packet stays queued. The next event
+            // therefore completes it with its own first bytes.
         }
 
 
