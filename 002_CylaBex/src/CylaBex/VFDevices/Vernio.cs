@@ -221,8 +221,10 @@ namespace CylaBex.VFDevices
                 //Say that we can read again
                 ReadNext();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.WriteLine("Vernio read failed: " + ex.Message);
+                this.connected = false;
             }
         }
 
