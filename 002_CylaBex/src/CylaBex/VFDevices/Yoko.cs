@@ -472,8 +472,10 @@ namespace CylaBex.VFDevices
                 }
                 ReadNext();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Debug.WriteLine(ex.Message);
+                connected = false;
             }
         }
 
