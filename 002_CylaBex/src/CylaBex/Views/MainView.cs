@@ -484,8 +484,19 @@ namespace CylaBex.Views
             // responding; PrepareInstallUpdate starts only after downloadNewVersion returns.
             Task.Run(() =>
             {
-                UpdateManager.downloadNewVersion();
-                UpdateManager.PrepareInstallUpdate();
+                try
+                {
+                    UpdateManager.downloadNewVersion();
+                    UpdateManager.PrepareInstallUpdate();
+                }
+                catch (Exception)
+                {
+                    Dispatcher.UIThread.Post(() =>
+                    {
+                        txtDownloading.IsVisible = false;
+                        newVersionButton.IsVisible = true;
+                    });
+                }
             });
 
 
