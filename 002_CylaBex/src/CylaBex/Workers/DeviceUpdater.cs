@@ -348,11 +348,11 @@ namespace CylaBex.Workers
         /// </summary>
         public static void SetStateDeviceUpdater (bool enable)
         {
-            // Stops only when the timer is running and enable is false. In every other case Start
-            // is called.
+            // Stops only when the timer is running and enable is false. Start is called only when
+            // enable is true.
             if (_timer.IsEnabled && !enable)
                 _timer.Stop();
-            else
+            else if (enable)
                 _timer.Start();
         }
 
@@ -920,14 +920,11 @@ namespace CylaBex.Workers
                                     Convert.ToSingle(pitchTrimDown));
                             }
                         }
-                        else
+                        else if (yoko.YokoType == YokoTypeEnum.YokoNormal)
                         {
-                            // For any yoke type other than YokoNormal, this return leaves
-                            // timer_callback entirely. While PTT and a trim switch are held
-                            // together, the rest of the tick is skipped: audio panel, bezels,
-                            // switch panels, TQTrims, radios and the totalRunningTimeAnt update.
-                            if (yoko.YokoType != YokoTypeEnum.YokoNormal)
-                                return;
+                            // For any yoke type other than YokoNormal, no POV command is sent
+                            // while PTT and a trim switch are held together. The rest of the
+                            // tick still runs.
                             // X-Plane gets the yoke's acceleration factor and PovDelay with the
                             // POV direction. The other simulators get the direction alone through
                             // SetPOV.
@@ -960,12 +957,9 @@ namespace CylaBex.Workers
                                     Convert.ToSingle(pitchTrimUp));
                             }
                         }
-                        else
+                        else if (yoko.YokoType == YokoTypeEnum.YokoNormal)
                         {
-                            // Same early return as for trim down, which skips the rest of the tick
-                            // for non-YokoNormal yokes.
-                            if (yoko.YokoType != YokoTypeEnum.YokoNormal)
-                                return;
+                            // As for trim down, non-YokoNormal yokes send no POV command here.
                             if (GameStatus.currentGameDetected == GameStatus.games.xplane)
                                 VFConnectManager.currentGameEngine.SetPovAndFactor(Yoko.POSITION.UP, yoko.AccelerationFactor, yoko.PovDelay);
                             else
@@ -1003,12 +997,9 @@ namespace CylaBex.Workers
                                 VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.rudderTrimLeft, Convert.ToSingle(rudderTrimLeft));
                             }
                         }
-                        else
+                        else if (yoko.YokoType == YokoTypeEnum.YokoNormal)
                         {
-                            // With PTT held, the same early return applies: non-YokoNormal yokes
-                            // leave the tick here.
-                            if (yoko.YokoType != YokoTypeEnum.YokoNormal)
-                                return;
+                            // With PTT held, non-YokoNormal yokes send no POV command here.
                             if (GameStatus.currentGameDetected == GameStatus.games.xplane)
                                 VFConnectManager.currentGameEngine.SetPovAndFactor(Yoko.POSITION.LEFT, yoko.AccelerationFactor, yoko.PovDelay);
                             else
@@ -1042,12 +1033,10 @@ namespace CylaBex.Workers
                                 VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.rudderTrimRight, Convert.ToSingle(rudderTrimRight));
                             }
                         }
-                        else
+                        else if (yoko.YokoType == YokoTypeEnum.YokoNormal)
                         {
-                            // Early return for non-YokoNormal yokes while PTT is held, as in the
-                            // other trim switches.
-                            if (yoko.YokoType != YokoTypeEnum.YokoNormal)
-                                return;
+                            // Non-YokoNormal yokes send no POV command while PTT is held, as in
+                            // the other trim switches.
                             if (GameStatus.currentGameDetected == GameStatus.games.xplane)
                                 VFConnectManager.currentGameEngine.SetPovAndFactor(Yoko.POSITION.RIGHT, yoko.AccelerationFactor, yoko.PovDelay);
                             else
@@ -2496,7 +2485,7 @@ namespace CylaBex.Workers
                     // Above 0.5, except exactly 0.99, the index is floored. Otherwise it is
                     // ceiled. For example, 0.3 × 14 = 4.2 gives 5, 0.75 × 14 = 10.5 gives 10, 0.99
                     // gives 13.86 ceiled to 14, and 1.0 gives 14.
-                    flapsObj = ((flapsPosition > 0.5) && (flapsPosition != 0.99)) ? 
+                    flapsObj = ((flapsPosition > 0.5) && (flapsPosition != 0.99f)) ? 
                         (int)Math.Floor((double)(flapsPosition * 14)) : 
                         (int)Math.Ceiling((double)(flapsPosition*14));
                     // Recomputed every tick. A difference of 0 leaves flapsCurrent and flapsTime
@@ -2722,7 +2711,7 @@ namespace CylaBex.Workers
                         currentElevTrim = VFData.GetFloat(VFData.VFVar.ELEV_TRIM);
                         // Percentage change per tick relative to the last sample. For example,
                         // from 0.200 to 0.201 gives |0.001 / 0.200| × 100 = 0.5.
-                        trimDisp = Math.Abs(((currentElevTrim - lastElevTrim) / lastElevTrim) * 100);
+                        trimDisp = lastElevTrim != 0 ? Math.Abs(((currentElevTrim - lastElevTrim) / lastElevTrim) * 100) : 0;
                     
                         // Rounded to three decimals. A change below 0.0005 counts as 0 and sends
                         // no direction, even when trimDisp is large.
