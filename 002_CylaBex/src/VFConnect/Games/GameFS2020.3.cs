@@ -255,7 +255,7 @@ namespace VFConnect.Games
                         leftBrake.value = val / (float)(10000) * (32766) - (16383);
                         if (simconnect2020 != null)
                         {
-                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.BRAKE_LEFT, (uint)leftBrake.value, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.BRAKE_LEFT, unchecked((uint)(int)leftBrake.value), groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                         }
                         break;
                     // Right pedal uses the same 0..10000 mapping, with the result kept in
@@ -264,7 +264,7 @@ namespace VFConnect.Games
                         rightBrake.value = val / (float)(10000) * (32766) - (16383);
                         if (simconnect2020 != null)
                         {
-                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.BRAKE_RIGHT, (uint)rightBrake.value, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.BRAKE_RIGHT, unchecked((uint)(int)rightBrake.value), groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                         }
                         break;
                     case VFConnectGame.Variable.yokeRoll:
@@ -289,7 +289,7 @@ namespace VFConnect.Games
                             // because the next call reads ELEV_TRIM again and steps from this
                             // position.
                             VFData.Write(VFData.VFVar.ELEV_TRIM, elevTrimPosition / 16383, true);
-                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.ELEVATOR_TRIM_SET, (uint)elevTrimPosition, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.ELEVATOR_TRIM_SET, unchecked((uint)(int)elevTrimPosition), groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                         }
                         break;
                     // Same as trim down with the sign reversed. Once the clamp reaches 16384,
@@ -299,7 +299,7 @@ namespace VFConnect.Games
                         {
                             elevTrimPosition = Math.Clamp((float)(VFData.GetFloat(VFData.VFVar.ELEV_TRIM) * 16383 + 81.915 * val), -16383f, 16384);
                             VFData.Write(VFData.VFVar.ELEV_TRIM, elevTrimPosition / 16383, true);
-                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.ELEVATOR_TRIM_SET, (uint)elevTrimPosition, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                            simconnect2020.TransmitClientEvent(SimConnect.SIMCONNECT_OBJECT_ID_USER, events.ELEVATOR_TRIM_SET, unchecked((uint)(int)elevTrimPosition), groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                         }
                         break;
 
