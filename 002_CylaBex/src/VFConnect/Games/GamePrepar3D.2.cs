@@ -454,6 +454,9 @@ namespace VFConnect.Games
             {
                 if (devMode)
                 {
+                    // A failed setup marks the game as not connected, as GameFS2020 does.
+                    gameConnected = false;
+                    recentExceptionTimeout = 2;
                 }
             }
         }
