@@ -38,7 +38,7 @@ public partial class GamePrepar3D : VFConnect.Models.VFConnectGame, IDisposable
                     if ((val < 0 && newElevTrimPositionNormalized > elevTrimPosition)) elevTrimPosition = newElevTrimPositionNormalized;
                     if ((val > 0 && newElevTrimPositionNormalized < elevTrimPosition)) elevTrimPosition = newElevTrimPositionNormalized;
 
-                    simconnectP3D.TransmitClientEvent(0, events.ELEVATOR_TRIM_SET, (uint)elevTrimPosition, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                    simconnectP3D.TransmitClientEvent(0, events.ELEVATOR_TRIM_SET, unchecked((uint)(int)elevTrimPosition), groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                     break;
                 case Variable.rudderTrim:
                     // Subtracting a negated product adds val*val2 to the percentage. For example,
@@ -74,7 +74,7 @@ public partial class GamePrepar3D : VFConnect.Models.VFConnectGame, IDisposable
                     elevTrimPosition = Math.Clamp(elevTrimPosition, -16383, 16384);
 
                     simconnectP3D.TransmitClientEvent(0u, events.ELEVATOR_TRIM_SET,
-                        (uint)elevTrimPosition, groupIds.GROUP_1,
+                        unchecked((uint)(int)elevTrimPosition), groupIds.GROUP_1,
                         SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                     break;
                 case Variable.rudderTrim:
@@ -84,8 +84,8 @@ public partial class GamePrepar3D : VFConnect.Models.VFConnectGame, IDisposable
                     var newRudderTrimValue = (float)(rudderTrimValue * 100 - val * val2 * -1);
                     var newRudderTrimValueNormalized = Math.Clamp(newRudderTrimValue, -100, 100);
 
-                    if ((val < 0 && newRudderTrimValueNormalized > rudderTrimPosition)) rudderTrimPosition = newRudderTrimValueNormalized;
-                    if ((val > 0 && newRudderTrimValueNormalized < rudderTrimPosition)) rudderTrimPosition = newRudderTrimValueNormalized;
+                    if ((val < 0 && newRudderTrimValueNormalized < rudderTrimPosition)) rudderTrimPosition = newRudderTrimValueNormalized;
+                    if ((val > 0 && newRudderTrimValueNormalized > rudderTrimPosition)) rudderTrimPosition = newRudderTrimValueNormalized;
                     simconnectP3D.TransmitClientEvent(0u, events.RUDDER_TRIM_SET,
                         (uint)rudderTrimPosition, groupIds.GROUP_1,
                         SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
@@ -131,11 +131,11 @@ public partial class GamePrepar3D : VFConnect.Models.VFConnectGame, IDisposable
                                 // While COM1's mic is active, the entry with P3DIndex 1 is
                                 // skipped. The P3DIndex 3 check on the next line applies the same
                                 // rule for COM2.
-                                if (com1Mic) if (vc.P3DIndex == 1) { } else { simconnectP3D.TransmitClientEvent(0, eevt, 0, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }
-                                if (com2Mic) if (vc.P3DIndex == 3) { } else { simconnectP3D.TransmitClientEvent(0, eevt, 0, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }
+                                if (com1Mic) if (vc.P3DIndex == 1) { } else { simconnectP3D?.TransmitClientEvent(0, eevt, 0, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }
+                                if (com2Mic) if (vc.P3DIndex == 3) { } else { simconnectP3D?.TransmitClientEvent(0, eevt, 0, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }
                             } else
                             {
-                                simconnectP3D.TransmitClientEvent(0, eevt, 0, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                simconnectP3D?.TransmitClientEvent(0, eevt, 0, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                             }
                             // Resetting after handling clears the change so the same press is not
                             // transmitted on the next call.
