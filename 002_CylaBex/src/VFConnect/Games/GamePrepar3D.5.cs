@@ -684,6 +684,16 @@ namespace VFConnect.Games
         private void simconnect_OnRecvException(SimConnect sender, SIMCONNECT_RECV_EXCEPTION data)
         {
             gameConnected = false;
+            if (simconnectP3D != null)
+            {
+                try
+                {
+                    simconnectP3D.Dispose();
+                }
+                catch (Exception)
+                {
+                }
+            }
             simconnectP3D = null;
 
             if (devMode)
