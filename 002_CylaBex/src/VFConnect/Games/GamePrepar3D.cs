@@ -164,6 +164,8 @@ namespace VFConnect.Games
                     // After a failure, the shared recentExceptionTimeout is set to 2, and a later
                     // update will try to connect again.
                     gameConnected = false;
+                    simForm?.Dispose();
+                    simForm = null;
                     VFConnectGame.recentExceptionTimeout = 2;
                 }
             }
