@@ -382,13 +382,12 @@ namespace VFConnect.Games
                         {
                             // Task.Run moves the send and the delay onto a thread-pool thread, so
                             // setVariable returns at once without waiting 500 ms. The task is
-                            // discarded, so any exception inside it goes unobserved.
+                            // discarded, so any exception inside it goes unobserved. The flag is
+                            // cleared before Task.Run, so it also blocks reports that arrive
+                            // before the task has started.
+                            ReleaseYokoPttContactAtcButton = false;
                             _ = Task.Run(async () =>
                             {
-                                // The flag is cleared inside the task rather than before Task.Run,
-                                // so it only blocks reports that arrive after the task has
-                                // started.
-                                ReleaseYokoPttContactAtcButton = false;
                                 udpXplane.Send(yokoPTTPacket, yokoPTTPacket.Length, "127.0.0.1", 49000);
                                 await Task.Delay(500);
                                 ReleaseYokoPttContactAtcButton = true;
@@ -1238,10 +1237,11 @@ namespace VFConnect.Games
                 case VFConnectGame.Variable.fuelTankSelectorLeft:
                     {
                         fuelTankSelectorLeft = val;
-                        // With a single engine nothing is chosen here; the combined single-engine
-                        // value is built when the right switch reports.
+                        // With a single engine the combined value of both switches is chosen here,
+                        // using the same table as the right switch.
                         if (VFData.GetFloat(VFData.VFVar.ENGINES_NUMBER) == 1)
                         {
+                            xPlaneFloatByte = BitConverter.GetBytes(fuelTankSelectorLeft == 1 ? (fuelTankSelectorRight == 1 ? 4.0f : 1.0f) : (fuelTankSelectorRight == 1 ? 3.0f : 0.0f));
                         }
                         else
                         {
@@ -1294,6 +1294,8 @@ namespace VFConnect.Games
                             {
                                 xPlaneFloatByte = BitConverter.GetBytes(1.0f);
                             }
+                            Array.Copy(xPlaneFloatByte, 0, fuelTankSelectorLeftPacket, 5, 4);
+                            udpXplane.Send(fuelTankSelectorLeftPacket, fuelTankSelectorLeftPacket.Length, "127.0.0.1", 49000);
 
                         }
                         else
@@ -1326,7 +1328,7 @@ namespace VFConnect.Games
                         fuelTankSelectorCrossFeedLeft = val;
                         if (VFData.GetFloat(VFData.VFVar.ENGINES_NUMBER) == 1)
                         {
-
+                            xPlaneFloatByte = BitConverter.GetBytes(fuelTankSelectorLeft == 1 ? (fuelTankSelectorRight == 1 ? 4.0f : 1.0f) : (fuelTankSelectorRight == 1 ? 3.0f : 0.0f));
                         }
                         else
                         {
@@ -1758,9 +1760,9 @@ namespace VFConnect.Games
                     {
                         if (ReleasedYokoNeoOptionsListButton)
                         {
+                            ReleasedYokoNeoOptionsListButton = false;
                             _ = Task.Run(async () =>
                             {
-                                ReleasedYokoNeoOptionsListButton = false;
                                 // The view flips on each accepted press: VIEW_IS_EXTERNAL equal to
                                 // 1 sends the cockpit view packet, and any other value sends the
                                 // chase view packet.
@@ -1781,9 +1783,9 @@ namespace VFConnect.Games
                     {
                         if (ReleasedYokoNeoOptionsListButton)
                         {
+                            ReleasedYokoNeoOptionsListButton = false;
                             _ = Task.Run(async () =>
                             {
-                                ReleasedYokoNeoOptionsListButton = false;
 
                                 udpXplane.Send(PauseGamePacket, PauseGamePacket.Length, "127.0.0.1", 49000);
                                 await Task.Delay(500);
@@ -1799,13 +1801,13 @@ namespace VFConnect.Games
                     {
                         if (ReleasedYokoNeoOptionsListButton)
                         {
+                            ReleasedYokoNeoOptionsListButton = false;
                             _ = Task.Run(async () =>
                             {
-                                ReleasedYokoNeoOptionsListButton = false;
                                 // The lambda captures val, so the value sent is the one from the
                                 // report that started this task.
-                                xPlaneFloatByte = BitConverter.GetBytes(val);
-                                Array.Copy(xPlaneFloatByte, 0, parkingBrakePacket, 5, 4);
+                                byte[] toggleFloatByte = BitConverter.GetBytes(val);
+                                Array.Copy(toggleFloatByte, 0, parkingBrakePacket, 5, 4);
                                 udpXplane.Send(parkingBrakePacket, parkingBrakePacket.Length, "127.0.0.1", 49000);
                                 await Task.Delay(500);
                                 ReleasedYokoNeoOptionsListButton = true;
@@ -1819,11 +1821,11 @@ namespace VFConnect.Games
                     {
                         if (ReleasedYokoNeoOptionsListButton)
                         {
+                            ReleasedYokoNeoOptionsListButton = false;
                             _ = Task.Run(async () =>
                             {
-                                ReleasedYokoNeoOptionsListButton = false;
-                                xPlaneFloatByte = BitConverter.GetBytes(val);
-                                Array.Copy(xPlaneFloatByte, 0, landingGearPacket, 5, 4);
+                                byte[] toggleFloatByte = BitConverter.GetBytes(val);
+                                Array.Copy(toggleFloatByte, 0, landingGearPacket, 5, 4);
                                 udpXplane.Send(landingGearPacket, landingGearPacket.Length, "127.0.0.1", 49000);
                                 await Task.Delay(500);
                                 ReleasedYokoNeoOptionsListButton = true;
