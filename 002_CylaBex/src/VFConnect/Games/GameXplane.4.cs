@@ -57,6 +57,11 @@ namespace VFConnect.Games
         public static ConnectStatus currentFSReaderStatus = ConnectStatus.Waiting;
 
         /// <summary>
+        /// True while a read started by startListen is pending on udpXplane.
+        /// </summary>
+        private static volatile bool receiveArmed = false;
+
+        /// <summary>
         /// Sends the subscriptions only while the status is Waiting, so it stops resending once
         /// data arrives. After a timeout it runs again on the next tick and sends the whole list
         /// again.
@@ -67,7 +72,8 @@ namespace VFConnect.Games
             {
                 // The receive is armed before any request goes out, so a quick reply already has a
                 // pending read to land in. The return value of startListen is not checked here.
-                startListen();
+                if (!receiveArmed)
+                    startListen();
                 try
                 {
                     foreach (DataRef d in DataRefCollection.getList())
@@ -110,15 +116,18 @@ namespace VFConnect.Games
                 // Listening on port 49004
                 if (udpXplane != null)
                 {
+                    receiveArmed = true;
                     udpXplane.BeginReceive(new AsyncCallback(Receive), new object());
 
                     return true;
                 }
 
+                receiveArmed = false;
                 return false;
             }
             catch (Exception ex)
             {
+                receiveArmed = false;
                 try
                 {
                     // Binding the port only prepares a client for a later call, and this path
