@@ -55,25 +55,28 @@ namespace VFConnect.Models
                 return true;
             }
             
-            // A stamp of 0 means unlocked, and this check reads it without taking the lock.
-            if (lockedVarsTime[(int)key] == 0)
+            // A stamp of 0 means unlocked, and this check reads it while holding the lock.
+            lock (lockedVarsTime)
             {
-                floatVars.AddOrUpdate(key, value, (oldkey, oldvalue) => value);
-                return true;
-            } else
-            {
-                // Example: stamped at T, a write at T+0.5 s gives 0.5, which is not above 1, so it
-                // is rejected and the stamp kept. At T+1.2 s it gives 1.2, so the stamp is
-                // cleared, but this write still returns false without storing; only the next one
-                // stores.
-                if ((DateTime.Now.Ticks - lockedVarsTime[(int)key])/TICKS_PER_SECOND > 1.0)
+                if (lockedVarsTime[(int)key] == 0)
                 {
-                    lock (lockedVarsTime)
+                    floatVars.AddOrUpdate(key, value, (oldkey, oldvalue) => value);
+                    return true;
+                } else
+                {
+                    // Example: stamped at T, a write at T+0.5 s gives 0.5, which is not above 1, so it
+                    // is rejected and the stamp kept. At T+1.2 s it gives 1.2, so the stamp is
+                    // cleared, but this write still returns false without storing; only the next one
+                    // stores.
+                    if ((DateTime.Now.Ticks - lockedVarsTime[(int)key])/TICKS_PER_SECOND > 1.0)
                     {
-                        lockedVarsTime[(int)key] = 0;
+                        lock (lockedVarsTime)
+                        {
+                            lockedVarsTime[(int)key] = 0;
+                        }
                     }
+                    return false;
                 }
-                return false;
             }
             
         }
