@@ -89,6 +89,13 @@ namespace CylaBex.Pages
             ConfigManager.OnConfigChanged += UpdateFunctionLabels;
             SerialManager.OnDevicesStatusChanged += UpdateConnectedDevicesLabels;
         }
+        public override void Dispose()
+        {
+            ConfigManager.OnConfigChanged -= UpdateFunctionLabels;
+            SerialManager.OnDevicesStatusChanged -= UpdateConnectedDevicesLabels;
+            base.Dispose();
+        }
+
         private void InitializeComponent()
         {
             AvaloniaXamlLoader.Load(this);

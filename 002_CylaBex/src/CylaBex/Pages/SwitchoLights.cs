@@ -87,6 +87,13 @@ namespace CylaBex.Pages
             SerialManager.OnDevicesStatusChanged += UpdateConnectedDevicesLabels;
         }
 
+        public override void Dispose()
+        {
+            ConfigManager.OnConfigChanged -= UpdateFunctionLabels;
+            SerialManager.OnDevicesStatusChanged -= UpdateConnectedDevicesLabels;
+            base.Dispose();
+        }
+
         private void InitializeComponent()
         {
             AvaloniaXamlLoader.Load(this);

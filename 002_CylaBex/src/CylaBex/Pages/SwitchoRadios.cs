@@ -45,6 +45,12 @@ namespace CylaBex.Pages
             SerialManager.OnDevicesStatusChanged += UpdateConnectedDevicesLabels;
         }
 
+        public override void Dispose()
+        {
+            SerialManager.OnDevicesStatusChanged -= UpdateConnectedDevicesLabels;
+            base.Dispose();
+        }
+
         private void InitializeComponent()
         {
             AvaloniaXamlLoader.Load(this);

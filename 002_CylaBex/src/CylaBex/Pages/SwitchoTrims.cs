@@ -84,6 +84,14 @@ namespace CylaBex.Pages
             _SubjectRudderTrim.OnNext(obj);
         }
 
+        public override void Dispose()
+        {
+            DeviceUpdater.ElevtrimUpdateAction -= elevtrimupdateaction;
+            DeviceUpdater.RuddertrimUpdateAction -= rudertrimupdateaction;
+            SerialManager.OnDevicesStatusChanged -= UpdateConnectedDevicesLabels;
+            base.Dispose();
+        }
+
         private void InitializeComponent()
         {
             AvaloniaXamlLoader.Load(this);
