@@ -94,20 +94,23 @@ namespace CylaBex.Pages
             if (calibrating)
             {
                 // Example: a rudder seed of 5000, then readings of 1200 and 9800, leaves left at
-                // 1200 and right at 9800. Each axis is read afresh for the comparison and again
-                // for the assignment.
-                if (DeviceManager.GetRuddo().GetRudderAxis() < topLeftPedalMax)
-                    topLeftPedalMax = DeviceManager.GetRuddo().GetRudderAxis();
-                if (DeviceManager.GetRuddo().GetRudderAxis() > topRightPedalMax)
-                    topRightPedalMax = DeviceManager.GetRuddo().GetRudderAxis();
-                if (DeviceManager.GetRuddo().GetLeftBrakeAxis() > topLeftBrakeMax)
-                    topLeftBrakeMax = DeviceManager.GetRuddo().GetLeftBrakeAxis();
-                if (DeviceManager.GetRuddo().GetLeftBrakeAxis() < topLeftBrakeMin)
-                    topLeftBrakeMin = DeviceManager.GetRuddo().GetLeftBrakeAxis();
-                if (DeviceManager.GetRuddo().GetRightBrakeAxis() > topRightBrakeMax)
-                    topRightBrakeMax = DeviceManager.GetRuddo().GetRightBrakeAxis();
-                if (DeviceManager.GetRuddo().GetRightBrakeAxis() < topRightBrakeMin)
-                    topRightBrakeMin = DeviceManager.GetRuddo().GetRightBrakeAxis();
+                // 1200 and right at 9800. Each axis is read once per tick, for both the comparison
+                // and the assignment.
+                uint rudderNow = DeviceManager.GetRuddo().GetRudderAxis();
+                uint leftBrakeNow = DeviceManager.GetRuddo().GetLeftBrakeAxis();
+                uint rightBrakeNow = DeviceManager.GetRuddo().GetRightBrakeAxis();
+                if (rudderNow < topLeftPedalMax)
+                    topLeftPedalMax = rudderNow;
+                if (rudderNow > topRightPedalMax)
+                    topRightPedalMax = rudderNow;
+                if (leftBrakeNow > topLeftBrakeMax)
+                    topLeftBrakeMax = leftBrakeNow;
+                if (leftBrakeNow < topLeftBrakeMin)
+                    topLeftBrakeMin = leftBrakeNow;
+                if (rightBrakeNow > topRightBrakeMax)
+                    topRightBrakeMax = rightBrakeNow;
+                if (rightBrakeNow < topRightBrakeMin)
+                    topRightBrakeMin = rightBrakeNow;
 
                 if (topLeftPedalMax < 0) topLeftPedalMax = 0;
                 // Upper extremes are capped at 10000, so a reading of 10400 is recorded as 10000.

@@ -94,13 +94,16 @@ public class RuddoFoCalibration1Page : VFGenericPage
         // Check calibration value if calibrating on
         if (calibrating)
         {
-	        if (DeviceManager.GetRuddoFo().GetRudderAxis() < topLeftPedalMax) topLeftPedalMax = DeviceManager.GetRuddoFo().GetRudderAxis();
-	        if (DeviceManager.GetRuddoFo().GetRudderAxis() > topRightPedalMax) topRightPedalMax = DeviceManager.GetRuddoFo().GetRudderAxis();
+	        uint rudderNow = DeviceManager.GetRuddoFo().GetRudderAxis();
+	        uint leftBrakeNow = DeviceManager.GetRuddoFo().GetLeftBrakeAxis();
+	        uint rightBrakeNow = DeviceManager.GetRuddoFo().GetRightBrakeAxis();
+	        if (rudderNow < topLeftPedalMax) topLeftPedalMax = rudderNow;
+	        if (rudderNow > topRightPedalMax) topRightPedalMax = rudderNow;
 
-	        if (DeviceManager.GetRuddoFo().GetLeftBrakeAxis() > topLeftBrakeMax) topLeftBrakeMax = DeviceManager.GetRuddoFo().GetLeftBrakeAxis();
-	        if (DeviceManager.GetRuddoFo().GetLeftBrakeAxis() < topLeftBrakeMin) topLeftBrakeMin = DeviceManager.GetRuddoFo().GetLeftBrakeAxis();
-            if (DeviceManager.GetRuddoFo().GetRightBrakeAxis() > topRightBrakeMax) topRightBrakeMax = DeviceManager.GetRuddoFo().GetRightBrakeAxis();
-	        if (DeviceManager.GetRuddoFo().GetRightBrakeAxis() < topRightBrakeMin) topRightBrakeMin = DeviceManager.GetRuddoFo().GetRightBrakeAxis();
+	        if (leftBrakeNow > topLeftBrakeMax) topLeftBrakeMax = leftBrakeNow;
+	        if (leftBrakeNow < topLeftBrakeMin) topLeftBrakeMin = leftBrakeNow;
+            if (rightBrakeNow > topRightBrakeMax) topRightBrakeMax = rightBrakeNow;
+	        if (rightBrakeNow < topRightBrakeMin) topRightBrakeMin = rightBrakeNow;
 
             if (topLeftPedalMax < 0) topLeftPedalMax = 0;
             // Maxima are capped at 10000, so no higher reading is ever shown or saved.

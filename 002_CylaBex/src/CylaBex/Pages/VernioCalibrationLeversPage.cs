@@ -91,15 +91,18 @@ namespace CylaBex.Pages
         {
             if (calibrating)
             {
-                // Each comparison reads the axis again and stores a fresh read. Example: throttle
+                // Each axis is read once per tick and compared with both limits. Example: throttle
                 // limits start at 4000/4000, a reading of 6500 raises the maximum to 6500, and a
                 // later 1200 lowers the minimum to 1200.
-                if (DeviceManager.GetVernio().GetThrottleAxis() > topThrottleMax) { topThrottleMax = DeviceManager.GetVernio().GetThrottleAxis(); }
-                if (DeviceManager.GetVernio().GetThrottleAxis() < topThrottleMin) { topThrottleMin = DeviceManager.GetVernio().GetThrottleAxis(); }
-                if (DeviceManager.GetVernio().GetPropellerAxis() > topPropellerMax) { topPropellerMax = DeviceManager.GetVernio().GetPropellerAxis(); }
-                if (DeviceManager.GetVernio().GetPropellerAxis() < topPropellerMin) { topPropellerMin = DeviceManager.GetVernio().GetPropellerAxis(); }
-                if (DeviceManager.GetVernio().GetMixtureAxis() > topMixtureMax) { topMixtureMax = DeviceManager.GetVernio().GetMixtureAxis(); }
-                if (DeviceManager.GetVernio().GetMixtureAxis() < topMixtureMin) { topMixtureMin = DeviceManager.GetVernio().GetMixtureAxis(); }
+                uint throttleNow = DeviceManager.GetVernio().GetThrottleAxis();
+                uint propellerNow = DeviceManager.GetVernio().GetPropellerAxis();
+                uint mixtureNow = DeviceManager.GetVernio().GetMixtureAxis();
+                if (throttleNow > topThrottleMax) { topThrottleMax = throttleNow; }
+                if (throttleNow < topThrottleMin) { topThrottleMin = throttleNow; }
+                if (propellerNow > topPropellerMax) { topPropellerMax = propellerNow; }
+                if (propellerNow < topPropellerMin) { topPropellerMin = propellerNow; }
+                if (mixtureNow > topMixtureMax) { topMixtureMax = mixtureNow; }
+                if (mixtureNow < topMixtureMin) { topMixtureMin = mixtureNow; }
 
                 // Maximums are capped at 10000, so a reading of 10350 is recorded as 10000.
                 if (topThrottleMax > 10000) { topThrottleMax = 10000; }

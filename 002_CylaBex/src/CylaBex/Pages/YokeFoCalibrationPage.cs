@@ -92,17 +92,19 @@ namespace CylaBex.Pages
             {
                 // Each bound widens only: starting at elevator 3000, readings of 2500 and 3400
                 // give press 2500 and stretch 3400, and a return to 3000 changes neither.
-                if (DeviceManager.GetYokoFo().GetAileronsAxis() < this.topTurnLeftMax)
-                    this.topTurnLeftMax = DeviceManager.GetYokoFo().GetAileronsAxis();
+                uint ailerons = DeviceManager.GetYokoFo().GetAileronsAxis();
+                uint elevator = DeviceManager.GetYokoFo().GetElevatorAxis();
+                if (ailerons < this.topTurnLeftMax)
+                    this.topTurnLeftMax = ailerons;
 
-                if (DeviceManager.GetYokoFo().GetAileronsAxis() > this.topTurnRightMax)
-                    this.topTurnRightMax = DeviceManager.GetYokoFo().GetAileronsAxis();
+                if (ailerons > this.topTurnRightMax)
+                    this.topTurnRightMax = ailerons;
 
-                if (DeviceManager.GetYokoFo().GetElevatorAxis() < this.topPressMax)
-                    this.topPressMax = DeviceManager.GetYokoFo().GetElevatorAxis();
+                if (elevator < this.topPressMax)
+                    this.topPressMax = elevator;
 
-                if (DeviceManager.GetYokoFo().GetElevatorAxis() > this.topStretchMax)
-                    this.topStretchMax = DeviceManager.GetYokoFo().GetElevatorAxis();
+                if (elevator > this.topStretchMax)
+                    this.topStretchMax = elevator;
 
 
                 // Replaced on every tick, so Save stores the position from the last tick before it

@@ -96,10 +96,12 @@ namespace CylaBex.Pages
         {
             if (calibrating)
             {
-                if (DeviceManager.GetYokoNeo().GetAileronsAxis() < topTurnLeftMax) topTurnLeftMax = DeviceManager.GetYokoNeo().GetAileronsAxis();
-                if (DeviceManager.GetYokoNeo().GetAileronsAxis() > topTurnRightMax) topTurnRightMax = DeviceManager.GetYokoNeo().GetAileronsAxis();
-                if (DeviceManager.GetYokoNeo().GetElevatorAxis() < topPressMax) topPressMax = DeviceManager.GetYokoNeo().GetElevatorAxis();
-                if (DeviceManager.GetYokoNeo().GetElevatorAxis() > topStretchMax) topStretchMax = DeviceManager.GetYokoNeo().GetElevatorAxis();
+                uint ailerons = DeviceManager.GetYokoNeo().GetAileronsAxis();
+                uint elevator = DeviceManager.GetYokoNeo().GetElevatorAxis();
+                if (ailerons < topTurnLeftMax) topTurnLeftMax = ailerons;
+                if (ailerons > topTurnRightMax) topTurnRightMax = ailerons;
+                if (elevator < topPressMax) topPressMax = elevator;
+                if (elevator > topStretchMax) topStretchMax = elevator;
                 // Overwritten rather than compared, so the saved centre is the position read on
                 // the last pass before Save.
                 topCenterAxisX = DeviceManager.GetYokoNeo().GetAileronsAxis();

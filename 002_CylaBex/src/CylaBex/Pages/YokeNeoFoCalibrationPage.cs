@@ -94,10 +94,12 @@ namespace CylaBex.Pages
         {
             if (calibrating)
             {
-                if (DeviceManager.GetYokoNeoFo().GetAileronsAxis() < topTurnLeftMax) topTurnLeftMax = DeviceManager.GetYokoNeoFo().GetAileronsAxis();
-                if (DeviceManager.GetYokoNeoFo().GetAileronsAxis() > topTurnRightMax) topTurnRightMax = DeviceManager.GetYokoNeoFo().GetAileronsAxis();
-                if (DeviceManager.GetYokoNeoFo().GetElevatorAxis() < topPressMax) topPressMax = DeviceManager.GetYokoNeoFo().GetElevatorAxis();
-                if (DeviceManager.GetYokoNeoFo().GetElevatorAxis() > topStretchMax) topStretchMax = DeviceManager.GetYokoNeoFo().GetElevatorAxis();
+                uint ailerons = DeviceManager.GetYokoNeoFo().GetAileronsAxis();
+                uint elevator = DeviceManager.GetYokoNeoFo().GetElevatorAxis();
+                if (ailerons < topTurnLeftMax) topTurnLeftMax = ailerons;
+                if (ailerons > topTurnRightMax) topTurnRightMax = ailerons;
+                if (elevator < topPressMax) topPressMax = elevator;
+                if (elevator > topStretchMax) topStretchMax = elevator;
                 // Replaced on each pass, so Save stores the position from the last pass, not an
                 // extreme.
                 topCenterAxisX = DeviceManager.GetYokoNeoFo().GetAileronsAxis();
