@@ -163,7 +163,8 @@ namespace CylaBex.VFDevices
         /// countdown lasts. Then the reference points are decoded for non-legacy firmware, or
         /// calibration is marked as set for legacy firmware. Once the reference-point countdown
         /// reaches zero, the degree angles are compared with the stored calibration. Any exception
-        /// ends the chain, because ReadNext is then not reached.
+        /// is logged, marks the compass disconnected and ends the chain, because ReadNext is then
+        /// not reached.
         /// </summary>
         private void ReadCallback(IAsyncResult ar)
         {
@@ -223,8 +224,10 @@ namespace CylaBex.VFDevices
 
                 ReadNext();
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Debug.WriteLine("Composs read failed: " + e);
+                connected = false;
             }
         }
         /// <summary>

@@ -231,9 +231,10 @@ namespace CylaBex.VFDevices
                     processStream(bytes);
                 }
                 ReadNext();
-            } catch (Exception)
+            } catch (Exception e)
             {
-                Console.WriteLine("Error");
+                Debug.WriteLine("G1000MFD read failed: " + e);
+                connected = false;
             }
         }
 

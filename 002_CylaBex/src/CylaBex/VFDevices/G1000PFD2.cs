@@ -193,9 +193,10 @@ namespace CylaBex.VFDevices
                 }
                 ReadNext();
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                Console.WriteLine("Error");
+                Debug.WriteLine("G1000PFD2 read failed: " + e);
+                connected = false;
             }
         }
 
