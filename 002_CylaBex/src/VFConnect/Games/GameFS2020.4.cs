@@ -40,7 +40,7 @@ namespace VFConnect.Games
                     // The clamped position is divided by 16383 again before it is stored, so
                     // VFData keeps the normalized form that the next call reads back.
                     VFData.Write(VFData.VFVar.ELEV_TRIM, elevTrimPosition / 16383f, true);
-                    simconnect2020.TransmitClientEvent(0U, events.ELEVATOR_TRIM_SET, (uint)elevTrimPosition, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                    simconnect2020.TransmitClientEvent(0U, events.ELEVATOR_TRIM_SET, unchecked((uint)(int)elevTrimPosition), groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                     break;
                 case VFConnectGame.Variable.rudderTrim:
                     // Aircraft whose ATC model is in AircraftInvertedRudderTrim keep the sign as
@@ -82,7 +82,7 @@ namespace VFConnect.Games
                     // scale.
                     elevTrimPosition = (float)Math.Clamp(VFData.GetFloat(VFData.VFVar.ELEV_TRIM) * 16383f - 81.915 * val1 * val2, -16383d, 16384d);
                     VFData.Write(VFData.VFVar.ELEV_TRIM, elevTrimPosition / 16383f, true);
-                    simconnect2020.TransmitClientEvent(0U, events.ELEVATOR_TRIM_SET, (uint)elevTrimPosition, groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                    simconnect2020.TransmitClientEvent(0U, events.ELEVATOR_TRIM_SET, unchecked((uint)(int)elevTrimPosition), groupIds.GROUP_1, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                     break;
                 case VFConnectGame.Variable.rudderTrim:
                     if (!AircraftInvertedRudderTrim.Contains(AtcModel))
