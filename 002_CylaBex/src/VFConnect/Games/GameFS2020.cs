@@ -105,6 +105,8 @@ namespace VFConnect.Games
                     // simconnect2020 stays null here, so the next update1000 tick retries the
                     // connection.
                     gameConnected = false;
+                    simForm?.Dispose();
+                    simForm = null;
                     VFConnectGame.recentExceptionTimeout = 2;
                 }
             }
