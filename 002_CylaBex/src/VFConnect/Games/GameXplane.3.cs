@@ -285,13 +285,13 @@ namespace VFConnect.Games
                     // still inside its one-second window.
                     if (ReleasePov)
                     {
+                        // Clearing the flag blocks every position, not just CENTER, until the
+                        // delay ends.
+                        ReleasePov = false;
                         // The task is started and not awaited, so the method returns at once and
                         // the packet and the delay run in the background.
                         Task task = Task.Run(async () =>
                         {
-                            // Clearing the flag blocks every position, not just CENTER, until the
-                            // delay ends.
-                            ReleasePov = false;
                             // An exact value of 1 picks the chase view. Any other value, including
                             // fractions, picks the 3D cockpit view.
                             if (VFData.GetFloat(VFData.VFVar.VIEW_IS_EXTERNAL) == 1)  udpXplane.Send(CameraViewChasePacket, CameraViewChasePacket.Length, "127.0.0.1", 49000);
