@@ -35,6 +35,8 @@ namespace CylaBex.VFDevices
         public HidDevice dev;
         public DeviceStream deviceStream;
         private byte[] bytes;
+        private byte[] readBuffer;
+        private readonly object bytesLock = new object();
         protected const int JAXISMAX = 65535;
         /// <summary>
         /// Static, so every instance reads the settings most recently loaded by any instance.
@@ -161,6 +163,7 @@ namespace CylaBex.VFDevices
                     // The buffer is sized to the device's report length before the first read
                     // starts.
                     bytes = new byte[dev.GetMaxInputReportLength()];
+                    readBuffer = new byte[bytes.Length];
                     ReadNext();
                 }
             }
@@ -201,7 +204,7 @@ namespace CylaBex.VFDevices
                 return;
             }
             // The callback queues the next read, keeping the buffer refreshed continuously.
-            deviceStream.BeginRead(bytes, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
+            deviceStream.BeginRead(readBuffer, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
         }
 
         private void ReadCallback(IAsyncResult ar)
@@ -210,6 +213,7 @@ namespace CylaBex.VFDevices
             {
                 // An exception skips ReadNext and ends the read loop.
                 int bytesRead = deviceStream.EndRead(ar);
+                lock (bytesLock) Array.Copy(readBuffer, bytes, bytesRead);
                 if (bytesRead != dev.GetMaxInputReportLength())
                 {
                     System.Diagnostics.Debug.WriteLine("Invalid message.");
@@ -225,7 +229,7 @@ namespace CylaBex.VFDevices
         public uint GetThrottleAxis()
         {
             // Throttle word at bytes 1–2, read in the machine's byte order.
-            Array.Copy(bytes, 1, throttle, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 1, throttle, 0, 2);
             decimalThrottle = BitConverter.ToUInt16(throttle);
             uint ret = decimalThrottle * 16u; //1048560 / 65535 = 16
             // Inverted, so a small raw value means a high lever: raw 4095 gives 65520, which
@@ -238,7 +242,7 @@ namespace CylaBex.VFDevices
 
         public uint GetPropellerAxis()
         {
-            Array.Copy(bytes, 3, propeller, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 3, propeller, 0, 2);
             decimalPropeller = BitConverter.ToUInt16(propeller);
             uint ret = decimalPropeller * 16u; //1048560 / 65535 = 16
             // Propeller word at bytes 3–4, handled like the throttle.
@@ -248,7 +252,7 @@ namespace CylaBex.VFDevices
 
         public uint GetMixtureAxis()
         {
-            Array.Copy(bytes, 5, mixture, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 5, mixture, 0, 2);
             decimalMixture = BitConverter.ToUInt16(mixture);
             uint ret = decimalMixture * 16u; //1048560 / 65535 = 16
             // Mixture word at bytes 5–6, handled like the throttle.

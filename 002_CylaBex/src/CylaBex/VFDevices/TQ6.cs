@@ -37,6 +37,8 @@ namespace CylaBex.VFDevices
         /// whatever report it holds at the moment of the call.
         /// </summary>
         internal byte[] bytes;
+        internal byte[] readBuffer;
+        private readonly object bytesLock = new object();
 
         /// <summary>
         /// Divisor that maps the scaled lever reading onto 0..10000 in the GetXAxis methods;
@@ -326,6 +328,7 @@ namespace CylaBex.VFDevices
                     // Buffer sized to the device's largest input report, matching the count that
                     // ReadNext passes to BeginRead.
                     bytes = new byte[dev.GetMaxInputReportLength()];
+                    readBuffer = new byte[bytes.Length];
                     ReadNext();
                 }
             }
@@ -486,7 +489,7 @@ namespace CylaBex.VFDevices
                 {
                     if (connected)
                     {
-                        deviceStream.BeginRead(bytes, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
+                        deviceStream.BeginRead(readBuffer, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
                     }
                 }
             }
@@ -511,6 +514,7 @@ namespace CylaBex.VFDevices
             try
             {
                 int bytesRead = deviceStream.EndRead(ar);
+                lock (bytesLock) Array.Copy(readBuffer, bytes, bytesRead);
 
                 // A short report is only logged; processing goes on with the buffer contents,
                 // which may still include bytes from an earlier report.
@@ -585,7 +589,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public virtual uint GetThrottle1Axis(bool raw=false)
         {
-            Array.Copy(bytes, 1, throttle1, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 1, throttle1, 0/*offset*/, 2);
             decimalThrottle1 = BitConverter.ToUInt16(throttle1, 0);
 
             uint axis = (uint)decimalThrottle1*16;
@@ -626,7 +630,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public virtual uint GetThrottle2Axis(bool raw = false)
         {
-            Array.Copy(bytes, 3, throttle2, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 3, throttle2, 0/*offset*/, 2);
             decimalThrottle2 = BitConverter.ToUInt16(throttle2, 0);
 
             uint axis = (uint)decimalThrottle2 * 16;
@@ -658,7 +662,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public uint GetPropeller1Axis(bool raw = false)
         {
-            Array.Copy(bytes, 5, propeller1, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 5, propeller1, 0/*offset*/, 2);
             decimalPropeller1 = BitConverter.ToUInt16(propeller1, 0);
 
             uint axis = (uint)decimalPropeller1 * 16;
@@ -690,7 +694,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public uint GetPropeller2Axis(bool raw = false)
         {
-            Array.Copy(bytes, 7, propeller2, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 7, propeller2, 0/*offset*/, 2);
             decimalPropeller2 = BitConverter.ToUInt16(propeller2, 0);
 
             uint axis = (uint)decimalPropeller2 * 16;
@@ -723,7 +727,7 @@ namespace CylaBex.VFDevices
         public uint GetMixture1Axis(bool raw = false)
         {
 
-            Array.Copy(bytes, 9, mixture1, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 9, mixture1, 0/*offset*/, 2);
             decimalMixture1 = BitConverter.ToUInt16(mixture1, 0);
 
             uint axis = (uint)decimalMixture1 * 16;
@@ -756,7 +760,7 @@ namespace CylaBex.VFDevices
         public uint GetMixture2Axis(bool raw = false)
         {
 
-            Array.Copy(bytes, 11, mixture2, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 11, mixture2, 0/*offset*/, 2);
             decimalMixture2 = BitConverter.ToUInt16(mixture2, 0);
 
             uint axis = (uint)decimalMixture2 * 16;
@@ -828,7 +832,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public uint getMixture1AxisCutoff(bool raw = false)
         {
-            Array.Copy(bytes, 9, mixture1, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 9, mixture1, 0/*offset*/, 2);
             decimalMixture1 = BitConverter.ToUInt16(mixture1, 0);
 
             uint axis = (uint)((!legacy) ? decimalMixture1 * 16 : decimalMixture1 * 64);
@@ -861,7 +865,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public uint getMixture2AxisCutoff(bool raw = false)
         {
-            Array.Copy(bytes, 11, mixture2, 0/*offset*/, 2);
+            lock (bytesLock) Array.Copy(bytes, 11, mixture2, 0/*offset*/, 2);
             decimalMixture2 = BitConverter.ToUInt16(mixture2, 0);
 
             uint axis = (uint)((!legacy) ? decimalMixture2 * 16 : decimalMixture2 * 64);

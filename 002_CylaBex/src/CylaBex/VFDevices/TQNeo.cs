@@ -95,6 +95,7 @@ namespace CylaBex.VFDevices
                     // The buffer is resized to the device's largest input report before
                     // UpdateValues runs, because UpdateValues indexes bytes[13].
                     bytes = new byte[this.dev.GetMaxInputReportLength()];
+                    readBuffer = new byte[bytes.Length];
                     UpdateValues();
                     ReadNext();
                 }

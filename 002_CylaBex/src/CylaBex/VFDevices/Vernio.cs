@@ -2,7 +2,7 @@
  * Reads a throttle quadrant's HID input reports in a self-repeating asynchronous loop and turns
  * three 16-bit fields of the latest report into lever positions. The device constructor opens the
  * stream, loads calibration from ConfigManager (and again on every configuration change), then
- * starts the loop; each read callback queues the next read into the same shared buffer. The axis
+ * starts the loop; each read callback copies the report and queues the next read. The axis
  * getters decode their field, invert and scale it to 0–10000, pass it through a leverValue dead
  * band and, when calibrated, stretch the saved min–max span to 0–10000. The FSUIPC getters scale
  * that result once more.
@@ -22,6 +22,8 @@ namespace CylaBex.VFDevices
         public HidDevice dev;
         public DeviceStream deviceStream;
         byte[] bytes;
+        byte[] readBuffer;
+        readonly object bytesLock = new object();
         protected const int JAXISMAX = 65535;
 
         public static int calibrationThrottle = 0;
@@ -171,6 +173,7 @@ namespace CylaBex.VFDevices
                     // Sized to a full input report before the first read so BeginRead can fill it
                     // whole.
                     this.bytes = new byte[this.dev.GetMaxInputReportLength()];
+                    this.readBuffer = new byte[this.bytes.Length];
                     ReadNext();
                 }
             }
@@ -198,9 +201,9 @@ namespace CylaBex.VFDevices
         {
             if (this.dev != null)
             {
-                // Every report overwrites the shared bytes buffer in place, and the axis getters
+                // Every report is copied whole into the shared bytes buffer, and the axis getters
                 // read whatever report arrived last.
-                this.deviceStream.BeginRead(this.bytes, 0, this.dev.GetMaxInputReportLength(), new AsyncCallback(ReadCallback), null);
+                this.deviceStream.BeginRead(this.readBuffer, 0, this.dev.GetMaxInputReportLength(), new AsyncCallback(ReadCallback), null);
             }
         }
 
@@ -211,6 +214,7 @@ namespace CylaBex.VFDevices
                 // An exception here or in ReadNext is caught below, and since ReadNext is then not
                 // reached, no further read is queued.
                 var bytesRead = this.deviceStream.EndRead(ar);
+                lock (bytesLock) Array.Copy(this.readBuffer, this.bytes, bytesRead);
 
                 // A short report is only logged; the loop still continues.
                 if (bytesRead != this.dev.GetMaxInputReportLength())
@@ -232,7 +236,7 @@ namespace CylaBex.VFDevices
         {
             // Bytes 1–2 of the report hold the throttle, read in machine byte order; propeller and
             // mixture use bytes 3–4 and 5–6.
-            Array.Copy(bytes, 1, throttle, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 1, throttle, 0, 2);
             decimalThrottle = BitConverter.ToUInt16(throttle, 0);
             uint raw = (uint)(decimalThrottle * 16);
             // Inverted scale. Example: field 2048 gives raw 32768, 32768 × 10000 / 65535 = 5000,
@@ -250,7 +254,7 @@ namespace CylaBex.VFDevices
         public uint GetPropellerAxis()
         {
             // Same decoding as the throttle, on bytes 3–4.
-            Array.Copy(bytes, 3, propeller, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 3, propeller, 0, 2);
             decimalPropeller = BitConverter.ToUInt16(propeller, 0);
             uint raw = (uint)(decimalPropeller * 16);
             propellerStabilized.setValue((uint)(10000 - ((raw * 10000) / 65535)));
@@ -263,7 +267,7 @@ namespace CylaBex.VFDevices
         public uint GetMixtureAxis()
         {
             // Same decoding as the throttle, on bytes 5–6.
-            Array.Copy(bytes, 5, mixture, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 5, mixture, 0, 2);
             decimalMixture = BitConverter.ToUInt16(mixture, 0);
             uint raw = (uint)(decimalMixture * 16);
             mixturetabilized.setValue((uint)(10000 - ((raw * 10000) / 65535)));

@@ -122,6 +122,8 @@ namespace CylaBex.VFDevices
         /// whatever report is in it at that moment.
         /// </summary>
         private byte[] bytes;
+        private byte[] readBuffer;
+        private readonly object bytesLock = new object();
 
         public int AccelerationFactor { get; set; } = 3;
         /// <summary>
@@ -325,6 +327,7 @@ namespace CylaBex.VFDevices
                     // The buffer is resized to the full report length because ReadCallback treats
                     // any shorter read as invalid.
                     bytes = new byte[dev.GetMaxInputReportLength()];
+                    readBuffer = new byte[bytes.Length];
                     ReadNext();
                 }
             }
@@ -417,7 +420,7 @@ namespace CylaBex.VFDevices
         {
             if (dev != null)
             {
-                deviceStream.BeginRead(bytes, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
+                deviceStream.BeginRead(readBuffer, 0, dev.GetMaxInputReportLength(), ReadCallback, null);
             }
         }
 
@@ -450,6 +453,7 @@ namespace CylaBex.VFDevices
             try
             {
                 var result = deviceStream.EndRead(ar);
+                lock (bytesLock) Array.Copy(readBuffer, bytes, result);
                 // A short report is logged and its data ignored, but the next read is still
                 // queued.
                 if (result != dev.GetMaxInputReportLength())
@@ -573,7 +577,7 @@ namespace CylaBex.VFDevices
         {
             // Reads the aileron word from report bytes 1 and 2, scales it to 0 to 10000, applies
             // calibration if asked, then passes it through the hysteresis filter.
-            Array.Copy(bytes, 1, axisX, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 1, axisX, 0, 2);
             decimalAxisX = BitConverter.ToUInt16(axisX, 0);
 
             if (!IsHall())
@@ -624,7 +628,7 @@ namespace CylaBex.VFDevices
         {
             // Same steps as GetAileronsAxis, using report bytes 3 and 4 and the press and stretch
             // end points.
-            Array.Copy(bytes, 3, axisY, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 3, axisY, 0, 2);
             decimalAxisY = BitConverter.ToUInt16(axisY, 0);
 
             if (!IsHall())
@@ -823,7 +827,7 @@ namespace CylaBex.VFDevices
             }
             else
             {
-                Array.Copy(bytes, 5, Xb, 0, 2);
+                lock (bytesLock) Array.Copy(bytes, 5, Xb, 0, 2);
                 // A raw 406 gives a shift of 150, an acceleration of 3 and RIGHT; a raw 300 gives
                 // 44, which divides to 0 and returns NONE, so shifts under 50 either way form a
                 // dead zone. A raw 100 gives -156, acceleration 3 and LEFT.
@@ -858,7 +862,7 @@ namespace CylaBex.VFDevices
         /// </summary>
         public POSITION GetNeoPOVPositionY()
         {
-            Array.Copy(bytes, 7, Yb, 0, 2);
+            lock (bytesLock) Array.Copy(bytes, 7, Yb, 0, 2);
             short XShift = (short)(BitConverter.ToInt16(Yb, 0) - 256);
 
             AccelerationFactorY = Math.Abs(XShift / 50);
