@@ -121,6 +121,11 @@ namespace ZalneRix.Tests
                 var io = dev.inputsStatus;
                 Assert.Equal(new[] { 0, 1, 10, 255, 2, 3, 4, 1 }, new[] { io[0x4D0], io[0x4D7], io[0x200], io[0x201], io[0x900], io[0x901], io[0x902], io[0x903] });
 
+                // A line garbled by noise is skipped; the other lines are still decoded.
+                panel.Answer = s => s == "S4D01PS2002PS9004P" ? "7F\n0AZZ\n05060708\n" : null;
+                NextReply(dev, 0x900, 6);
+                Assert.Equal(10, io[0x200]);
+
                 dev.sendI2CWriteCommand(new I2CWriteCommand(0x20, new[] { 0x01, 0xFF }));
                 Until(() => Encoding.ASCII.GetString(panel.Received).EndsWith("S2001FFP"));
                 dev.Dispose();

@@ -70,6 +70,13 @@ namespace ZalneRix.Tests
                 Wait.Until(() => Cockpit.estatConnexio == 0);
                 VFReceiver.stop();
                 new UdpClient(port).Close(); // the data port is free again
+
+                VFReceiver.start(new byte[0], port); // a restart receives datagram after datagram again
+                sender.Send(new byte[] { 0, 44, 1, 5, 6, 7, 8 }, 7, "127.0.0.1", port);
+                Wait.Until(() => ReadInt(300) == 0x08070605);
+                sender.Send(new byte[] { 0, 44, 1, 9, 9, 9, 9 }, 7, "127.0.0.1", port);
+                Wait.Until(() => ReadInt(300) == 0x09090909);
+                VFReceiver.stop();
             }
         }
 
