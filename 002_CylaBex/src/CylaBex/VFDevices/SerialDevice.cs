@@ -342,16 +342,16 @@ namespace CylaBex.VFDevices
                         for (d = 0; d < internalI2CReadCommandsArray.Length; d++)
                         {
                             intDezim = 0;
-                            var aa = responseBytesArray[d];
-                            if (aa.Length % 2 != 0 || !Regex.IsMatch(aa, "^[0-9A-Fa-f]*$"))
+                            var responseLine = responseBytesArray[d];
+                            if (responseLine.Length % 2 != 0 || !Regex.IsMatch(responseLine, "^[0-9A-Fa-f]*$"))
                                 continue;
-                            int[] responseIntArray = new int[aa.Length / 2];
+                            int[] responseIntArray = new int[responseLine.Length / 2];
                             // Each pair of hex characters becomes one byte value, so 0AFF gives
                             // {10, 255}. A line of odd length or with any other character is
                             // skipped above.
-                            for (intDezim = 0; intDezim < aa.Length; intDezim = intDezim + 2)
+                            for (intDezim = 0; intDezim < responseLine.Length; intDezim = intDezim + 2)
                             {
-                                char[] myCharArray = aa.ToCharArray();
+                                char[] myCharArray = responseLine.ToCharArray();
                                 intHex = Convert.ToInt32(myCharArray[intDezim].ToString(), 16);
                                 intHex = (intHex * 16) + Convert.ToInt32(myCharArray[intDezim + 1].ToString(), 16);
                                 responseIntArray[intDezim / 2] = intHex;
