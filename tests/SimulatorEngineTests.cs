@@ -151,6 +151,9 @@ namespace ZalneRix.Tests
                     Until(() => peer.Read() && peer.Refs.Count == 103, "subscriptions");
                     peer.Reply(("sim/cockpit2/gauges/indicators/compass_heading_deg_mag", 77.5f), ("sim/version/xplane_internal_version", 12040f));
                     Until(() => peer.Read() && VFData.GetFloat(VFData.VFVar.COMPASS_MAGNETIC) == 77.5f && GameXplane.xplaneVersion == 12, "RREF reply");
+                    // a version that comes in a later reply than the first is read too
+                    peer.Reply(("sim/version/xplane_internal_version", 11550f));
+                    Until(() => peer.Read() && GameXplane.xplaneVersion == 11, "later version");
 
                     VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.yokeRoll, 2500);
                     VFConnectManager.currentGameEngine.setVariable(VFConnectGame.Variable.apDisengage, 1);

@@ -203,9 +203,9 @@ namespace VFConnect.Games
         /// <summary>
         /// Keeps the first two characters of the version float's text and stores them as an integer
         /// in the static xplaneVersion field. For example, 12040 becomes "12040", then "12", then
-        /// 12. A value whose text is shorter than two characters, such as 0 or 5, makes Substring
-        /// throw ArgumentOutOfRangeException. A value such as 9.5 gives "9.", which Int32.Parse
-        /// rejects with FormatException. Nothing here catches either exception.
+        /// 12. A value whose text is shorter than two characters, such as 0 before any version has
+        /// arrived, is parsed whole. A value such as 9.5 gives "9.", which Int32.Parse rejects with
+        /// FormatException. Nothing here catches it.
         /// </summary>
         public static void CheckVersion()
             {
@@ -215,12 +215,11 @@ namespace VFConnect.Games
             // Convert.ToString formats with the current culture. A whole-number float prints with
             // no decimal part, so the first two characters are its leading digits.
             string vers = Convert.ToString(xplanever);
-            // Only two characters are kept whatever the length of the number. A six-digit value
+            // At most two characters are kept whatever the length of the number. A six-digit value
             // such as 100000 would therefore give 10, and a negative value such as -5 gives "-5".
-            string two = vers.Substring(0, 2);
+            string two = vers.Length < 2 ? vers : vers.Substring(0, 2);
             // Int32.Parse also uses the current culture. The parsed value replaces xplaneVersion
-            // for all instances, and if Substring or Parse throws, the field keeps its previous
-            // value.
+            // for all instances, and if Parse throws, the field keeps its previous value.
             xplaneVersion = Int32.Parse(two);
             } //CheckVersion
         }

@@ -569,6 +569,7 @@ namespace VFConnect.Games
                                     break;
                                 case 93:
                                     Write(VFVar.XP_VERSION, number, false);
+                                    CheckVersion();
                                     break;
                                 case 94:
                                     // Indices 94 to 102 are stored in instance fields instead of
@@ -605,9 +606,10 @@ namespace VFConnect.Games
                     }
                 }
 
-                // The status change and CheckVersion run only on the first datagram after Waiting,
-                // not on every datagram. This check sits after the loop inside the try, so a
-                // datagram that throws while being decoded leaves the status unchanged.
+                // The status change and this CheckVersion run only on the first datagram after
+                // Waiting; a version that arrives later is checked where index 93 is read. This
+                // check sits after the loop inside the try, so a datagram that throws while being
+                // decoded leaves the status unchanged.
                 if (currentFSReaderStatus != ConnectStatus.ConnectedXplane)
                 {
                     currentFSReaderStatus = ConnectStatus.ConnectedXplane;
