@@ -74,13 +74,20 @@ namespace ZalneRix.Tests
         }
 
         [Fact]
-        public void FirstOfficerPedalWarningTestsTheFirstOfficersPedals() => HidDeviceTests.Plugged(() =>
+        public void FirstOfficerWarningsTestTheFirstOfficersPedalsAndYoke() => HidDeviceTests.Plugged(() =>
         {
             var dashboard = new DashboardPage();
-            typeof(DashboardPage).GetMethod("timer_callback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dashboard, new object[] { null, EventArgs.Empty });
-            Assert.True(dashboard.FindControl<TextBlock>("ruddoCalibrationStatus").IsVisible);
-            Assert.False(dashboard.FindControl<TextBlock>("ruddoFoCalibrationStatus").IsVisible);
-        }, ("cpt", "ruddo"));
+            ConfigManager.set("Yoko_calibrated", 0);
+            try
+            {
+                typeof(DashboardPage).GetMethod("timer_callback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dashboard, new object[] { null, EventArgs.Empty });
+                Assert.True(dashboard.FindControl<TextBlock>("ruddoCalibrationStatus").IsVisible);
+                Assert.False(dashboard.FindControl<TextBlock>("ruddoFoCalibrationStatus").IsVisible);
+                Assert.True(dashboard.FindControl<TextBlock>("yokoCalibrationStatus").IsVisible);
+                Assert.False(dashboard.FindControl<TextBlock>("yokoFoCalibrationStatus").IsVisible);
+            }
+            finally { ConfigManager.set("Yoko_calibrated", 1); }
+        }, ("cpt", "ruddo"), ("yoke", "yoko"));
 
         [Fact]
         public void FunctionDialogOkSavesTheChosenFunctionUnderItsKey()
